@@ -1,0 +1,13 @@
+using System;
+
+namespace Cyvotra.Services.Interfaces
+{
+    public interface IChatMessageVibrationService
+    {
+        #region //////////// PUBLIC //////////
+
+        IDisposable StartObserve(uint conversationId);
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+namespace Cyvotra.Services.Enums
+{
+    public enum ContactCountPolicy
+    {
+        None = 0,
+        AuthorizedContactOnly = 1
+    }
+}

@@ -1,0 +1,10 @@
+namespace Cyvotra.Services
+{
+    public enum ContactPhoneNumberType
+    {
+        Home = 0,
+        Office = 1,
+        Mobile = 2,
+        Other = 3
+    }
+}

@@ -1,0 +1,18 @@
+namespace Cyvotra.Services
+{
+    public enum DtmfTone
+    {
+        Tone0,
+        Tone1,
+        Tone2,
+        Tone3,
+        Tone4,
+        Tone5,
+        Tone6,
+        Tone7,
+        Tone8,
+        Tone9,
+        ToneStar,
+        TonePound
+    }
+}

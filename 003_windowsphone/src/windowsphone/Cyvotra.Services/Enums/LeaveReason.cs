@@ -1,0 +1,42 @@
+namespace Cyvotra.Services
+{
+    public enum LeaveReason
+    {
+        None = 0,
+        UserIncapable = 2,
+        AdderMustBeFriend = 3,
+        AdderMustBeAuthorized = 4,
+        AddDeclined = 5,
+        Unsubscribed = 6,
+        NoAnswer = 100,
+        Manual = 101,
+        Busy = 102,
+        ConnectionDropped = 103,
+        NoCyvotraOutSubscription = 104,
+        InsufficientFunds = 105,
+        InternetConnectionLost = 106,
+        CyvotraOutAccountBlocked = 107,
+        PstnCouldNotConnectToCyvotraProxy = 108,
+        PstnInvalidNumber = 109,
+        PstnNumberForbidden = 110,
+        PstnCallTimedOut = 111,
+        PstnBusy = 112,
+        PstnCallTerminated = 113,
+        PstnNetworkError = 114,
+        NumberUnavailable = 115,
+        PstnCallRejected = 116,
+        PstnMiscError = 117,
+        InternalError = 118,
+        UnableToConnect = 119,
+        RecordingFailed = 120,
+        PlaybackError = 121,
+        LegacyError = 122,
+        BlockedByPrivacySettings = 123,
+        Error = 124,
+        TransferFailed = 125,
+        TransferInsufficientFunds = 126,
+        BlockedByUs = 127,
+        EmergencyCallDenied = 128,
+        PluginInstallNeeded = 129
+    }
+}

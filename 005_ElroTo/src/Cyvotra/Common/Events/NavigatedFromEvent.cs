@@ -1,0 +1,8 @@
+using System.Windows.Navigation;
+
+namespace Cyvotra.Common.Events
+{
+    public sealed class NavigatedFromEvent : CompositePresentationEvent<NavigationEventArgs>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Cyvotra.Common.Events
+{
+    public class ToggleVideoPopupVisibilityEvent : CompositePresentationEvent
+    {
+    }
+}

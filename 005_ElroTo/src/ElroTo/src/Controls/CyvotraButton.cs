@@ -1,0 +1,11 @@
+namespace Cyvotra.Controls
+{
+    using System.Windows.Controls;
+
+    public class CyvotraButton : Button
+    {
+        public CyvotraButton()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Cyvotra.ViewModels
+{
+    public enum GroupConversationViewModelCreationKind
+    {
+        NewFromOneToOneContactId,
+        NewFromParticipantList,
+        ExistingWithNewParticipants,
+        Existing
+    }
+}

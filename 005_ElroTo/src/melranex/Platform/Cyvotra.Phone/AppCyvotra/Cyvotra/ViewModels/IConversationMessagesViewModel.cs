@@ -1,0 +1,10 @@
+namespace Cyvotra.ViewModels
+{
+    public interface IConversationMessagesViewModel : IChat
+    {
+        /// <summary>
+        /// Removes the Authorization Request message from the conversation.
+        /// </summary>
+        void RemoveAuthorizationReqMessage();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Cyvotra.ViewModels
+{
+    public interface IConversationMessagesViewModelFactory
+    {
+        ConversationChatViewModel CreateViewModel(string contactId, bool isNativeContact);
+        ConversationChatViewModel CreateViewModel(uint conversationOid, string contactId, bool isNativeContact);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Cyvotra.ViewModels
+{
+	public interface IGroupConversationMessagesViewModelFactory
+	{
+		GroupConversationChatViewModel CreateViewModel(uint conversationId);
+	}
+}

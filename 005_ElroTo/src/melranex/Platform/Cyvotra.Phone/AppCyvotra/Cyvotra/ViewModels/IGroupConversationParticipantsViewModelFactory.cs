@@ -1,0 +1,7 @@
+namespace Cyvotra.ViewModels
+{
+	public interface IGroupConversationParticipantsViewModelFactory
+	{
+		GroupConversationParticipantsViewModel CreateViewModel(uint conversationId);
+	}
+}

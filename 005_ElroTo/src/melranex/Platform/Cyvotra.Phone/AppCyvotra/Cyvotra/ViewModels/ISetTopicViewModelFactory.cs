@@ -1,0 +1,7 @@
+namespace Cyvotra.ViewModels
+{
+	public interface ISetTopicViewModelFactory
+	{
+		SetTopicViewModel CreateViewModel(uint conversationOid);
+	}
+}
