@@ -1,6 +1,6 @@
 using System;
 using SkyLib = global::ComSkyLib;
-using SkyLibInterop = global::SkyLibInterop;
+using global::SkyLibInterop;
 
 namespace ComSkyLib
 {
@@ -24,14 +24,14 @@ namespace ComSkyLib
         {
             private WeakReference m_WeakRef;
 
-            public ContactGroupListenerProxy(SkyLib.ContactGroup owner)
+            public ContactGroupListenerProxy(ContactGroup owner)
             {
                 this.m_WeakRef = new WeakReference(owner);
             }
 
             void SkyLibInterop.IContactGroupListener.OnChange(uint contactObjectID)
             {
-                SkyLib.ContactGroup owner = (m_WeakRef.IsAlive) ? (m_WeakRef.Target as SkyLib.ContactGroup) : null;
+                ContactGroup owner = (m_WeakRef.IsAlive) ? (m_WeakRef.Target as ContactGroup) : null;
 
                 if (owner != null && owner.ChangeEvent != null)
                 {
@@ -43,7 +43,7 @@ namespace ComSkyLib
 
             void SkyLibInterop.IContactGroupListener.OnChangeConversation(uint conversationObjectID)
             {
-                SkyLib.ContactGroup owner = (m_WeakRef.IsAlive) ? (m_WeakRef.Target as SkyLib.ContactGroup) : null;
+                ContactGroup owner = (m_WeakRef.IsAlive) ? (m_WeakRef.Target as ContactGroup) : null;
 
                 if (owner != null && owner.ChangeConversationEvent != null)
                 {

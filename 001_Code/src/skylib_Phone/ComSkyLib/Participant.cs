@@ -1,6 +1,6 @@
 using System;
 using SkyLib = global::ComSkyLib;
-using SkyLibInterop = global::SkyLibInterop;
+using global::SkyLibInterop;
 
 namespace ComSkyLib
 {
@@ -24,26 +24,26 @@ namespace ComSkyLib
         {
             private WeakReference m_WeakRef;
 
-            public ParticipantListenerProxy(SkyLib.Participant owner)
+            public ParticipantListenerProxy(Participant owner)
             {
                 this.m_WeakRef = new WeakReference(owner);
             }
 
             void SkyLibInterop.IParticipantListener.OnIncomingDTMF(uint dtmf)
             {
-                SkyLib.Participant owner = (m_WeakRef.IsAlive) ? (m_WeakRef.Target as SkyLib.Participant) : null;
+                Participant owner = (m_WeakRef.IsAlive) ? (m_WeakRef.Target as Participant) : null;
 
                 if (owner != null && owner.IncomingDTMFEvent != null)
                 {
                     OnIncomingDTMFEventArgs args = new OnIncomingDTMFEventArgs();
-                    args.dtmf = (SkyLib.Participant.DTMF)dtmf;
+                    args.dtmf = (Participant.DTMF)dtmf;
                     owner.IncomingDTMFEvent(owner, args);
                 }
             }
 
             void SkyLibInterop.IParticipantListener.OnLiveSessionVideosChanged()
             {
-                SkyLib.Participant owner = (m_WeakRef.IsAlive) ? (m_WeakRef.Target as SkyLib.Participant) : null;
+                Participant owner = (m_WeakRef.IsAlive) ? (m_WeakRef.Target as Participant) : null;
 
                 if (owner != null && owner.LiveSessionVideosChangedEvent != null)
                 {
@@ -58,7 +58,7 @@ namespace ComSkyLib
         public delegate void OnIncomingDTMFEvent(Participant sender, OnIncomingDTMFEventArgs e);
         public class OnIncomingDTMFEventArgs : EventArgs
         {
-            public SkyLib.Participant.DTMF dtmf { get; set; }
+            public Participant.DTMF dtmf { get; set; }
         }
         public event OnIncomingDTMFEvent IncomingDTMFEvent;
 

@@ -1,6 +1,6 @@
 using System;
 using SkyLib = global::ComSkyLib;
-using SkyLibInterop = global::SkyLibInterop;
+using global::SkyLibInterop;
 
 namespace ComSkyLib
 {

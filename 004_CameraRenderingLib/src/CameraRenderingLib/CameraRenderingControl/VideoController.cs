@@ -44,7 +44,7 @@ namespace Cyvotra.Vpwp7.UI
         /// <param name="DisplayRegion">Display region</param>
         /// <param name="StretchMode">Stretch mode</param>
         /// <param name="IsVisible">Whether the renderer is active while not visible</param>
-        void StartRenderer(Rectangle DisplayRegion, Stretch StretchMode, bool IsVisible);
+        void StartRenderer(Microsoft.Xna.Framework.Rectangle DisplayRegion, Stretch StretchMode, bool IsVisible);
 
         /// <summary>
         /// Called when the renderer has been started

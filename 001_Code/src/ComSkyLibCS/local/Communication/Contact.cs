@@ -78,11 +78,11 @@ namespace ComSkyLib
 
 
 
-        internal SkyLib.IContact m_NativeContact;
-        internal SkyLib.IContact NativeContact { get { return m_NativeContact; } }
+        internal SkyLibInterop.IContact m_NativeContact;
+        internal SkyLibInterop.IContact NativeContact { get { return m_NativeContact; } }
         public Contact() : base(Utility.cyvotraFactory.Contact63())
         {
-            m_NativeContact = NativeObject as SkyLib.IContact;
+            m_NativeContact = NativeObject as SkyLibInterop.IContact;
         }
         public TYPE Type { get { return (TYPE) GetIntProperty(PROPKEY.CONTACT_TYPE); }      }
 

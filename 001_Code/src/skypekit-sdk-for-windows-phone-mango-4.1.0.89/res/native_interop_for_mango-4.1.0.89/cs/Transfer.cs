@@ -56,6 +56,9 @@ namespace ComSkyLib
 
 
         internal SkyLibInterop.ITransfer m_NativeTransfer;
+        private uint GetIntProperty(SkyLibInterop.PROPKEY propKey) { return base.GetIntProperty((PROPKEY)propKey); }
+        private string GetStrProperty(SkyLibInterop.PROPKEY propKey) { return base.GetStrProperty((PROPKEY)propKey); }
+        private byte[] GetBinProperty(SkyLibInterop.PROPKEY propKey) { return base.GetBinProperty((PROPKEY)propKey); }
         public Transfer() :
             base(Utility.cyvotraFactory.Transfer467())
         {

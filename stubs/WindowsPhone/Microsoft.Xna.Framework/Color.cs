@@ -1,0 +1,24 @@
+// Stand-in for Microsoft.Xna.Framework.Color: an XNA colour.
+namespace Microsoft.Xna.Framework
+{
+    /// <summary>
+    /// A colour, packed as ARGB.
+    /// </summary>
+    public struct Color
+    {
+        private readonly uint packedValue;
+
+        private Color(uint packedValue)
+        {
+            this.packedValue = packedValue;
+        }
+
+        /// <summary>
+        /// Gets white.
+        /// </summary>
+        public static Color White
+        {
+            get { return new Color(0xFFFFFFFF); }
+        }
+    }
+}
