@@ -790,7 +790,7 @@ namespace SkyLibInterop
         private bool BindById<T>(uint objectID, uint type, ref T handle, Func<T> create) where T : class
         {
             var record = Network.Get(objectID);
-            return NativeObject.BindRef(ref handle, record != null && record.ObjectType == type ? record : null, create);
+            return NativeObject.BindRef(ref handle, record != null && record.ObjectType == type && record.Engine == this ? record : null, create);
         }
 
         private void SetConnStatus(uint status)

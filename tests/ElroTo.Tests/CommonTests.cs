@@ -81,7 +81,7 @@ namespace ElroTo.Tests
         public void DispatcherHelperRunsActionsOnTheUiThreadInOrder()
         {
             var order = new List<string>();
-            var threads = new HashSet<int>();
+            var threads = new System.Collections.Generic.HashSet<int>();
             using (var gate = new ManualResetEventSlim())
             using (var done = new ManualResetEventSlim())
             {

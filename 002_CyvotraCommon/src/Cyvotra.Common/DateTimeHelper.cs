@@ -49,7 +49,7 @@ namespace Cyvotra.Common
         /// </summary>
         /// <param name="unixTimestamp"> Unix timestamp integer value.</param>
         /// <returns>Returns a DateTime containing the object.</returns>
-        public static DateTime UnixTimestampToDateTime(uint unixTimestamp)
+        public static DateTime UnixTimestampToDateTime(this uint unixTimestamp)
         {
             return UnixTimestampMinValue.AddSeconds(unixTimestamp);
         }
@@ -59,7 +59,7 @@ namespace Cyvotra.Common
         /// </summary>
         /// <param name="yyyyMMdd">Converts Year period in yyyyMMDD tokenized format to DateTime object.</param>
         /// <returns>Returns a DateTime containing the object.</returns>
-        public static DateTime FormattedUintToDateTime(uint yyyyMMdd)
+        public static DateTime FormattedUintToDateTime(this uint yyyyMMdd)
         {
             if (yyyyMMdd == 0)
             {

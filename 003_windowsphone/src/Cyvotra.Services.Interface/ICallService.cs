@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Cyvotra.Common;
 using Cyvotra.Services.Events;
+using Cyvotra.Services.Interfaces.CallManagement;
 
 namespace Cyvotra.Services.Interfaces
 {

@@ -7,6 +7,7 @@ namespace Cyvotra.Services.Implementation
     using Services.Interfaces;
     using Cyvotra.Common;
     using Cyvotra.Services.Events;
+    using Cyvotra.Services.Interfaces.CallManagement;
 
     public sealed class CallService : ICallService
     {

@@ -99,7 +99,7 @@ namespace Cyvotra.Services.Implementation
 
                 foreach (KeyValuePair<string, string> parameter in queryString)
                 {
-                    parametersStringBuilder.AppendFormat("{0}={1}&", parameter.Key, HttpUtility.UrlEncode(parameter.Value));
+                    parametersStringBuilder.AppendFormat("{0}={1}&", parameter.Key, System.Net.HttpUtility.UrlEncode(parameter.Value));
                 }
 
                 fullUri = string.Format("{0}?{1}", fullUri, parametersStringBuilder.ToString());

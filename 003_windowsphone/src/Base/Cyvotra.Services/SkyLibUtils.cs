@@ -12,7 +12,7 @@ namespace Cyvotra.Services
         {
             if (string.IsNullOrEmpty(number) == false)
             {
-                return SkyLib.NormalizePSTNWithCountry(number, out validatedNumber) == SkyLib.NORMALIZERESULT.NRES_NORMALIZED;
+                return SkyLib.NormalizePSTNWithCountry(number, out validatedNumber) == SkyLib.NORMALIZERESULT.IDENTITY_OK;
             }
 
             validatedNumber = null;
@@ -24,7 +24,7 @@ namespace Cyvotra.Services
             string validatedNumber;
             return
                 string.IsNullOrEmpty(number) == false &&
-                SkyLib.NormalizePSTNWithCountry(number, out validatedNumber) == SkyLib.NORMALIZERESULT.NRES_NORMALIZED;
+                SkyLib.NormalizePSTNWithCountry(number, out validatedNumber) == SkyLib.NORMALIZERESULT.IDENTITY_OK;
         }
     }
 }

@@ -139,7 +139,7 @@ namespace Cyvotra.Services.Implementation
             DebugHelper.TraceEnter();
 
             // You can't start pause since you cannot set DsHost's IsVisible property to true, if state is RendererStates.Uninitialized
-            if (videoRenderer != null && videoRenderer.State == RendererStates.Started)
+            if (videoRenderer != null && videoRenderer.State == RendererStates.Rendering)
             {
                 // Pause if only if DsHost's state is started, otherwise DsHost will call ResumeRendering()
                 // which will throw exception because Resume() is called un-paired with Pause()

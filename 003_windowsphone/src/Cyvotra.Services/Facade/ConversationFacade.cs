@@ -126,7 +126,7 @@ namespace Cyvotra.Services.Facades
             get
             {
                 // NOTE: Conversation.LiveStatus has incorrect description, has nothing to do with CallStatus
-                return conversation.LocalLiveStatus;
+                return (LocalLiveStatus)conversation.LocalLiveStatus;
             }
         }
 
@@ -254,7 +254,7 @@ namespace Cyvotra.Services.Facades
 
         public bool SendDtmfTone(DtmfTone dtmfTone)
         {
-            return conversation.SendDTMF(dtmfTone);
+            return conversation.SendDTMF((Participant.DTMF)dtmfTone);
         }
 
         public void StartAudioCall(string number)
@@ -992,7 +992,7 @@ namespace Cyvotra.Services.Facades
                     case PROPKEY.CONVERSATION_DISPLAYNAME:
                         DisplayNameChanged(this, new ConversationDisplayNameChangeArgs(Oid, conversation.Displayname));
                         break;
-                    case PROPKEY.CONVERSATION_LIVEISMUTED:
+                    case PROPKEY.CONVERSATION_LIVE_IS_MUTED:
                         CallMuteStatusChanged(this, new CallMuteStatusChangedEventArgs(Oid, conversation.LiveIsMuted));
                         break;
                     case PROPKEY.CONVERSATION_CONSUMPTION_HORIZON:
@@ -1026,7 +1026,7 @@ namespace Cyvotra.Services.Facades
                         }
                         break;
                     case PROPKEY.CONVERSATION_UNCONSUMED_NORMAL_MESSAGES: // Number of unconsumed normal messages in CONVERSATION.
-                    case PROPKEY.CONVERSATION_PTSTN_CONFERENCE_ID:
+                    case PROPKEY.CONVERSATION_UNCONSUMED_ELEVATED_MESSAGES:
                         UnconsumedMessageCountChanged(this, EventArgs.Empty);
                         break;
                     case PROPKEY.CONVERSATION_LAST_ACTIVITY_TIMESTAMP:

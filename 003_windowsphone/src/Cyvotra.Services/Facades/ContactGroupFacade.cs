@@ -47,10 +47,10 @@ namespace Cyvotra.Services.Facades
             add
             {
                 EventHandler<ContactObjectChangedEventArgs> snapshot = contactGroupChanged;
-                EventHandler<ContactObjectChangedEventArgs> desired;
+                EventHandler<ContactObjectChangedEventArgs> desired, original;
                 do
                 {
-                    EventHandler<ContactObjectChangedEventArgs> original = snapshot;
+                    original = snapshot;
                     desired = (EventHandler<ContactObjectChangedEventArgs>) Delegate.Combine(original, value);
                     snapshot = System.Threading.Interlocked.CompareExchange(ref contactGroupChanged, desired, original);
                 } while (snapshot != original);
@@ -58,10 +58,10 @@ namespace Cyvotra.Services.Facades
             remove
             {
                 EventHandler<ContactObjectChangedEventArgs> snapshot = contactGroupChanged;
-                EventHandler<ContactObjectChangedEventArgs> desired;
+                EventHandler<ContactObjectChangedEventArgs> desired, original;
                 do
                 {
-                    EventHandler<ContactObjectChangedEventArgs> original = snapshot;
+                    original = snapshot;
                     desired = (EventHandler<ContactObjectChangedEventArgs>) Delegate.Remove(original, value);
                     snapshot = System.Threading.Interlocked.CompareExchange(ref contactGroupChanged, desired, original);
                 } while (snapshot != original);

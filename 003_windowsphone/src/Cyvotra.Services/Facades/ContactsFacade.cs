@@ -22,7 +22,7 @@ namespace Cyvotra.Services.Facades
 
         public uint GetHardwiredContactGroup(ContactGroupFacade.Type type)
         {
-            return skyLib.GetHardwiredContactGroup((uint)type);
+            return skyLib.GetHardwiredContactGroup((ContactGroup.TYPE)type);
         }
 
         public IContactGroupFacade GetContactGroup(uint contactGroupId)
@@ -32,7 +32,7 @@ namespace Cyvotra.Services.Facades
             IContactGroupFacade wrapper;
             var contactGroup = new ContactGroup();
 
-            if (skyLib.GetContactGroup(contactGroupId, out contactGroup))
+            if (skyLib.GetContactGroup(contactGroupId, ref contactGroup))
             {
                 wrapper = new ContactGroupFacade(contactGroup);
             }
@@ -57,7 +57,7 @@ namespace Cyvotra.Services.Facades
             IContactFacade wrapper;
             var contact = new Contact();
 
-            if (skyLib.GetContact(id, out contact))
+            if (skyLib.GetContact(id, ref contact))
             {
                 wrapper = new ContactFacade(contact);
             }
@@ -83,7 +83,7 @@ namespace Cyvotra.Services.Facades
             IContactFacade wrapper;
             var contact = new Contact();
 
-            if (skyLib.GetContact(id, out contact))
+            if (skyLib.GetContact(id, ref contact))
             {
                 wrapper = new ContactFacade(contact);
             }
@@ -150,7 +150,7 @@ namespace Cyvotra.Services.Facades
 
         public ContactType GetContactType(string id)
         {
-            return skyLib.GetContactType(id);
+            return (ContactType)skyLib.GetContactType(id);
         }
 
         public string GetDisplayNameForPstnContact(string id)
@@ -158,7 +158,7 @@ namespace Cyvotra.Services.Facades
             var contact = new Contact();
             uint contactId;
 
-            if (skyLib.FindContactByPstnNumber(id, out contact, out contactId))
+            if (skyLib.FindContactByPstnNumber(id, ref contact, out contactId))
             {
                 return contact.Displayname;
             }

@@ -48,7 +48,7 @@ namespace Cyvotra.Services.Facades
         {
             var res = skyLib.PlayStartFromFile(soundID, dataFile,
                 playInLoop, useCallOutDevice);
-            if (res != SkyLib.PREPARESOUNDRESULT.PREPARESOUNDRESULT_OK)
+            if (res != SkyLib.PREPARESOUNDRESULT.PREPARESOUND_SUCCESS)
             {
                 throw new InvalidOperationException(
                     "File " + dataFile + " playback failed with error " + SkylibResultCodeToString(res));
@@ -64,17 +64,17 @@ namespace Cyvotra.Services.Facades
         {
             switch (error)
             {
-                case SkyLib.PREPARESOUNDRESULT.PREPARESOUNDRESULT_ERR_FILE_NOT_FOUND:
+                case SkyLib.PREPARESOUNDRESULT.PREPARESOUND_FILE_NOT_FOUND:
                     return "File not found";
-                case SkyLib.PREPARESOUNDRESULT.PREPARESOUNDRESULT_ERR_FILE_READ:
+                case SkyLib.PREPARESOUNDRESULT.PREPARESOUND_FILE_READ_ERROR:
                     return "Unable to read the file";
-                case SkyLib.PREPARESOUNDRESULT.PREPARESOUNDRESULT_ERR_FILE_SIZE:
+                case SkyLib.PREPARESOUNDRESULT.PREPARESOUND_FILE_TOO_BIG:
                     return "File is too big";
-                case SkyLib.PREPARESOUNDRESULT.PREPARESOUNDRESULT_ERR_MISC:
+                case SkyLib.PREPARESOUNDRESULT.PREPARESOUND_MISC_ERROR:
                     return "Misc error";
-                case SkyLib.PREPARESOUNDRESULT.PREPARESOUNDRESULT_ERR_NOT_INITED:
+                case SkyLib.PREPARESOUNDRESULT.PREPARESOUND_PLAYBACK_NOT_SUPPORTED:
                     return "Playback is not supported";
-                case SkyLib.PREPARESOUNDRESULT.PREPARESOUNDRESULT_ERR_FILE_FORMAT:
+                case SkyLib.PREPARESOUNDRESULT.PREPARESOUND_UNSUPPORTED_FILE_FORMAT:
                     return "Unsupported file format";
                 default:
                     return "Unknown Error";

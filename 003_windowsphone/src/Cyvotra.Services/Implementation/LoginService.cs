@@ -200,7 +200,7 @@ namespace Cyvotra.Services.Implementation
             });
         }
 
-        private void OnUserAccountPropertyChange(object sender, Events.AccountPropertyChangedEventArgs e)
+        private void OnUserAccountPropertyChange(object sender, Cyvotra.Events.AccountPropertyChangedEventArgs e)
         {
             if (e.PropertyType == PropertyType.AccountStatus)
             {

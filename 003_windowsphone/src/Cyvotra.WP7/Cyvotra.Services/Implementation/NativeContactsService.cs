@@ -16,6 +16,7 @@ using System.Runtime.InteropServices;
 
 namespace Cyvotra.Services.Implementation
 {
+    using Cyvotra.Common; // HashSet<T> below is the project's, not System.Collections.Generic's
     public class NativeContactsService : IContactsService, INativeContactsService, IAsyncLoadStarter
     {
         private readonly Dictionary<string, NativeContact> allNativeContacts = new Dictionary<string, NativeContact>();

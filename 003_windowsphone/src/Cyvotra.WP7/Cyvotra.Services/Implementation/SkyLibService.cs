@@ -74,7 +74,7 @@ namespace Cyvotra.Services.Implementation
 
         public bool IsNetworkConnected()
         {
-            return (this.skylib.GetConnStatus() == GI.CONNSTATUS.CS_ONLINE);
+            return (this.skylib.GetConnStatus() == GI.CONNSTATUS.ONLINE);
         }
 
         private bool IsStarted
@@ -222,8 +222,8 @@ namespace Cyvotra.Services.Implementation
             VerifyArgument.IsNotNull(action, "action");
             this.connectionStatusChangedActions.Add(action);
             NetworkStatus networkSatus = IsNetworkConnected()
-                ? NetworkStatus.Available
-                : NetworkStatus.NotAvailable;
+                ? NetworkStatus.Connected
+                : NetworkStatus.Disconnected;
             IDisposable resultsScope = Disposable.Create(this.connectionStatusChangedActions.Clear);
             return new SyncAsyncCompositeResult<NetworkStatus>(networkSatus, resultsScope);
         }
@@ -239,7 +239,7 @@ namespace Cyvotra.Services.Implementation
         {
             get
             {
-                return this.skylib.GetLibStatus() == GI.LIBSTATUS.LIBSTATUS_READY;
+                return this.skylib.GetLibStatus() == GI.LIBSTATUS.RUNNING;
             }
         }
 
@@ -267,13 +267,13 @@ namespace Cyvotra.Services.Implementation
             NetworkStatus status;
             switch (e.connStatus)
             {
-                case GI.CONNSTATUS.CS_ONLINE:
-                    status = NetworkStatus.Available;
+                case GI.CONNSTATUS.ONLINE:
+                    status = NetworkStatus.Connected;
                     break;
 
-                case GI.CONNSTATUS.CS_OFFLINE:
+                case GI.CONNSTATUS.OFFLINE:
                 default:
-                    status = NetworkStatus.NotAvailable;
+                    status = NetworkStatus.Disconnected;
                     break;
             }
             this.connectionStatusChangedActions.ToReadOnlyCollection().ForEach(action => action(status));
@@ -284,7 +284,7 @@ namespace Cyvotra.Services.Implementation
         private void SetSkyLibPhoneLanguage()
         {
             string language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-            this.skylib.SetUIStrProp(SkyLib.UIPROP.UIPROP_PHONE_LANGUAGE, language);
+            this.skylib.SetUIStrProp(SkyLib.UIPROP.UIPROP_LANGUAGE, language);
         }
 
         private static string DatabaseStoragePath
@@ -308,27 +308,27 @@ namespace Cyvotra.Services.Implementation
             TelephonyNetworkCallStatus status;
             switch (state)
             {
-                case Utility.CallState.CALL_STATE_INCOMING:
+                case Utility.CallState.NEW_INCOMING:
                 {
                     status = TelephonyNetworkCallStatus.IncomingCall;
                     break;
                 }
-                case Utility.CallState.CALL_STATE_CONNECTED:
+                case Utility.CallState.CONNECTED:
                 {
                     status = TelephonyNetworkCallStatus.ConnectedCall;
                     break;
                 }
-                case Utility.CallState.CALL_STATE_IDLE:
+                case Utility.CallState.DISCONNECTED:
                 {
                     status = TelephonyNetworkCallStatus.IdleCall;
                     break;
                 }
-                case Utility.CallState.CALL_STATE_OUTGOING:
+                case Utility.CallState.NEW_OUTGOING:
                 {
                     status = TelephonyNetworkCallStatus.OutgoingCall;
                     break;
                 }
-                case Utility.CallState.CALL_STATE_PHONE_LINE_POOR_OR_NO_COVERAGE:
+                case Utility.CallState.ON_HOLD:
                 {
                     status = TelephonyNetworkCallStatus.PhoneLinePoorOrNoCoverage;
                     break;

@@ -43,30 +43,30 @@ namespace Cyvotra.Services.Facades
             switch (searchProperty)
             {
                 case ContactSearchProperty.FullName:
-                    propertyKey = PROPKEY.PKEY_Contact_FullName;
+                    propertyKey = PROPKEY.CONTACT_FULLNAME;
                     break;
 
                 case ContactSearchProperty.PhoneHome:
-                    propertyKey = PROPKEY.PKEY_Contact_PhoneHome;
+                    propertyKey = PROPKEY.CONTACT_PHONE_HOME;
                     break;
 
                 case ContactSearchProperty.PhoneMobile:
-                    propertyKey = PROPKEY.PKEY_Contact_PhoneMobile;
+                    propertyKey = PROPKEY.CONTACT_PHONE_MOBILE;
                     break;
 
                 case ContactSearchProperty.PhoneOffice:
-                    propertyKey = PROPKEY.PKEY_Contact_PhoneOffice;
+                    propertyKey = PROPKEY.CONTACT_PHONE_OFFICE;
                     break;
 
                 case ContactSearchProperty.PhonePSTN:
-                    propertyKey = PROPKEY.PKEY_Contact_PhoneCyvotraOut;
+                    propertyKey = PROPKEY.CONTACT_PSTNNUMBER;
                     break;
 
                 default:
                     throw new ArgumentOutOfRangeException("property");
             }
 
-            return contactSearch.AddStrTerm(propertyKey, ContactSearch.CONDITION.CONDITION_SUBSTR, str);
+            return contactSearch.AddStrTerm(propertyKey, ContactSearch.CONDITION.CONTAINS_WORD_PREFIXES, str);
         }
 
         public bool AddEmailTerm(string str)
@@ -125,7 +125,7 @@ namespace Cyvotra.Services.Facades
             contactSearch = new ContactSearch();
             contactSearch.PropertyChangeEvent += ContactSearch_PropertyChangeEvent;
             contactSearch.NewResultEvent += ContactSearch_NewResultEvent;
-            skyLib.CreateContactSearch(out contactSearch);
+            skyLib.CreateContactSearch(ref contactSearch);
         }
 
         public void FinalizeSearchObject()
@@ -144,7 +144,7 @@ namespace Cyvotra.Services.Facades
 
             try
             {
-                if ((ePROPERTY)e.propKey == ePROPERTY.P_CONTACT_SEARCH_STATUS)
+                if (e.propKey == PROPKEY.CONTACTSEARCH_STATUS)
                 {
                     OnContactSearchStatusChangedEvent(this, new EventArgs());
                 }

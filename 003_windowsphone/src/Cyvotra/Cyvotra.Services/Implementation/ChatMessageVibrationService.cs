@@ -2,6 +2,7 @@ using System;
 using Cyvotra.Model;
 using Cyvotra.Services.Interfaces;
 using Cyvotra.Common;
+using Cyvotra.Services.Interfaces.CallManagement;
 
 namespace Cyvotra.Services.Implementation
 {

@@ -150,15 +150,15 @@ namespace Cyvotra.Services.Facades
 
       lock(conversationsLockObject)
       {
-        if (contactType == Contact.TYPE.CONTACT_TYPE_NONE)
+        if (contactType == Contact.TYPE.UNRECOGNIZED)
         {
           shallCreateNullFacade = false;
         }
         else if ((identities.Count() == 1) &&
-                 ((contactType == Contact.TYPE.CONTACT_TYPE_LEGACY) ||
-                  (contactType == Contact.TYPE.CONTACT_TYPE_EMERGENCY) ||
-                  (contactType == Contact.TYPE.CONTACT_TYPE_PSTN) ||
-                  (contactType == Contact.TYPE.CONTACT_TYPE_PHONE)))
+                 ((contactType == Contact.TYPE.UNDISCLOSED_PSTN) ||
+                  (contactType == Contact.TYPE.EMERGENCY_PSTN) ||
+                  (contactType == Contact.TYPE.PSTN) ||
+                  (contactType == Contact.TYPE.FREE_PSTN)))
         {
           shallCreateNullFacade = ConversationFetcher(() => skylib.GetConversationByIdentity(identities.First(), ref skyLibConversation, true));
         }
@@ -288,7 +288,7 @@ namespace Cyvotra.Services.Facades
           if (conversationExists)
           {
             var conversationFacade = this.GetByOid(e.conversationObjectID);
-            if (e.type != Conversation.LIST_TYPE.MISSED_CHATS)
+            if (e.type == Conversation.LIST_TYPE.INBOX_CONVERSATIONS)
               this.RemoveConversation(conversationFacade);
           }
         }

@@ -224,6 +224,14 @@ namespace Cyvotra.Services.Implementation
             return Disposable.Create(() => this.avatarImageActionsForContact.RemoveHashSetValueAndClearIfEmpty(id, action));
         }
 
+        public bool IsContactKnownToService(string id)
+        {
+            lock (allCyvotraBuddiesLockObject)
+            {
+                return id != null && this.allCyvotraBuddies.ContainsKey(id);
+            }
+        }
+
         public bool IsPstnContact(string id)
         {
             IContactFacade c = this.SafeGetContact(id);
@@ -620,7 +628,7 @@ namespace Cyvotra.Services.Implementation
                 });
         }
 
-        private void OnOnlineBuddiesChanged(object sender, Events.ContactObjectChangedEventArgs e)
+        private void OnOnlineBuddiesChanged(object sender, Cyvotra.Events.ContactObjectChangedEventArgs e)
         {
             var contact = this.SafeGetContact(e.ContactObjectId);
             bool isMember = contact.IsMemberOfHardwiredGroup(ContactGroupFacade.Type.OnlineBuddies);
@@ -636,7 +644,7 @@ namespace Cyvotra.Services.Implementation
             }
         }
 
-        private void OnWaitingForAuthorizationBuddiesChanged(object sender, Events.ContactObjectChangedEventArgs e)
+        private void OnWaitingForAuthorizationBuddiesChanged(object sender, Cyvotra.Events.ContactObjectChangedEventArgs e)
         {
             var contact = this.SafeGetContact(e.ContactObjectId);
             bool isMember = contact.IsMemberOfHardwiredGroup(ContactGroupFacade.Type.ContactsWaitingMyAuthorization);
@@ -652,7 +660,7 @@ namespace Cyvotra.Services.Implementation
             }
         }
 
-        private void OnBlockedBuddiesChanged(object sender, Events.ContactObjectChangedEventArgs e)
+        private void OnBlockedBuddiesChanged(object sender, Cyvotra.Events.ContactObjectChangedEventArgs e)
         {
             var contact = this.SafeGetContact(e.ContactObjectId);
             bool isMember = contact.IsMemberOfHardwiredGroup(ContactGroupFacade.Type.ContactsBlockedByMe);
@@ -735,7 +743,7 @@ namespace Cyvotra.Services.Implementation
             }
         }
 
-        private void OnAllBuddiesChanged(object sender, Events.ContactObjectChangedEventArgs e)
+        private void OnAllBuddiesChanged(object sender, Cyvotra.Events.ContactObjectChangedEventArgs e)
         {
             var contact = this.SafeGetContact(e.ContactObjectId);
             bool isMember = contact.IsMemberOfHardwiredGroup(ContactGroupFacade.Type.AllBuddies);
@@ -757,7 +765,7 @@ namespace Cyvotra.Services.Implementation
         /// This is just a large switch statement, more or less
         /// </remarks>
         [SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "This is just a large switch statement, more or less")]
-        private void OnContactPropertyChanged(object sender, Events.ContactsPropertyChangedEventArgs e)
+        private void OnContactPropertyChanged(object sender, Cyvotra.Events.ContactsPropertyChangedEventArgs e)
         {
             var contact = (IContactFacade)sender;
             string contactId = contact.GetIdentity();

@@ -42,11 +42,11 @@ namespace Cyvotra.Services.Facades
 
     public DateTime EditTimestamp { get { return DateTimeHelper.UnixTimestampToDateTime(message.EditTimestamp); } }
 
-    public MessageType Type { get { return message.Type; } }
+    public MessageType Type { get { return (MessageType)message.Type; } }
 
-    public MessageSendingStatus SendingStatus { get { return message.SendingStatus; } }
+    public MessageSendingStatus SendingStatus { get { return (MessageSendingStatus)message.SendingStatus; } }
 
-    public bool Read { get { return message.ConsumptionStatus == Message.CONSUMPTION_STATUS.CONSUMPTION_STATUS_UNCONSUMED; } }
+    public bool Read { get { return message.ConsumptionStatus == Message.CONSUMPTION_STATUS.CONSUMED; } }
 
     public IConversationFacade Conversation { get { return conversation; } }
 
@@ -67,7 +67,7 @@ namespace Cyvotra.Services.Facades
     {
       get
       {
-        return message.LeaveReason;
+        return (LeaveReason)message.LeaveReason;
       }
     }
 

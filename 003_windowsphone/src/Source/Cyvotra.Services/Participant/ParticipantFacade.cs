@@ -46,7 +46,7 @@ namespace Cyvotra.Services.Facades
     {
       get
       {
-        return participant.LastLeavereason;
+        return (LeaveReason)participant.LastLeavereason;
       }
     }
 
@@ -57,7 +57,7 @@ namespace Cyvotra.Services.Facades
 
     public ParticipantVoiceStatus VoiceStatus
     {
-      get { return participant.VoiceStatus; }
+      get { return (ParticipantVoiceStatus)participant.VoiceStatus; }
     }
 
     public void SetConversationOid(uint conversationOid)
@@ -113,7 +113,7 @@ namespace Cyvotra.Services.Facades
         {
           case PROPKEY.PARTICIPANT_VIDEO_STATUS:
             VideoStatusChangedEvent(this, new EventArgs());
-            if (participant.VideoStatus == Participant.VIDEO_STATUS.VIDEO_STATUS_NOT_AVAILABLE
+            if (participant.VideoStatus == Participant.VIDEO_STATUS.VIDEO_NA
                 && video != null)
             {
               if (video is IDisposable)
@@ -130,7 +130,7 @@ namespace Cyvotra.Services.Facades
             break;
 
           case PROPKEY.PARTICIPANT_VOICE_STATUS:
-            ParticipantVoiceStatusChanged(this, new ParticipantVoiceStatusEventArgs(conversationOid, participant.VoiceStatus));
+            ParticipantVoiceStatusChanged(this, new ParticipantVoiceStatusEventArgs(conversationOid, (ParticipantVoiceStatus)participant.VoiceStatus));
             break;
         }
       }

@@ -57,9 +57,9 @@ namespace Cyvotra.Services.Facades
 
     public void SetVideoSource()
     {
-      if (video.Status != Video.STATUS.VS_RENDER_RUNNING)
+      if (video.Status != Video.STATUS.RENDERING)
       {
-        video.SelectVideoSource(Video.MEDIATYPE.VAT_INCOMING_VIDEO, "Mango Cameras", "mango_cameras", false);
+        video.SelectVideoSource(Video.MEDIATYPE.MEDIA_VIDEO, "Mango Cameras", "mango_cameras", false);
       }
     }
 
@@ -85,7 +85,7 @@ namespace Cyvotra.Services.Facades
       {
         switch (e.propKey)
         {
-          case PROPKEY.VIDEO_BACKEND_STATUS:
+          case PROPKEY.VIDEO_STATUS:
             VideoStatusChangedEvent(this, new EventArgs());
             break;
         }

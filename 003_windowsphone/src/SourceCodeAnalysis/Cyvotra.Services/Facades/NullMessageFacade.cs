@@ -19,7 +19,7 @@ namespace Cyvotra.Services.Facades
         public bool Read { get; set; }
         public IConversationFacade Conversation { get; set; }
         public string[] Identities { get; set; }
-        public Cyvotra.LeaveReason LeaveReason { get; set; }
+        public Cyvotra.Services.LeaveReason LeaveReason { get; set; }
         public uint Parameter { get; set; }
         public uint Key { get; set; }
         public IVoicemailFacade Voicemail { get { return new NullVoicemailFacade(); } }

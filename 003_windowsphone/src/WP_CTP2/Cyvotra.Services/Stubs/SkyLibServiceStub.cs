@@ -52,7 +52,7 @@ namespace Cyvotra.Services.Stubs
 
         public ComSkyLib.Contact.TYPE GetContactType(string identity)
         {
-            return ComSkyLib.Contact.TYPE.Cyvotra;
+            return ComSkyLib.Contact.TYPE.CYVOTRA;
         }
 
         public IDisposable SubscribeToTelephonyNetworkCallStatus(Action<TelephonyNetworkCallStatus> action)

@@ -25,7 +25,7 @@ namespace Cyvotra.Services.Stubs
 
         public CameraStates CurrentCameraState
         {
-            get { return CameraStates.NotRunning; }
+            get { return CameraStates.Stopped; }
         }
 
         public void StartCamera(uint conversationOid, Rectangle previewRect, PageOrientation pageOrientation)

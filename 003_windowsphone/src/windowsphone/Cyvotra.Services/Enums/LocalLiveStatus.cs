@@ -3,6 +3,8 @@ namespace Cyvotra.Services
     public enum LocalLiveStatus
     {
         None = 0,
+        /// <summary>No call (the same as None).</summary>
+        IdleNoCall = None,
         Starting = 1,
         RingingForMe = 2,
         ImLive = 3,

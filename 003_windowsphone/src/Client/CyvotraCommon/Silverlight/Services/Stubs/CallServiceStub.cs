@@ -5,6 +5,7 @@ using Microsoft.Phone.Reactive;
 using Cyvotra.Common;
 using Cyvotra.Services.Events;
 using Cyvotra.Services.Interfaces;
+using Cyvotra.Services.Interfaces.CallManagement;
 
 namespace Cyvotra.Services.Stubs
 {

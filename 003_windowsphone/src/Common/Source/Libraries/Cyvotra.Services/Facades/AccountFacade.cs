@@ -48,7 +48,7 @@ namespace Cyvotra.Services.Facades
             set 
             {
                 VerifyArgument.IsNotNull(value);
-                account.SetBinProperty(PROPKEY.P_AVATAR_IMAGE, value);
+                account.SetBinProperty(PROPKEY.CONTACT_AVATAR_IMAGE, value);
             }
         }
 
@@ -104,10 +104,10 @@ namespace Cyvotra.Services.Facades
             {
                 switch (account.BuddycountPolicy)
                 {
-                    case Account.BUDDYCOUNTPOLICY.PERMITTED_CLASS__NOT_ENABLED:
+                    case Account.BUDDYCOUNTPOLICY.DISCLOSE_TO_NOONE:
                         return ContactCountPolicy.None;
 
-                    case Account.BUDDYCOUNTPOLICY.PERMITTED_CLASS__AUTHORIZED_CONTACT_ONLY:
+                    case Account.BUDDYCOUNTPOLICY.DISCLOSE_TO_AUTHORIZED:
                         return ContactCountPolicy.AuthorizedContactOnly;
 
                     default:
@@ -208,12 +208,12 @@ namespace Cyvotra.Services.Facades
             {
                 int lengthLimit;
                 SkyLib.VALIDATERESULT result = SkyLib.ValidateProfileString(
-                    PROPKEY.P_MOOD_TEXT, value, out lengthLimit);
+                    PROPKEY.CONTACT_MOOD_TEXT, value, out lengthLimit);
 
-                if (result == SkyLib.VALIDATERESULT.VALIDATERESULT__VALID 
-                    || result == SkyLib.VALIDATERESULT.VALIDATERESULT__TRUNCATED)
+                if (result == SkyLib.VALIDATERESULT.VALIDATED_OK 
+                    || result == SkyLib.VALIDATERESULT.TOO_LONG)
                 {
-                    account.SetStrProperty(PROPKEY.P_MOOD_TEXT, value);
+                    account.SetStrProperty(PROPKEY.CONTACT_MOOD_TEXT, value);
                 }
             }
         }
@@ -222,17 +222,17 @@ namespace Cyvotra.Services.Facades
 
         public AccountStatus Status
         {
-            get { return account.Status; }
+            get { return (AccountStatus)account.Status; }
         }
 
         public NativeLogoutReason NativeLogoutReason
         {
-            get { return account.LogoutReason; }
+            get { return (NativeLogoutReason)account.LogoutReason; }
         }
 
         public CentralBuddyListSyncStatus CentralBuddyListSyncStatus
         {
-            get { return account.CblSyncStatus; }
+            get { return (CentralBuddyListSyncStatus)account.CblSyncStatus; }
         }
 
 
@@ -245,7 +245,7 @@ namespace Cyvotra.Services.Facades
 
         public void Login(ContactFacade.ContactAvailability availability)
         {
-            account.Login(availability);
+            account.Login((Contact.AVAILABILITY)availability);
         }
          
         public void Login()
@@ -258,18 +258,18 @@ namespace Cyvotra.Services.Facades
             VerifyArgument.IsNotNull(avatarImage, "avatarImage");
             int maxSize;
             SkyLib.VALIDATERESULT result = SkyLib.ValidateAvatar(avatarImage, out maxSize);
-            return (result == SkyLib.VALIDATERESULT.VALIDATERESULT__VALID
-                || result == SkyLib.VALIDATERESULT.VALIDATERESULT__TRUNCATED) && maxSize > 0;
+            return (result == SkyLib.VALIDATERESULT.VALIDATED_OK
+                || result == SkyLib.VALIDATERESULT.TOO_LONG) && maxSize > 0;
         }
 
         public void SetAvailability(ContactFacade.ContactAvailability availability)
         {
-            account.SetAvailability(availability);
+            account.SetAvailability((Contact.AVAILABILITY)availability);
         }
 
         public ContactFacade.ContactAvailability GetAvailability()
         {
-            return account.Availability;
+            return (ContactFacade.ContactAvailability)account.Availability;
         }
 
         public void LoginWithPassword(string password, bool savePassword, bool saveDataLocally)
@@ -370,9 +370,9 @@ namespace Cyvotra.Services.Facades
             try
             {
                 Account.STATUS status = ((Account)sender).Status;
-                accountPropertyChanged(this, new AccountPropertyChangedEventArgs(e.propKey, status));
+                accountPropertyChanged(this, new AccountPropertyChangedEventArgs((PropertyType)e.propKey, (AccountStatus)status));
 
-                if (e.propKey == PROPKEY.P_STATUS)
+                if (e.propKey == PROPKEY.ACCOUNT_STATUS)
                 {
                     if (status == Account.STATUS.LOGGED_IN)
                     {

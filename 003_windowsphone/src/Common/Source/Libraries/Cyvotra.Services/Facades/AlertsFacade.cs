@@ -32,7 +32,7 @@ namespace Cyvotra.Services.Facades
             if (!skyLib.GetRecentAlertsOfType(
                 30,
                 0,
-                new[] { (uint) Alert.TYPE.TYPE__AUTHORIZATION_REQUEST },
+                new[] { (uint) Alert.TYPE.AUTHREQ },
                 out oidArray))
             {
                 throw new InvalidOperationException("Could not get alerts.");
@@ -64,7 +64,7 @@ namespace Cyvotra.Services.Facades
             try
             {
                 Alert alert = GetAlert(e.alertObjectID);
-                if (alert.MessageType == Alert.TYPE.TYPE__AUTHORIZATION_REQUEST)
+                if (alert.MessageType == Alert.TYPE.AUTHREQ)
                 {
                     AlertFacade facade = new AlertFacade(alert);
                     IncomingAlert(this, new IncomingAlertEventArgs { Alert = facade });

@@ -154,7 +154,7 @@ namespace Cyvotra.Services.Facades
 
         public ContactType Type
         {
-            get { return contact.Type; }
+            get { return (ContactType)contact.Type; }
         }
 
         public string CyvotraName
@@ -169,7 +169,7 @@ namespace Cyvotra.Services.Facades
 
         public ContactAvailability Availability
         {
-            get { return contact.Availability; }
+            get { return (ContactAvailability)contact.Availability; }
         }
 
         public string City
@@ -260,12 +260,12 @@ namespace Cyvotra.Services.Facades
 
         public CapabilityStatus GetCapabilityStatus(Capability capability, bool queryServer)
         {
-            return contact.GetCapabilityStatus(capability, queryServer);
+            return (CapabilityStatus)contact.GetCapabilityStatus((Contact.CAPABILITY)capability, queryServer);
         }
 
         public bool IsMemberOfHardwiredGroup(ContactGroupFacade.Type type)
         {
-            return contact.IsMemberOfHardwiredGroup(type);
+            return contact.IsMemberOfHardwiredGroup((ContactGroup.TYPE)type);
         }
         public byte[] GetProfileAttachment(string attachmentID)
         {
@@ -360,7 +360,7 @@ namespace Cyvotra.Services.Facades
         {
             try
             {
-                contactPropertyChanged(this, new ContactsPropertyChangedEventArgs { ContactPart = e.propKey });
+                contactPropertyChanged(this, new ContactsPropertyChangedEventArgs { ContactPart = (ContactPart)e.propKey });
             }
             catch (Exception ex)
             {

@@ -1,0 +1,274 @@
+// Stand-in for the phone itself: starts the app as the phone does (App.xaml's class, Launching, the start page that
+// WMAppManifest.xml names), gives it touch and a text screen, answers its message boxes and choosers, and holds the
+// far-end accounts. Used by Program (the program's start) and by the tests.
+namespace PhoneHost
+{
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Linq;
+    using System.Reflection;
+    using System.Text;
+    using System.Threading;
+    using System.Windows;
+    using System.Xml.Linq;
+    using WindowsPhone;
+
+    public sealed class Phone
+    {
+        private readonly Dictionary<string, FarEnd> farEnds = new Dictionary<string, FarEnd>();
+        private readonly List<string> shown = new List<string>();
+        private readonly object gate = new object();
+        private SemaphoreSlim answer;
+        private bool answerOk;
+        private string messageBox;
+        private string photo;
+
+        public Phone()
+        {
+            PhoneStandIn.AnswerMessageBox = this.ShowMessageBox;
+            PhoneStandIn.TaskShown = what => { lock (this.gate) { this.shown.Add(what); } };
+            PhoneStandIn.ChoosePhoto = () => { var chosen = this.photo; this.photo = null; return chosen; };
+        }
+
+        /// <summary>Gets the app's instance.</summary>
+        public Application App { get; private set; }
+
+        /// <summary>Gets the text of the message box that waits for an answer, or null.</summary>
+        public string MessageBox
+        {
+            get { lock (this.gate) { return this.messageBox; } }
+        }
+
+        /// <summary>Gets what launchers and choosers were asked to show, oldest first.</summary>
+        public IList<string> Shown
+        {
+            get { lock (this.gate) { return this.shown.ToList(); } }
+        }
+
+        /// <summary>Gets the far-end account of that name (signed in by "as NAME login").</summary>
+        public FarEnd As(string name)
+        {
+            return this.farEnds[name];
+        }
+
+        /// <summary>
+        /// Starts the app as the phone does: the app's folder is the working folder, the class of App.xaml is created on the
+        /// UI thread, Launching is raised, and the root frame goes to the start page of WMAppManifest.xml.
+        /// </summary>
+        public void Start()
+        {
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+            var assembly = Assembly.Load("ElroTo");
+            string appClass;
+            using (var xaml = assembly.GetManifestResourceStream("App.xaml"))
+            {
+                appClass = XDocument.Load(xaml).Root.Attribute(XName.Get("Class", "http://schemas.microsoft.com/winfx/2006/xaml")).Value;
+            }
+
+            PhoneStandIn.Invoke(() => this.App = (Application)Activator.CreateInstance(assembly.GetType(appClass, true)));
+            PhoneStandIn.Launch();
+            var startPage = XDocument.Load("WMAppManifest.xml").Descendants("DefaultTask").First().Attribute("NavigationPage").Value;
+            PhoneStandIn.Navigate("/" + startPage.TrimStart('/'));
+            this.Settle();
+        }
+
+        /// <summary>Ends the app as the phone does when the user leaves it with the back key: Closing.</summary>
+        public void Close()
+        {
+            PhoneStandIn.Close();
+            this.Settle();
+        }
+
+        /// <summary>Runs one command of the host (see Program) and returns the screen after it.</summary>
+        public string Run(string line)
+        {
+            var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return this.Screen();
+            }
+
+            string rest = words.Length > 1 ? line.Trim().Substring(words[0].Length).Trim() : string.Empty;
+            switch (words[0].ToLowerInvariant())
+            {
+                case "tap":
+                    PhoneStandIn.Tap(this.Element(rest));
+                    break;
+                case "type":
+                    PhoneStandIn.Type(this.Element(words[1]), words.Length > 2 ? words[2] : string.Empty);
+                    break;
+                case "appbar":
+                    if (!PhoneStandIn.ClickAppBar(rest))
+                    {
+                        throw new InvalidOperationException("no enabled application bar item \"" + rest + "\"");
+                    }
+
+                    break;
+                case "select":
+                    PhoneStandIn.Select(this.Element(words[1]), int.Parse(words[2]));
+                    break;
+                case "back":
+                    PhoneStandIn.PressBack();
+                    break;
+                case "lock":
+                    PhoneStandIn.Lock();
+                    break;
+                case "unlock":
+                    PhoneStandIn.Unlock();
+                    break;
+                case "deactivate":
+                    PhoneStandIn.Deactivate();
+                    break;
+                case "activate":
+                    PhoneStandIn.Activate(!string.Equals(rest, "tombstoned", StringComparison.OrdinalIgnoreCase));
+                    break;
+                case "answer":
+                    this.Answer(string.Equals(rest, "OK", StringComparison.OrdinalIgnoreCase));
+                    break;
+                case "photo":
+                    this.photo = Path.GetFullPath(rest);
+                    break;
+                case "wait":
+                    Thread.Sleep(TimeSpan.FromSeconds(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)));
+                    break;
+                case "as":
+                    this.RunFarEnd(words[1], words.Length > 2 ? words[2] : string.Empty);
+                    break;
+                default:
+                    throw new InvalidOperationException("unknown command: " + words[0]);
+            }
+
+            this.Settle();
+            return this.Screen();
+        }
+
+        /// <summary>Answers the message box that waits.</summary>
+        public void Answer(bool ok)
+        {
+            SemaphoreSlim waiting;
+            lock (this.gate)
+            {
+                waiting = this.answer;
+                this.answerOk = ok;
+            }
+
+            if (waiting == null)
+            {
+                throw new InvalidOperationException("no message box is shown");
+            }
+
+            waiting.Release();
+            this.Settle();
+        }
+
+        /// <summary>Waits until the UI thread has been quiet for a moment (or a message box waits for an answer).</summary>
+        public void Settle()
+        {
+            var end = DateTime.UtcNow + TimeSpan.FromSeconds(15);
+            int quiet = 0;
+            while (DateTime.UtcNow < end && this.MessageBox == null)
+            {
+                quiet = PhoneStandIn.WaitIdle(TimeSpan.FromMilliseconds(50)) ? quiet + 1 : 0;
+                if (quiet >= 6)
+                {
+                    return;
+                }
+
+                Thread.Sleep(25);
+            }
+        }
+
+        /// <summary>Prints the screen: see <see cref="ScreenPrinter"/>.</summary>
+        public string Screen()
+        {
+            var text = new StringBuilder();
+            PhoneStandIn.Invoke(() => text.Append(ScreenPrinter.Print()));
+            lock (this.gate)
+            {
+                if (this.messageBox != null)
+                {
+                    text.AppendLine("message box: " + this.messageBox);
+                }
+            }
+
+            foreach (var far in this.farEnds.Values)
+            {
+                foreach (var happened in far.TakeEvents())
+                {
+                    text.AppendLine("far end: " + happened);
+                }
+            }
+
+            return text.ToString();
+        }
+
+        /// <summary>Finds an element of the shown page by its x:Name, else by the text it shows.</summary>
+        public UIElement Element(string name)
+        {
+            var found = PhoneStandIn.Find(name) as UIElement;
+            if (found == null)
+            {
+                PhoneStandIn.Invoke(() => found = ScreenPrinter.FindByText(name));
+            }
+
+            return found ?? throw new InvalidOperationException("nothing called \"" + name + "\" on the screen");
+        }
+
+        private void RunFarEnd(string user, string command)
+        {
+            var words = command.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            string verb = words.Length > 0 ? words[0].ToLowerInvariant() : string.Empty;
+            if (verb == "login")
+            {
+                this.farEnds[user] = FarEnd.Login(user);
+                return;
+            }
+
+            var far = this.As(user);
+            string contact = words.Length > 1 ? words[1] : string.Empty;
+            string text = words.Length > 2 ? words[2] : string.Empty;
+            switch (verb)
+            {
+                case "say":
+                    far.Say(contact, text);
+                    break;
+                case "call":
+                    far.Call(contact);
+                    break;
+                case "answer":
+                    far.Answer();
+                    break;
+                case "hangup":
+                    far.Hangup();
+                    break;
+                case "request":
+                    far.Request(contact, text);
+                    break;
+                case "accept":
+                    far.Accept(contact);
+                    break;
+                default:
+                    throw new InvalidOperationException("unknown far-end command: " + verb);
+            }
+        }
+
+        private bool ShowMessageBox(string text, string caption, bool canCancel)
+        {
+            var waiting = new SemaphoreSlim(0);
+            lock (this.gate)
+            {
+                this.messageBox = (string.IsNullOrEmpty(caption) ? string.Empty : caption + ": ") + text + (canCancel ? " [OK/Cancel]" : " [OK]");
+                this.answer = waiting;
+            }
+
+            waiting.Wait();
+            lock (this.gate)
+            {
+                this.messageBox = null;
+                this.answer = null;
+                return this.answerOk;
+            }
+        }
+    }
+}
