@@ -24,6 +24,8 @@ namespace PhoneHost
         private string messageBox;
         private string photo;
 
+        private readonly string userFolder = Directory.GetCurrentDirectory();
+
         public Phone()
         {
             PhoneStandIn.AnswerMessageBox = this.ShowMessageBox;
@@ -71,6 +73,20 @@ namespace PhoneHost
             var startPage = XDocument.Load("WMAppManifest.xml").Descendants("DefaultTask").First().Attribute("NavigationPage").Value;
             PhoneStandIn.Navigate("/" + startPage.TrimStart('/'));
             this.Settle();
+        }
+
+        /// <summary>Installs the app anew: its isolated store (settings, the engine's saved sign-in) is emptied.</summary>
+        public void Reinstall()
+        {
+            using (var store = System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                foreach (var file in store.GetFileNames())
+                {
+                    store.DeleteFile(file);
+                }
+            }
+
+            PhoneStandIn.ReloadSettings();
         }
 
         /// <summary>Ends the app as the phone does when the user leaves it with the back key: Closing.</summary>
@@ -127,7 +143,7 @@ namespace PhoneHost
                     this.Answer(string.Equals(rest, "OK", StringComparison.OrdinalIgnoreCase));
                     break;
                 case "photo":
-                    this.photo = Path.GetFullPath(rest);
+                    this.photo = Path.GetFullPath(rest, this.userFolder);
                     break;
                 case "wait":
                     Thread.Sleep(TimeSpan.FromSeconds(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)));
@@ -183,13 +199,16 @@ namespace PhoneHost
         public string Screen()
         {
             var text = new StringBuilder();
-            PhoneStandIn.Invoke(() => text.Append(ScreenPrinter.Print()));
-            lock (this.gate)
+            string box = this.MessageBox;
+            if (box == null)
             {
-                if (this.messageBox != null)
-                {
-                    text.AppendLine("message box: " + this.messageBox);
-                }
+                PhoneStandIn.Invoke(() => text.Append(ScreenPrinter.Print()));
+            }
+            else
+            {
+                // The UI thread waits in the message box until it is answered.
+                text.AppendLine("== " + PhoneStandIn.CurrentPage?.GetType().Name + " ==");
+                text.AppendLine("message box: " + box);
             }
 
             foreach (var far in this.farEnds.Values)

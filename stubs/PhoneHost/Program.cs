@@ -15,12 +15,19 @@ namespace PhoneHost
             "far end: as USER login | as USER say CONTACT TEXT | as USER call CONTACT | as USER answer | as USER hangup | " +
             "as USER request CONTACT TEXT | as USER accept CONTACT";
 
+        /// <summary>Starts the app. Arguments: [--fresh] (a newly installed app: empty isolated store) [FILE ...] (commands; else standard input).</summary>
         public static int Main(string[] args)
         {
+            var files = args.Where(a => a != "--fresh").Select(Path.GetFullPath).ToList();
             var phone = new Phone();
+            if (args.Contains("--fresh"))
+            {
+                phone.Reinstall();
+            }
+
             phone.Start();
             Console.Write(phone.Screen());
-            IEnumerable<string> lines = args.Length > 0 ? args.SelectMany(File.ReadLines) : ReadInput();
+            IEnumerable<string> lines = files.Count > 0 ? files.SelectMany(File.ReadLines) : ReadInput();
             foreach (var line in lines)
             {
                 if (line.Trim().StartsWith("#"))

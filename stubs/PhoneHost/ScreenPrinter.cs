@@ -47,9 +47,10 @@ namespace PhoneHost
                 text.AppendLine("state: " + PhoneStandIn.LastVisualState);
             }
 
-            if (page.DataContext != null)
+            string values = page.DataContext == null ? string.Empty : Values(page.DataContext);
+            if (values.Length > 0)
             {
-                text.AppendLine("data: " + Values(page.DataContext));
+                text.AppendLine("data: " + values);
             }
 
             return text.ToString();
@@ -100,7 +101,7 @@ namespace PhoneHost
                 line.Append(" selected " + selector.SelectedIndex);
             }
 
-            if (element is ItemsControl || element is LongListSelector || element is MultiselectList)
+            if ((element is ItemsControl && !(element is Pivot)) || element is LongListSelector || element is MultiselectList)
             {
                 int index = 0;
                 foreach (var item in PhoneStandIn.ChildrenOf(element))
@@ -114,9 +115,10 @@ namespace PhoneHost
 
         private static string ItemText(object item)
         {
+            var own = item is ContentControl container && !(container.Content is string) ? null : PhoneStandIn.TextOf(item);
             var texts = (item as UIElement) == null
                 ? new[] { item?.ToString() }
-                : new[] { PhoneStandIn.TextOf(item) }.Concat(PhoneStandIn.Descendants((UIElement)item).Where(e => IsShown(e, (UIElement)item)).Select(PhoneStandIn.TextOf));
+                : new[] { own }.Concat(PhoneStandIn.Descendants((UIElement)item).Where(e => IsShown(e, (UIElement)item)).Select(PhoneStandIn.TextOf));
             return string.Join(" | ", texts.Where(t => !string.IsNullOrEmpty(t)));
         }
 

@@ -31,8 +31,12 @@ namespace SkyLibInterop
         /// <summary>Gets the profile attachments (attachment id → data).</summary>
         public Dictionary<string, byte[]> Attachments { get; } = new Dictionary<string, byte[]>();
 
-        /// <summary>Gets or sets whether this process keeps the password saved for a later Login without one.</summary>
-        public bool PasswordSaved { get; set; }
+        /// <summary>Gets or sets whether the engine keeps the password saved for a later Login without one (kept across starts).</summary>
+        public bool PasswordSaved
+        {
+            get => Network.IsPasswordSaved(this.Name);
+            set => Network.IsPasswordSaved(this.Name, value);
+        }
 
         /// <summary>Gets or sets the availability chosen when signed in (Contact.AVAILABILITY).</summary>
         public uint Availability { get; set; } = Keys.AV_ONLINE;

@@ -33,6 +33,33 @@ namespace SkyLibInterop
         /// <summary>Gets the accounts, read from the accounts file at first use.</summary>
         public static Dictionary<string, NetAccount> Accounts => accounts ??= Load();
 
+        /// <summary>Gets or sets whether the engine keeps an account's password saved, in the app's isolated store as the engine's database would.</summary>
+        public static bool IsPasswordSaved(string name, bool? save = null)
+        {
+            lock (Lock)
+            {
+                using (var store = System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForApplication())
+                {
+                    var saved = store.FileExists(SavedAccountsFile) ? ReadLines(store) : new List<string>();
+                    if (save.HasValue && saved.Contains(name) != save.Value)
+                    {
+                        saved.Remove(name);
+                        if (save.Value)
+                        {
+                            saved.Add(name);
+                        }
+
+                        using (var writer = new StreamWriter(store.CreateFile(SavedAccountsFile)))
+                        {
+                            saved.ForEach(writer.WriteLine);
+                        }
+                    }
+
+                    return saved.Contains(name);
+                }
+            }
+        }
+
         /// <summary>Gets the current time in unix seconds.</summary>
         public static uint Now => (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
@@ -150,6 +177,16 @@ namespace SkyLibInterop
 
         /// <summary>Reads the accounts file: SKYLIB_ACCOUNTS, else accounts.txt beside this assembly.
         /// Each line: name | password | full name | buddies (comma-separated) | e-mail (optional); '#' starts a comment.</summary>
+        private const string SavedAccountsFile = "SkyLibSavedAccounts";
+
+        private static List<string> ReadLines(System.IO.IsolatedStorage.IsolatedStorageFile store)
+        {
+            using (var reader = new StreamReader(store.OpenFile(SavedAccountsFile, FileMode.Open, FileAccess.Read)))
+            {
+                return reader.ReadToEnd().Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList();
+            }
+        }
+
         private static Dictionary<string, NetAccount> Load()
         {
             var result = new Dictionary<string, NetAccount>(StringComparer.OrdinalIgnoreCase);

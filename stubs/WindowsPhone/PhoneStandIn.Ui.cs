@@ -33,10 +33,11 @@ namespace WindowsPhone
             Invoke(() => PhoneApplicationService.Current?.RaiseLaunching());
         }
 
-        /// <summary>Raises PhoneApplicationService.Deactivated.</summary>
+        /// <summary>Raises PhoneApplicationService.Deactivated; the phone then saves the application settings.</summary>
         public static void Deactivate()
         {
             Invoke(() => PhoneApplicationService.Current?.RaiseDeactivated());
+            System.IO.IsolatedStorage.IsolatedStorageSettings.ApplicationSettings.Save();
         }
 
         /// <summary>Raises PhoneApplicationService.Activated.</summary>
@@ -45,10 +46,11 @@ namespace WindowsPhone
             Invoke(() => PhoneApplicationService.Current?.RaiseActivated(isApplicationInstancePreserved));
         }
 
-        /// <summary>Raises PhoneApplicationService.Closing, as the phone does when the app ends.</summary>
+        /// <summary>Raises PhoneApplicationService.Closing, as the phone does when the app ends; the phone then saves the application settings.</summary>
         public static void Close()
         {
             Invoke(() => PhoneApplicationService.Current?.RaiseClosing());
+            System.IO.IsolatedStorage.IsolatedStorageSettings.ApplicationSettings.Save();
         }
 
         /// <summary>Navigates the root frame to a page URI ("/View/HomePage.xaml"); the navigation runs on the UI thread afterwards.</summary>

@@ -43,6 +43,7 @@ public GroupConversationViewModel(uint conversationId, IMessagesService messages
     this.participantsViewModel = participantsViewModel;
 
     this.disposables.Add(this.messagesService.GetConversationDisplayNameChangedAsync(this.conversationId, this.OnDisplayNameChangedAction));
+    this.disposables.Add(this.participantsViewModel);
 }
 
 #endregion
@@ -169,8 +170,11 @@ public int NotificationContent
 
 	    private void OnDisplayNameChangedAction(uint conversationId, string text)
         {
-            this.GroupName = text;
-            this.LowercaseGroupName = text.ToLower(CultureInfo.CurrentUICulture);
+            DispatcherHelper.InvokeOnUiThread(() =>
+            {
+                this.GroupName = text ?? string.Empty;
+                this.LowercaseGroupName = (text ?? string.Empty).ToLower(CultureInfo.CurrentUICulture);
+            });
         }
 	}
 }

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows;
 using Cyvotra.Common;
 using Cyvotra.Model;
-using Cyvotra.Phone.UserControls.ListItems.DataTemplates;
 using Cyvotra.Services.Interfaces;
 using Cyvotra.Services.Model;
 using Cyvotra.ViewModels.Factories;
@@ -73,7 +72,7 @@ namespace Cyvotra.ViewModels
                 IDisposable conversationDisposable = this.messagesService.ObserveConversationsAsync(ReceiveConversationsAction, ReceiveConversationAction, UpdatedConversationAction);
                 IDisposable contactRequestDisposable = this.alertService.GetAuthorizationRequestAlerts(ReceiveContactRequests, ReceiveContactRequest, RemoveContactRequest);
 
-                IEnumerable<string> existingPendingRequestContacts = contactsService.GetExistingContacts(ContactListType.Waiting);
+                IEnumerable<string> existingPendingRequestContacts = contactsService.GetExistingContacts(ContactListType.WaitingForAuthorization);
                 foreach (var contact in existingPendingRequestContacts)
                 {
                     ReceiveContactRequest(new ContactRequest { CyvotraName = contact, TimeStamp = DateTime.Now });

@@ -14,7 +14,7 @@ using PHOTO_CONSTANTS = Cyvotra.Common.Constants;
 
 namespace Cyvotra.View
 {
-    public partial class MyInfoPageEdit
+    public partial class MyInfoPageEdit : Microsoft.Phone.Controls.PhoneApplicationPage
     {
         private bool isLoadingPage;
         private bool isNewPictureSelected;

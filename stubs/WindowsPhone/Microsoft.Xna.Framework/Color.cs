@@ -14,6 +14,14 @@ namespace Microsoft.Xna.Framework
         }
 
         /// <summary>
+        /// Gets black.
+        /// </summary>
+        public static Color Black
+        {
+            get { return new Color(0xFF000000); }
+        }
+
+        /// <summary>
         /// Gets white.
         /// </summary>
         public static Color White

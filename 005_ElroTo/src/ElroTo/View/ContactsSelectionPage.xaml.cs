@@ -132,11 +132,11 @@ namespace Cyvotra.View
                     this.NavigationContext.QueryString.TryGetValue(LocationStrings.PARAMETER_ADD_TO_EXISTING_CONVERSATION_ID, out this.addToExistingConversationId);
                     var selectedContactIdList = selectedContactIds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                     bool allowAddingOtherContact = !string.IsNullOrEmpty(this.createFromOneToOneContact);
-                    this.contactSelectionViewModel = App.ViewModelLocator.ContactSelectionViewModelFactory.CreateViewModel(ContactListType.NativeContacts, selectedContactIdList, true, allowAddingOtherContact);
+                    this.contactSelectionViewModel = App.ViewModelLocator.ContactSelectionViewModelFactory.CreateViewModel(ContactListType.All, selectedContactIdList, true, allowAddingOtherContact);
                 }
                 else
                 {
-                    this.contactSelectionViewModel = App.ViewModelLocator.ContactSelectionViewModelFactory.CreateViewModel(ContactListType.NativeContacts);
+                    this.contactSelectionViewModel = App.ViewModelLocator.ContactSelectionViewModelFactory.CreateViewModel(ContactListType.All);
                 }
 
                 if ((this.DataContext == null) || (!this.DataContext.Equals(this.contactSelectionViewModel)))

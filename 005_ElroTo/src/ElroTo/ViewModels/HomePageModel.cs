@@ -242,9 +242,7 @@ namespace Cyvotra.ViewModels
         {
             get
             {
-                HomeView viewSetting = AppSettings.HomeStickyViewSetting;
-
-                return viewSetting == HomeView.FullView ? HomeView.FullView : HomeView.Half;
+                return AppSettings.HomeStickyViewSetting;
             }
 
             set { AppSettings.HomeStickyViewSetting = value; }

@@ -179,7 +179,7 @@ namespace Cyvotra.ViewModels
         {
             switch (state)
             {
-                case AuthenticationState.InvalidLogin:
+                case AuthenticationState.UserNameOrPasswordIncorrect:
                     return LocalizedStrings.LoginPageErrorMsgIncorrectNameOrPwd;
                 
                 case AuthenticationState.AccountSuspended:
@@ -247,7 +247,7 @@ namespace Cyvotra.ViewModels
             EffectHelper.PlayLoginSound();
             if (this.loginObserverAction != null)
             {
-                this.loginObserverAction(true, string.Empty, AuthenticationState.NoError);
+                this.loginObserverAction(true, string.Empty, AuthenticationState.None);
             }
 
             // do not keep active account password during the session

@@ -220,7 +220,7 @@ namespace Cyvotra.View
                 }
 
                 ConversationPivot.AddCallPivot();
-                this.conversationViewModel.SelectedPivot = ConversationPivotKind.CallPivot;
+                this.conversationViewModel.SelectedPivot = ConversationPivotKind.Call;
 
                 this.conversationViewModel.Call.CallFlowState = CallFlowState.CurrentUser;
                 this.conversationViewModel.Call.HandleRingingCall();
@@ -368,7 +368,7 @@ namespace Cyvotra.View
             }
 
             ConversationPivot.AddCallPivot();
-            this.conversationViewModel.SelectedPivot = ConversationPivotKind.CallPivot;
+            this.conversationViewModel.SelectedPivot = ConversationPivotKind.Call;
             this.conversationViewModel.Call.HandleRingingCall();
         }
 
@@ -458,7 +458,7 @@ namespace Cyvotra.View
                 }
                 else
                 {
-                    ConversationPivot.RemoveCallPivot(() => { this.conversationViewModel.OnCallPivotToggled(fromUserInterface: false); });
+                    ConversationPivot.RemoveCallPivot(() => { this.conversationViewModel.OnCallPivotToggled(false); });
                 }
             }
         }
@@ -479,7 +479,7 @@ namespace Cyvotra.View
                 }
                 else
                 {
-                    ConversationPivot.RemoveCallPivot(() => { this.conversationViewModel.OnCallPivotToggled(fromUserInterface: false); });
+                    ConversationPivot.RemoveCallPivot(() => { this.conversationViewModel.OnCallPivotToggled(false); });
                 }
             }
             else
@@ -547,7 +547,7 @@ namespace Cyvotra.View
 
                 if (navigationMode == NavigationMode.New && callPivot != LocationStrings.PARAMETER_OUTGOING_CALL)
                 {
-                    conversationViewModel.SelectedPivot = ConversationPivotKind.CallPivot;
+                    conversationViewModel.SelectedPivot = ConversationPivotKind.Call;
                     conversationViewModel.Call.HandleRingingCall();
                 }
                 
@@ -1519,7 +1519,7 @@ namespace Cyvotra.View
         /// </summary>
         private void RedrawInCallAppBarForRedial()
         {
-            if (this.isVideoFullscreen && conversationViewModel.SelectedPivot == ConversationPivotKind.CallPivot)
+            if (this.isVideoFullscreen && conversationViewModel.SelectedPivot == ConversationPivotKind.Call)
             {
                 this.ShowInCallAppBar();
                 this.InCallAppBar.Background = blackBrush;

@@ -4,8 +4,37 @@ namespace Microsoft.Xna.Framework.Graphics
     /// <summary>
     /// Draws images on the graphics device.
     /// </summary>
-    public class SpriteBatch
+    public class SpriteBatch : System.IDisposable
     {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="SpriteBatch"/> class for a graphics device.
+        /// </summary>
+        /// <param name="graphicsDevice">The graphics device.</param>
+        public SpriteBatch(GraphicsDevice graphicsDevice)
+        {
+        }
+
+        /// <summary>
+        /// Begins a batch of drawing (nothing is drawn).
+        /// </summary>
+        public void Begin()
+        {
+        }
+
+        /// <summary>
+        /// Ends a batch of drawing (nothing is drawn).
+        /// </summary>
+        public void End()
+        {
+        }
+
+        /// <summary>
+        /// Releases the batch.
+        /// </summary>
+        public void Dispose()
+        {
+        }
+
         /// <summary>
         /// Draws an image (nothing is drawn).
         /// </summary>

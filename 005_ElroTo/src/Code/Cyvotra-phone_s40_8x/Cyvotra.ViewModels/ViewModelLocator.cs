@@ -631,6 +631,7 @@ namespace Cyvotra.ViewModels
 
         private void InitializeAllDataAfterLogout()
         {
+            if (this.logoutContext == null) return; // no logout of ours is pending (e.g. the engine stopping as the app closes)
             this.ClearLogoutContext();
             this.ReinitializeServiceLocator();
             this.InitializeViewModels();

@@ -40,7 +40,7 @@ namespace Cyvotra.Controls
         {
             DispatcherHelper.RunDelayedOnUIThread(
                 () =>
-                this.MessagesListBox.ItemsSource = (this.DataContext as MessagesListViewModel).Conversations);
+                { if (this.DataContext is MessagesListViewModel) this.MessagesListBox.ItemsSource = ((MessagesListViewModel)this.DataContext).Conversations; });
         }
 
         private static void OnListVerticalOffsetChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)

@@ -257,7 +257,7 @@ namespace Cyvotra.View
                 !String.IsNullOrWhiteSpace(this.NumberTextBox.Text) &&
                 !String.IsNullOrEmpty(this.NumberTextBox.Text) &&
                 IsNumeric(this.NumberTextBox.Text) &&
-                (App.ViewModelLocator.GetContactType(this.ViewModel.FullPhoneNumber) == ComSkyLib.Contact.TYPE.TYPE_SKYPEOUT);
+                (App.ViewModelLocator.GetContactType(this.ViewModel.FullPhoneNumber) == ComSkyLib.Contact.TYPE.PSTN);
         }
 
         private bool IsNumeric(String input)

@@ -257,7 +257,7 @@ namespace Cyvotra.View
                     {
                         MessageBoxResult error = MessageBox.Show(loginFailedMsg, LocalizedStrings.LoginPageErrorMsgLoginFailed, MessageBoxButton.OK);
 
-                        if (error == MessageBoxResult.OK && state == AuthenticationState.AccountBlocked)
+                        if (error == MessageBoxResult.OK && state == AuthenticationState.AccountSuspended)
                         {
                             OpenAccountBlockedHelpLink();
                         }

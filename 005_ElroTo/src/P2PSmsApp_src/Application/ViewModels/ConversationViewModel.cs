@@ -544,13 +544,13 @@ namespace Cyvotra.ViewModels
                         return LocalizedStrings.ContactsProfilePageAvailabilityOnline;
                     case Services.Interfaces.Availability.Away:
                         return LocalizedStrings.ContactsProfilePageAvailabilityAway;
-                    case Services.Interfaces.Availability.Dnd:
+                    case Services.Interfaces.Availability.DoNotDisturb:
                         return LocalizedStrings.ContactsProfilePageAvailabilityDoNotDisturb;
                     case Services.Interfaces.Availability.Offline:
                         return LocalizedStrings.ContactsProfilePageAvailabilityOffline;
-                    case Services.Interfaces.Availability.Skipped:
+                    case Services.Interfaces.Availability.Empty:
                         return string.Empty;
-                    case Services.Interfaces.Availability.Pending:
+                    case Services.Interfaces.Availability.PendingAuthorization:
                         return LocalizedStrings.ContactsProfilePagePendingContactRequest;
                     default:
                         return string.Empty;
@@ -698,7 +698,7 @@ namespace Cyvotra.ViewModels
 
         private bool PendingAuthorizationChanged(Availability newAvailability)
         {
-            if (this.availability == Services.Interfaces.Availability.Pending || newAvailability == Services.Interfaces.Availability.Pending)
+            if (this.availability == Services.Interfaces.Availability.PendingAuthorization || newAvailability == Services.Interfaces.Availability.PendingAuthorization)
             {
                 if (this.availability != newAvailability)
                 {

@@ -55,7 +55,7 @@ namespace Cyvotra.ViewModels
             phoneBookContacts = new Lazy<ContactsListViewModel<ContactsListItemViewModel, ContactsListItemViewModelFactory>>(
                 () => new ContactsListViewModel<ContactsListItemViewModel, ContactsListItemViewModelFactory>(
                     nativeContactsService,
-                    ContactListType.NativePhoneBook,
+                    ContactListType.AddressBook,
                     nativeItemViewModelFactory),
                 s => s.ShowContactsEmptyMessage = isFirstSelection);
 

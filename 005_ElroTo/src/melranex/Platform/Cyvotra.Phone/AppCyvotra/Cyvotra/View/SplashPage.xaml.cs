@@ -215,8 +215,8 @@ namespace Cyvotra.View
             {
                 //Force the use of the SlideDown transition...
                 TransitionService.SetNavigationOutTransition(this, null);
-                LogoSlideAnimation.Begin();
                 LogoSlideAnimation.Completed += (a, b) => NavigationHelper.Navigate(LocationStrings.VIEW_LOGIN);
+                LogoSlideAnimation.Begin();
             }
         }
 
