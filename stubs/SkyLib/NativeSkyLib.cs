@@ -707,7 +707,7 @@ namespace SkyLibInterop
 
                     if (account.Engine != null && account.Engine != this)
                     {
-                        account.Engine.SignOut(26); // REMOTE_LOGOUT
+                        account.Engine.SignOut(16); // the server ends the other session: PASSWORD_HAS_CHANGED, as the app knows a server-side logout
                     }
 
                     record.Set(Keys.ACCOUNT_STATUS, Keys.ST_INITIALIZING);
