@@ -14,6 +14,7 @@ namespace PhoneHost
         private readonly SkyLib skylib;
         private readonly List<string> received = new List<string>();
         private readonly List<string> events = new List<string>();
+        private uint lastConversation;
 
         private FarEnd(string name, SkyLib skylib)
         {
@@ -76,6 +77,24 @@ namespace PhoneHost
         public void Say(string contact, string text)
         {
             this.ConversationWith(contact).PostText(text, false);
+        }
+
+        /// <summary>Sends a text into the conversation of the last message received (a group's, or a contact's).</summary>
+        public void Reply(string text)
+        {
+            var conversation = new Conversation();
+            this.skylib.GetConversation(this.lastConversation, ref conversation);
+            conversation.PostText(text, false);
+        }
+
+        /// <summary>Gets what this account sees of the conversation of the last message received: its name, then who is in it.</summary>
+        public string SeesGroup()
+        {
+            var conversation = new Conversation();
+            this.skylib.GetConversation(this.lastConversation, ref conversation);
+            conversation.GetParticipants(out uint[] ids, Conversation.PARTICIPANTFILTER.CONSUMERS);
+            var names = (ids ?? new uint[0]).Select(id => { var p = new Participant(); this.skylib.GetParticipant(id, ref p); return p.Identity; });
+            return conversation.Displayname + ": " + string.Join(", ", names);
         }
 
         /// <summary>Calls a contact.</summary>
@@ -179,6 +198,7 @@ namespace PhoneHost
         {
             var message = new Message();
             this.skylib.GetConversationMessage(e.messageObjectID, ref message);
+            this.lastConversation = message.ConvoId;
             if (message.Type == Message.TYPE.POSTED_TEXT && message.Author != this.Name)
             {
                 var line = message.Author + ": " + message.BodyXml;
@@ -192,6 +212,10 @@ namespace PhoneHost
             else if (message.Type == Message.TYPE.STARTED_LIVESESSION && message.Author != this.Name)
             {
                 this.Note("rings: call from " + message.Author);
+            }
+            else if (message.Type == Message.TYPE.SPAWNED_CONFERENCE || message.Type == Message.TYPE.ADDED_CONSUMERS || message.Type == Message.TYPE.SET_METADATA || message.Type == Message.TYPE.RETIRED)
+            {
+                this.Note("sees " + message.Author + " " + message.Type + " " + message.Identities + ": " + this.SeesGroup());
             }
         }
 

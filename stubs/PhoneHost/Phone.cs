@@ -252,6 +252,9 @@ namespace PhoneHost
                 case "say":
                     far.Say(contact, text);
                     break;
+                case "reply":
+                    far.Reply(command.Substring(words[0].Length).Trim());
+                    break;
                 case "call":
                     far.Call(contact);
                     break;

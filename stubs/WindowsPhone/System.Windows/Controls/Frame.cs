@@ -177,7 +177,11 @@ namespace System.Windows.Controls
             }
 
             next.NavigationService = this.Service;
-            next.NavigationContext = NavigationContext.FromUri(uri);
+            if (mode != NavigationMode.Back || next.NavigationContext == null)
+            {
+                // A page shown again by Back is the same instance with the query it was left with (a page may rewrite it).
+                next.NavigationContext = NavigationContext.FromUri(uri);
+            }
             var navigated = new NavigationEventArgs(uri, next, mode, true);
             if (current != null)
             {
