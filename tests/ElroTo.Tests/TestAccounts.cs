@@ -26,6 +26,18 @@ namespace ElroTo.Tests
                 "eve | evepass | Eve Evans | fay",
                 "fay | faypass | Fay Foster | eve",
                 "gus | guspass | Gus Green | ann, ben",
+                "hal | halpass | Hal Hughes | ida, jon, kim, lea, max, ned, oli, pam, rex, sam, tia",
+                "ida | idapass | Ida Irving | hal",
+                "jon | jonpass | Jon Jones | hal",
+                "kim | kimpass | Kim Kelly | hal",
+                "lea | leapass | Lea Lewis | hal",
+                "max | maxpass | Max Moore | hal",
+                "ned | nedpass | Ned Nolan | hal",
+                "oli | olipass | Oli Owens | hal",
+                "pam | pampass | Pam Price | hal",
+                "rex | rexpass | Rex Reed | hal",
+                "sam | sampass | Sam Scott | hal",
+                "tia | tiapass | Tia Tate | hal",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
