@@ -41,7 +41,7 @@ namespace SkyLibInterop
             var words = this.terms.Select(t => t.ToLowerInvariant()).ToList();
             Network.PostWork(() =>
             {
-                var found = Network.Accounts.Values.Where(a => a != engine.Me && words.Any(w =>
+                var found = Network.Accounts.Values.Where(a => words.Any(w =>
                     a.Name.ToLowerInvariant().Contains(w) ||
                     (a.Profile.GetValueOrDefault(Keys.CONTACT_FULLNAME) as string ?? string.Empty).ToLowerInvariant().Contains(w) ||
                     (a.Profile.GetValueOrDefault(Keys.CONTACT_EMAILS) as string ?? string.Empty).ToLowerInvariant().Contains(w))).ToList();

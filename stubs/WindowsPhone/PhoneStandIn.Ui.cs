@@ -301,7 +301,8 @@ namespace WindowsPhone
             Invoke(() =>
             {
                 var item = AppBarItems().OfType<ApplicationBarMenuItem>().FirstOrDefault(i => string.Equals(i.Text, text, StringComparison.OrdinalIgnoreCase));
-                clicked = item != null && item.PerformClick();
+                clicked = item != null && item.IsEnabled;
+                item?.PerformClick();
             });
             return clicked;
         }

@@ -18,6 +18,23 @@ namespace WindowsPhone
         /// <summary>Gets or sets the picture file that the photo chooser returns; null cancels.</summary>
         public static Func<string> ChoosePhoto { get; set; } = () => null;
 
+        private static int asking;
+
+        /// <summary>Asks the user (<see cref="AnswerMessageBox"/>); while a box on the UI thread waits, <see cref="Invoke"/> stops waiting.</summary>
+        internal static bool Ask(string text, string caption, bool canCancel)
+        {
+            int counted = Dispatcher.UI.CheckAccess() ? 1 : 0;
+            Interlocked.Add(ref asking, counted);
+            try
+            {
+                return AnswerMessageBox(text, caption, canCancel);
+            }
+            finally
+            {
+                Interlocked.Add(ref asking, -counted);
+            }
+        }
+
         /// <summary>Runs an action on the UI thread and waits for it.</summary>
         public static void Invoke(Action action)
         {
@@ -29,24 +46,26 @@ namespace WindowsPhone
             }
 
             Exception error = null;
-            using (var done = new ManualResetEventSlim())
+            var done = new ManualResetEventSlim();
+            dispatcher.BeginInvoke(() =>
             {
-                dispatcher.BeginInvoke(() =>
+                try
                 {
-                    try
-                    {
-                        action();
-                    }
-                    catch (Exception e)
-                    {
-                        error = e;
-                    }
-                    finally
-                    {
-                        done.Set();
-                    }
-                });
-                done.Wait();
+                    action();
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+                finally
+                {
+                    done.Set();
+                }
+            });
+
+            // A message box on the UI thread waits for the user: stop waiting then; the action goes on once answered.
+            while (!done.Wait(10) && Volatile.Read(ref asking) == 0)
+            {
             }
 
             if (error != null)

@@ -13,7 +13,7 @@ namespace System.Windows
 
         public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button)
         {
-            bool ok = PhoneStandIn.AnswerMessageBox(messageBoxText, caption, button == MessageBoxButton.OKCancel);
+            bool ok = PhoneStandIn.Ask(messageBoxText, caption, button == MessageBoxButton.OKCancel);
             return ok || button == MessageBoxButton.OK ? MessageBoxResult.OK : MessageBoxResult.Cancel;
         }
     }

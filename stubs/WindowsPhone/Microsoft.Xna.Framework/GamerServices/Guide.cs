@@ -39,7 +39,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         {
             Volatile.Write(ref visible, 1);
             int count = buttons == null ? 0 : buttons.Count();
-            bool ok = PhoneStandIn.AnswerMessageBox(text, title, count > 1);
+            bool ok = PhoneStandIn.Ask(text, title, count > 1);
             var result = new GuideAnswer(state, ok ? 0 : (count > 1 ? (int?)1 : null));
             Deployment.Current.Dispatcher.BeginInvoke(() =>
             {
