@@ -151,7 +151,14 @@ namespace SkyLibInterop
             return 0; // IDENTITY_OK
         }
 
-        public string GetISOCountryCodebyPhoneNo282(string number) => "us";
+        public string GetISOCountryCodebyPhoneNo282(string number)
+        {
+            // The country whose dialling prefix starts the number (the longest such prefix).
+            this.GetISOCountryInfo400(out var codes, out _, out var prefixes, out _);
+            var digits = Network.Digits(number ?? string.Empty).TrimStart('+');
+            return codes.Zip(prefixes).Where(c => digits.StartsWith(c.Second.ToString(System.Globalization.CultureInfo.InvariantCulture)))
+                .OrderByDescending(c => c.Second.ToString(System.Globalization.CultureInfo.InvariantCulture).Length).Select(c => c.First).FirstOrDefault() ?? string.Empty;
+        }
 
         public void GetISOCountryInfo400(out string[] countryCodeList, out string[] countryNameList, out uint[] countryPrefixList, out string[] countryDialExampleList)
         {

@@ -214,6 +214,11 @@ namespace SkyLibInterop
                 var a = new NetAccount { Name = f[0], Password = f.Length > 1 ? f[1] : string.Empty };
                 a.Profile[Keys.CONTACT_FULLNAME] = f.Length > 2 && f[2].Length > 0 ? f[2] : a.Name;
                 a.Profile[Keys.CONTACT_EMAILS] = f.Length > 4 && f[4].Length > 0 ? f[4] : a.Name + "@example.com";
+                if (f.Length > 5 && f[5].Length > 0)
+                {
+                    a.Profile[Keys.CONTACT_COUNTRY] = f[5].ToLowerInvariant();
+                }
+
                 result[a.Name] = a;
                 if (f.Length > 3)
                 {
