@@ -38,6 +38,10 @@ namespace ElroTo.Tests
                 "rex | rexpass | Rex Reed | hal",
                 "sam | sampass | Sam Scott | hal",
                 "tia | tiapass | Tia Tate | hal",
+                "abe | abepass | Abe Ames | | abe@mail.example | gb",
+                "bea | beapass | Bea Bloom | dee",
+                "cyd | cydpass | Cyd Quirke | | cyd@mail.example",
+                "dee | deepass | Dee Dunn | bea",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
