@@ -71,5 +71,7 @@ namespace SkyLibInterop
         public bool ProximityPowerManagementEnable(bool bEnable) => true;
 
         public string GetDefaultDBPath276(bool createDir) => string.Empty;
+
+        public uint NormalizePSTNWithCountry365(string original, out string normalized, uint countryPrefix) => NativeSkyLib.NormalizePSTNWithCountry365(original, out normalized, countryPrefix);
     }
 }

@@ -138,7 +138,7 @@ namespace SkyLibInterop
             return 0; // IDENTITY_OK
         }
 
-        public uint NormalizePSTNWithCountry365(string original, out string normalized, uint countryPrefix)
+        public static uint NormalizePSTNWithCountry365(string original, out string normalized, uint countryPrefix)
         {
             normalized = null;
             if (!Network.IsPhoneNumber(original))
