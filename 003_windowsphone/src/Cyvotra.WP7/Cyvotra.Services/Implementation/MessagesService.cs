@@ -202,7 +202,8 @@ namespace Cyvotra.Services.Implementation
         #region Registrations
 
         /// <summary>
-        /// Registers for the messages of a conversation: each message as it changes (the conversation list's preview).
+        /// Registers for the messages of a conversation: each message as it changes (the conversation list's preview);
+        /// the action is called at once with the latest message.
         /// </summary>
         /// <param name="conversationOid">The conversation id.</param>
         /// <param name="changedAction">Called with a new or changed message.</param>
@@ -210,8 +211,16 @@ namespace Cyvotra.Services.Implementation
         public IDisposable RegisterConversationChangedAsync(uint conversationOid, Action<TextMessage> changedAction)
         {
             VerifyArgument.IsNotNull(changedAction, "changedAction");
-            this.EnsureObserved(conversationOid);
-            return Register(this.conversationChangedActions, conversationOid, changedAction);
+            var conversation = this.EnsureObserved(conversationOid);
+            var registration = Register(this.conversationChangedActions, conversationOid, changedAction);
+
+            var preview = conversation == null ? null : this.GetConversationPreviewMessageBody(conversationOid);
+            if (preview != null)
+            {
+                changedAction(preview);
+            }
+
+            return registration;
         }
 
         /// <summary>
