@@ -26,6 +26,14 @@ namespace ElroTo.Tests
                 "eve | evepass | Eve Evans | fay",
                 "fay | faypass | Fay Foster | eve",
                 "gus | guspass | Gus Green | ann, ben",
+                "hal | halpass | Hal Hill | ivy, jon",
+                "ivy | ivypass | Ivy Irwin | hal",
+                "jon | jonpass | Jon Jones | hal",
+                "kim | kimpass | Kim King | lee, max",
+                "lee | leepass | Lee Lane | kim",
+                "max | maxpass | Max Moss | kim",
+                "ned | nedpass | Ned Nash | oli",
+                "oli | olipass | Oli Owen | ned",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
