@@ -44,6 +44,7 @@ namespace ElroTo.Tests
                 session.Run("as max say kim two");
                 session.WaitFor("Max Moss | two |");
 
+                session.Run("wait 1.1"); // the engine's message times are in whole seconds
                 session.Run("as lee say kim three");
 
                 Assert.True(Eventually(() =>
