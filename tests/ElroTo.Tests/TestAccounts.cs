@@ -42,6 +42,14 @@ namespace ElroTo.Tests
                 "bea | beapass | Bea Bloom | dee",
                 "cyd | cydpass | Cyd Quirke | | cyd@mail.example",
                 "dee | deepass | Dee Dunn | bea",
+                "uma | umapass | Uma Usher | vic, wes",
+                "vic | vicpass | Vic Vance | uma",
+                "wes | wespass | Wes Webb | uma",
+                "xia | xiapass | Xia Xu | yan, zed",
+                "yan | yanpass | Yan Yates | xia",
+                "zed | zedpass | Zed Zane | xia",
+                "amy | amypass | Amy Abbot | bob",
+                "bob | bobpass | Bob Bower | amy",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
