@@ -19,6 +19,12 @@ namespace SkyLibInterop
 
         private void Switch(bool on) => this.Do(r =>
         {
+            if ((string)r.Tag != "local" && on)
+            {
+                // A participant's video runs while that participant sends it (see UpdateParticipant); starting it only receives it.
+                return true;
+            }
+
             r.Set(Keys.VIDEO_STATUS, on ? Keys.VS_RUNNING : Keys.VS_AVAILABLE);
             var me = r.Engine.MyName;
             if ((string)r.Tag == "local" && me != null)
