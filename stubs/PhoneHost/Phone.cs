@@ -18,6 +18,7 @@ namespace PhoneHost
     {
         private readonly Dictionary<string, FarEnd> farEnds = new Dictionary<string, FarEnd>();
         private readonly List<string> shown = new List<string>();
+        private readonly List<string> unreported = new List<string>();
         private readonly object gate = new object();
         private SemaphoreSlim answer;
         private bool answerOk;
@@ -29,7 +30,7 @@ namespace PhoneHost
         public Phone()
         {
             PhoneStandIn.AnswerMessageBox = this.ShowMessageBox;
-            PhoneStandIn.TaskShown = what => { lock (this.gate) { this.shown.Add(what); } };
+            PhoneStandIn.TaskShown = what => { lock (this.gate) { this.shown.Add(what); this.unreported.Add(what); } };
             PhoneStandIn.ChoosePhoto = () => { var chosen = this.photo; this.photo = null; return chosen; };
         }
 
@@ -209,6 +210,13 @@ namespace PhoneHost
                 // The UI thread waits in the message box until it is answered.
                 text.AppendLine("== " + PhoneStandIn.CurrentPage?.GetType().Name + " ==");
                 text.AppendLine("message box: " + box);
+            }
+
+            lock (this.gate)
+            {
+                // What launchers and choosers were asked to show since the last screen (the phone's own screens).
+                this.unreported.ForEach(what => text.AppendLine("phone shows: " + what));
+                this.unreported.Clear();
             }
 
             foreach (var far in this.farEnds.Values)

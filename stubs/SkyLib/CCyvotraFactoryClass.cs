@@ -68,6 +68,8 @@ namespace SkyLibInterop
         /// <summary>Gives no video binding yet (the video issue brings it).</summary>
         public void GetVideoBinding(out object videoBinding) => videoBinding = new Video.WPBinding();
 
+        public uint NormalizePSTNWithCountry365(string original, out string normalized, uint countryPrefix) => NativeSkyLib.NormalizePstn(original, out normalized, countryPrefix);
+
         public bool ProximityPowerManagementEnable(bool bEnable) => true;
 
         public string GetDefaultDBPath276(bool createDir) => string.Empty;

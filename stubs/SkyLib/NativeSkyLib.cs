@@ -138,7 +138,10 @@ namespace SkyLibInterop
             return 0; // IDENTITY_OK
         }
 
-        public uint NormalizePSTNWithCountry365(string original, out string normalized, uint countryPrefix)
+        public uint NormalizePSTNWithCountry365(string original, out string normalized, uint countryPrefix) => NormalizePstn(original, out normalized, countryPrefix);
+
+        /// <summary>Normalizes a phone number with a country prefix (also the factory's static SkyLib.NormalizePSTNWithCountry).</summary>
+        internal static uint NormalizePstn(string original, out string normalized, uint countryPrefix)
         {
             normalized = null;
             if (!Network.IsPhoneNumber(original))

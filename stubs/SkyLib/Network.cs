@@ -18,6 +18,7 @@ namespace SkyLibInterop
         public static readonly object Lock = new object();
 
         private static readonly string[] EmergencyNumbers = { "112", "911", "999", "000", "08", "110", "118", "119" };
+        private static readonly string[] CountryPrefixes = { "44", "49", "1" };
         private static readonly BlockingCollection<Action> Queue = new BlockingCollection<Action>();
         private static readonly Dictionary<uint, PropertyStore> Objects = new Dictionary<uint, PropertyStore>();
         private static Dictionary<string, NetAccount> accounts;
@@ -114,7 +115,10 @@ namespace SkyLibInterop
         {
             if (IsPhoneNumber(identity))
             {
-                return EmergencyNumbers.Contains(Digits(identity)) ? Keys.IDENTITY_PSTN_EMERGENCY : Keys.IDENTITY_PSTN;
+                // An emergency number, also after a country prefix ("+44112", as the dial pad sends it).
+                var digits = Digits(identity);
+                var emergency = EmergencyNumbers.Contains(digits) || (digits.StartsWith("+") && CountryPrefixes.Any(p => digits.StartsWith("+" + p) && EmergencyNumbers.Contains(digits.Substring(p.Length + 1))));
+                return emergency ? Keys.IDENTITY_PSTN_EMERGENCY : Keys.IDENTITY_PSTN;
             }
 
             return Find(identity) != null ? Keys.IDENTITY_CYVOTRA : 0u;

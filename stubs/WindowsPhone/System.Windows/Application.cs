@@ -49,6 +49,8 @@ namespace System.Windows
                 path = path.Substring(marker + ";component/".Length);
             }
 
+            // The phone's install folder (\Applications\Install\<product id>\Install\) is the app's own folder.
+            path = System.Text.RegularExpressions.Regex.Replace(path.Replace('\\', '/'), "^/?Applications/Install/[^/]+/Install/", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             path = path.TrimStart('/');
             var assemblies = new List<Assembly>();
             if (current != null)
