@@ -94,6 +94,13 @@ namespace PhoneHost
             }
 
             ringing.JoinLiveSession();
+            if (this.IsVideoCall(ringing))
+            {
+                // A video call is answered with video: the far end's own camera goes on too.
+                var video = new Video();
+                this.skylib.GetPreviewVideo(Video.MEDIATYPE.MEDIA_VIDEO, ref video);
+                video.Start();
+            }
         }
 
         /// <summary>Hangs up the live call, or rejects the ringing one.</summary>
@@ -148,6 +155,22 @@ namespace PhoneHost
             }
 
             return string.Empty;
+        }
+
+        private bool IsVideoCall(Conversation conversation)
+        {
+            conversation.GetParticipants(out uint[] ids, Conversation.PARTICIPANTFILTER.OTHER_CONSUMERS);
+            foreach (var id in ids ?? new uint[0])
+            {
+                var participant = new Participant();
+                this.skylib.GetParticipant(id, ref participant);
+                if (participant.VideoStatus == Participant.VIDEO_STATUS.STREAMING)
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
 
         private Contact ContactOf(string identity)
