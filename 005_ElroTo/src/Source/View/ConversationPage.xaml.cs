@@ -320,6 +320,7 @@ namespace Cyvotra.View
             ConversationPivot.SelectionChanged -= ConversationPivot_SelectionChanged;
          
             this.conversationViewModel.Call.CallStarted -= this.OnCallStarted;
+            this.conversationViewModel.Call.CallUpgradedToConference -= this.OnCallUpgradedToConference;
             this.conversationViewModel.Call.CallVisualStateChanged -= this.OnCallVisualStateChanged;
             this.conversationViewModel.ProfileViewModel.VisualStateChanged -= this.OnProfileVisualStateChanged;
 
