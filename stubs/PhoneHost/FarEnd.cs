@@ -14,6 +14,7 @@ namespace PhoneHost
         private readonly SkyLib skylib;
         private readonly List<string> received = new List<string>();
         private readonly List<string> events = new List<string>();
+        private readonly List<Participant> participants = new List<Participant>();
 
         private FarEnd(string name, SkyLib skylib)
         {
@@ -81,7 +82,9 @@ namespace PhoneHost
         /// <summary>Calls a contact.</summary>
         public void Call(string contact)
         {
-            this.ConversationWith(contact).RingOthers();
+            var conversation = this.ConversationWith(contact);
+            conversation.RingOthers();
+            this.ListenForTones(conversation);
         }
 
         /// <summary>Answers the call that rings.</summary>
@@ -94,6 +97,7 @@ namespace PhoneHost
             }
 
             ringing.JoinLiveSession();
+            this.ListenForTones(ringing);
             if (this.IsVideoCall(ringing))
             {
                 // A video call is answered with video: the far end's own camera goes on too.
@@ -155,6 +159,22 @@ namespace PhoneHost
             }
 
             return string.Empty;
+        }
+
+        /// <summary>Notes the DTMF tones the others in the call send.</summary>
+        private void ListenForTones(Conversation conversation)
+        {
+            conversation.GetParticipants(out uint[] ids, Conversation.PARTICIPANTFILTER.OTHER_CONSUMERS);
+            foreach (var id in ids ?? new uint[0])
+            {
+                var participant = new Participant();
+                this.skylib.GetParticipant(id, ref participant);
+                participant.IncomingDTMFEvent += (sender, e) => this.Note("hears the tone " + e.dtmf);
+                lock (this.events)
+                {
+                    this.participants.Add(participant);
+                }
+            }
         }
 
         private bool IsVideoCall(Conversation conversation)
