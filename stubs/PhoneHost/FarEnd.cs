@@ -100,7 +100,8 @@ namespace PhoneHost
             this.ListenForTones(ringing);
             if (this.IsVideoCall(ringing))
             {
-                // A video call is answered with video: the far end's own camera goes on too.
+                // A video call is answered with video: the far end's own camera goes on too, a moment after the answer.
+                Thread.Sleep(200);
                 var video = new Video();
                 this.skylib.GetPreviewVideo(Video.MEDIATYPE.MEDIA_VIDEO, ref video);
                 video.Start();

@@ -42,6 +42,14 @@ namespace PhoneHost
                 text.AppendLine("appbar: " + string.Join(" | ", items));
             }
 
+            // The far video that a video page's renderer draws under its elements.
+            var renderer = (page as Cyvotra.Controls.VideoPhoneApplicationPage)?.Renderer;
+            if (renderer != null)
+            {
+                var stats = renderer.Statistics;
+                text.AppendLine("video: " + renderer.State + " " + stats.displayWidth + "x" + stats.displayHeight + " at " + stats.receivedFps.ToString("0", System.Globalization.CultureInfo.InvariantCulture) + " fps");
+            }
+
             if (PhoneStandIn.LastVisualState != null)
             {
                 text.AppendLine("state: " + PhoneStandIn.LastVisualState);

@@ -77,7 +77,7 @@ namespace SkyLibInterop
         public const uint SET_META_TOPIC = 3644;
 
         // Video.STATUS, Alert.TYPE
-        public const uint VS_AVAILABLE = 1, VS_RUNNING = 4;
+        public const uint VS_AVAILABLE = 1, VS_RUNNING = 4, VS_STOPPING = 5;
         public const uint ALERT_AUTHREQ = 2;
     }
 }

@@ -1011,7 +1011,20 @@ namespace SkyLibInterop
             record.Set(Keys.PARTICIPANT_LAST_LEAVEREASON, c.LeaveReasons.TryGetValue(identity, out var reason) ? reason : Keys.LEAVE_NONE);
             var video = this.Video(record.Id.ToString());
             video.Set(Keys.VIDEO_CONVO_ID, this.Conversation(c).Id);
-            video.Set(Keys.VIDEO_STATUS, c.Video.Contains(identity) ? Keys.VS_RUNNING : Keys.VS_AVAILABLE);
+            if (c.Video.Contains(identity))
+            {
+                video.Set(Keys.VIDEO_STATUS, Keys.VS_RUNNING);
+            }
+            else if (video.GetInt(Keys.VIDEO_STATUS) == Keys.VS_RUNNING)
+            {
+                // A running video stops through STOPPING, as the engine's does.
+                video.Set(Keys.VIDEO_STATUS, Keys.VS_STOPPING);
+                Network.PostWork(() => video.Set(Keys.VIDEO_STATUS, c.Video.Contains(identity) ? Keys.VS_RUNNING : Keys.VS_AVAILABLE));
+            }
+            else if (video.GetInt(Keys.VIDEO_STATUS) != Keys.VS_STOPPING)
+            {
+                video.Set(Keys.VIDEO_STATUS, Keys.VS_AVAILABLE);
+            }
         }
 
         #endregion

@@ -1,6 +1,7 @@
 // Stand-in for the native engine's video object (SkyLibInterop.IVideo): the local camera or a participant's video in a call.
 namespace SkyLibInterop
 {
+    using System;
     using System.Linq;
 
     /// <summary>A video object: Start and Stop switch it between AVAILABLE and RUNNING, and a call's participants see the change.</summary>
@@ -19,9 +20,15 @@ namespace SkyLibInterop
 
         private void Switch(bool on) => this.Do(r =>
         {
-            if ((string)r.Tag != "local" && on)
+            if ((string)r.Tag != "local")
             {
-                // A participant's video runs while that participant sends it (see UpdateParticipant); starting it only receives it.
+                // A participant's video runs while that participant sends it (see UpdateParticipant): one's own in a call
+                // sends the own video or stops it; another's is only received or not.
+                if (Network.Get(uint.Parse((string)r.Tag))?.Tag is Tuple<NetConversation, string> p && string.Equals(p.Item2, r.Engine.MyName, StringComparison.OrdinalIgnoreCase))
+                {
+                    Calls.Video(p.Item1, p.Item2, on);
+                }
+
                 return true;
             }
 
