@@ -26,6 +26,15 @@ namespace ElroTo.Tests
                 "eve | evepass | Eve Evans | fay",
                 "fay | faypass | Fay Foster | eve",
                 "gus | guspass | Gus Green | ann, ben",
+                "cara | carapass | Cara Cole | cody",
+                "cody | codypass | Cody Crane | cara",
+                "ines | inespass | Ines Irving | ivan",
+                "ivan | ivanpass | Ivan Ives | ines",
+                "vera | verapass | Vera Vance | vito",
+                "vito | vitopass | Vito Vane | vera",
+                "pia | piapass | Pia Page |",
+                "tara | tarapass | Tara Tate | tom",
+                "tom | tompass | Tom Todd | tara",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
