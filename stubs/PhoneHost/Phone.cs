@@ -168,6 +168,9 @@ namespace PhoneHost
             {
                 waiting = this.answer;
                 this.answerOk = ok;
+
+                // Answered: the box closes now, not when the UI thread next runs.
+                this.messageBox = null;
             }
 
             if (waiting == null)
