@@ -15,6 +15,7 @@ namespace PhoneHost
         private readonly List<string> received = new List<string>();
         private readonly List<string> events = new List<string>();
         private uint lastConversation;
+        private readonly List<Participant> participants = new List<Participant>();
 
         private FarEnd(string name, SkyLib skylib)
         {
@@ -100,7 +101,9 @@ namespace PhoneHost
         /// <summary>Calls a contact.</summary>
         public void Call(string contact)
         {
-            this.ConversationWith(contact).RingOthers();
+            var conversation = this.ConversationWith(contact);
+            conversation.RingOthers();
+            this.ListenForTones(conversation);
         }
 
         /// <summary>Answers the call that rings.</summary>
@@ -113,6 +116,15 @@ namespace PhoneHost
             }
 
             ringing.JoinLiveSession();
+            this.ListenForTones(ringing);
+            if (this.IsVideoCall(ringing))
+            {
+                // A video call is answered with video: the far end's own camera goes on too, a moment after the answer.
+                Thread.Sleep(200);
+                var video = new Video();
+                this.skylib.GetPreviewVideo(Video.MEDIATYPE.MEDIA_VIDEO, ref video);
+                video.Start();
+            }
         }
 
         /// <summary>Hangs up the live call, or rejects the ringing one.</summary>
@@ -167,6 +179,38 @@ namespace PhoneHost
             }
 
             return string.Empty;
+        }
+
+        /// <summary>Notes the DTMF tones the others in the call send.</summary>
+        private void ListenForTones(Conversation conversation)
+        {
+            conversation.GetParticipants(out uint[] ids, Conversation.PARTICIPANTFILTER.OTHER_CONSUMERS);
+            foreach (var id in ids ?? new uint[0])
+            {
+                var participant = new Participant();
+                this.skylib.GetParticipant(id, ref participant);
+                participant.IncomingDTMFEvent += (sender, e) => this.Note("hears the tone " + e.dtmf);
+                lock (this.events)
+                {
+                    this.participants.Add(participant);
+                }
+            }
+        }
+
+        private bool IsVideoCall(Conversation conversation)
+        {
+            conversation.GetParticipants(out uint[] ids, Conversation.PARTICIPANTFILTER.OTHER_CONSUMERS);
+            foreach (var id in ids ?? new uint[0])
+            {
+                var participant = new Participant();
+                this.skylib.GetParticipant(id, ref participant);
+                if (participant.VideoStatus == Participant.VIDEO_STATUS.STREAMING)
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
 
         private Contact ContactOf(string identity)

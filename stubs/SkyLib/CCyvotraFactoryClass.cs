@@ -65,13 +65,13 @@ namespace SkyLibInterop
 
         public object Term462(uint key, uint cond, string value) => new NativeTerm { Key = key, Condition = cond, Value = value };
 
-        /// <summary>Gives no video binding yet (the video issue brings it).</summary>
+        /// <summary>Gives the video binding that drives 004's capturer and renderer proxies.</summary>
         public void GetVideoBinding(out object videoBinding) => videoBinding = new Video.WPBinding();
+
+        public uint NormalizePSTNWithCountry365(string original, out string normalized, uint countryPrefix) => NativeSkyLib.NormalizePstn(original, out normalized, countryPrefix);
 
         public bool ProximityPowerManagementEnable(bool bEnable) => true;
 
         public string GetDefaultDBPath276(bool createDir) => string.Empty;
-
-        public uint NormalizePSTNWithCountry365(string original, out string normalized, uint countryPrefix) => NativeSkyLib.NormalizePSTNWithCountry365(original, out normalized, countryPrefix);
     }
 }

@@ -50,6 +50,15 @@ namespace ElroTo.Tests
                 "zed | zedpass | Zed Zane | xia",
                 "amy | amypass | Amy Abbot | bob",
                 "bob | bobpass | Bob Bower | amy",
+                "cara | carapass | Cara Cole | cody",
+                "cody | codypass | Cody Crane | cara",
+                "ines | inespass | Ines Irving | ivan",
+                "ivan | ivanpass | Ivan Ives | ines",
+                "vera | verapass | Vera Vance | vito",
+                "vito | vitopass | Vito Vane | vera",
+                "pia | piapass | Pia Page |",
+                "tara | tarapass | Tara Tate | tom",
+                "tom | tompass | Tom Todd | tara",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
