@@ -117,6 +117,12 @@ namespace PhoneHost
             this.ContactOf(contact).SetBuddyStatus(true, true);
         }
 
+        /// <summary>Sets the account's mood message, which its contacts see.</summary>
+        public void Mood(string text)
+        {
+            this.Account.SetStrProperty(PROPKEY.CONTACT_MOOD_TEXT, text);
+        }
+
         /// <summary>Gets what this account sees of a contact: availability, mood and name.</summary>
         public string Sees(string contact)
         {

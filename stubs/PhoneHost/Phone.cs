@@ -23,6 +23,7 @@ namespace PhoneHost
         private bool answerOk;
         private string messageBox;
         private string photo;
+        private int shownPrinted;
 
         private readonly string userFolder = Directory.GetCurrentDirectory();
 
@@ -109,7 +110,11 @@ namespace PhoneHost
             switch (words[0].ToLowerInvariant())
             {
                 case "tap":
-                    PhoneStandIn.Tap(this.Element(rest));
+                    if (!PhoneStandIn.TapLink(rest))
+                    {
+                        PhoneStandIn.Tap(this.Element(rest));
+                    }
+
                     break;
                 case "type":
                     PhoneStandIn.Type(this.Element(words[1]), words.Length > 2 ? words[2] : string.Empty);
@@ -211,6 +216,16 @@ namespace PhoneHost
                 text.AppendLine("message box: " + box);
             }
 
+            lock (this.gate)
+            {
+                foreach (var what in this.shown.Skip(this.shownPrinted))
+                {
+                    text.AppendLine("shown: " + what);
+                }
+
+                this.shownPrinted = this.shown.Count;
+            }
+
             foreach (var far in this.farEnds.Values)
             {
                 foreach (var happened in far.TakeEvents())
@@ -266,6 +281,9 @@ namespace PhoneHost
                     break;
                 case "accept":
                     far.Accept(contact);
+                    break;
+                case "mood":
+                    far.Mood(command.Substring(words[0].Length).Trim());
                     break;
                 default:
                     throw new InvalidOperationException("unknown far-end command: " + verb);

@@ -218,6 +218,23 @@ namespace WindowsPhone
             });
         }
 
+        /// <summary>Taps a link of the rich text the shown page holds, by the link's text (ignoring case): its Click; false if there is none.</summary>
+        public static bool TapLink(string text)
+        {
+            bool tapped = false;
+            Invoke(() =>
+            {
+                var page = CurrentPage;
+                var link = page == null ? null : Descendants(page).OfType<RichTextBox>()
+                    .SelectMany(r => r.Blocks.OfType<System.Windows.Documents.Paragraph>())
+                    .SelectMany(p => p.Inlines.OfType<System.Windows.Documents.Hyperlink>())
+                    .FirstOrDefault(h => string.Equals(h.Inlines.PlainText, text, StringComparison.OrdinalIgnoreCase));
+                link?.RaiseClick();
+                tapped = link != null;
+            });
+            return tapped;
+        }
+
         /// <summary>Holds a finger on an element: Hold (bubbling).</summary>
         public static void Hold(UIElement element)
         {
