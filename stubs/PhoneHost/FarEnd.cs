@@ -20,7 +20,7 @@ namespace PhoneHost
             this.Name = name;
             this.skylib = skylib;
             this.skylib.MessageEvent += this.OnMessage;
-            this.skylib.IncomingAlertEvent += (sender, e) => this.Note("got an alert");
+            this.skylib.IncomingAlertEvent += this.OnAlert;
         }
 
         /// <summary>Gets the account's name.</summary>
@@ -199,6 +199,13 @@ namespace PhoneHost
             {
                 this.Note("rings: call from " + message.Author);
             }
+        }
+
+        private void OnAlert(SkyLib sender, SkyLib.OnIncomingAlertEventArgs e)
+        {
+            var alert = new Alert();
+            this.skylib.GetAlert(e.alertObjectID, ref alert);
+            this.Note("got an alert from " + alert.PartnerName + ": " + alert.MessageContent);
         }
 
         private void Note(string what)

@@ -119,6 +119,9 @@ namespace PhoneHost
                 case "type":
                     PhoneStandIn.Type(this.Element(words[1]), words.Length > 2 ? words[2] : string.Empty);
                     break;
+                case "key":
+                    PhoneStandIn.PressKey(this.Element(words[1]), Enum.Parse<System.Windows.Input.Key>(words[2], true));
+                    break;
                 case "appbar":
                     if (!PhoneStandIn.ClickAppBar(rest))
                     {

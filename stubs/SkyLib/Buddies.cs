@@ -30,7 +30,7 @@ namespace SkyLibInterop
             return true;
         }
 
-        /// <summary>Adds (accepting a request when there is one) or removes a buddy; phone numbers are kept as phone contacts.</summary>
+        /// <summary>Adds (accepting a request when there is one, else authorizing the other) or removes a buddy; phone numbers are kept as phone contacts.</summary>
         public static bool SetBuddy(NetAccount me, string identity, bool buddy)
         {
             if (me == null)
@@ -75,7 +75,10 @@ namespace SkyLibInterop
                 return true;
             }
 
-            return Request(me, identity, string.Empty);
+            // Adding someone who has not asked authorizes them; the request itself is SendAuthRequest.
+            me.Authorized.Add(other.Name);
+            Network.RefreshAll();
+            return true;
         }
 
         /// <summary>Ignores a contact request.</summary>

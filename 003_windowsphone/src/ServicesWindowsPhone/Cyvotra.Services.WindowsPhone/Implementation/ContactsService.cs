@@ -226,10 +226,7 @@ namespace Cyvotra.Services.Implementation
 
         public bool IsContactKnownToService(string id)
         {
-            lock (allCyvotraBuddiesLockObject)
-            {
-                return id != null && this.allCyvotraBuddies.ContainsKey(id);
-            }
+            return id != null && this.IsBuddy(id);
         }
 
         public bool IsPstnContact(string id)
