@@ -26,6 +26,16 @@ namespace ElroTo.Tests
                 "eve | evepass | Eve Evans | fay",
                 "fay | faypass | Fay Foster | eve",
                 "gus | guspass | Gus Green | ann, ben",
+                "una | unapass | Una Upton | val",
+                "val | valpass | Val Vance | una",
+                "wil | wilpass | Wil Walsh | xan",
+                "xan | xanpass | Xan Xu | wil",
+                "yul | yulpass | Yul Young |",
+                "zed | zedpass | Zed Zane |",
+                "pip | pippass | Pip Prior |",
+                "roo | roopass | Roo Rowe |",
+                "sol | solpass | Sol Stone |",
+                "taz | tazpass | Taz Tully |",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));

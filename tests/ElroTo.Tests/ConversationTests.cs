@@ -1,0 +1,115 @@
+namespace ElroTo.Tests
+{
+    using System;
+    using Xunit;
+    using static TestAccounts;
+
+    /// <summary>
+    /// Jobs 8, 9, 16, 17 and the block of 18: the one-to-one conversation page as the host opens it, with the far end signed in.
+    /// </summary>
+    public class ConversationTests
+    {
+        [Fact]
+        public void SentMessagesReachTheFarEndInOrderAndItsReplyWithALinkShowsAndStays()
+        {
+            using (var session = PhoneSession.SignedIn("una", "unapass"))
+            {
+                session.Run("as val login");
+                session.Run("select ContactsListBox 0");
+                Assert.Contains("[SendButton] Button \"send\" (disabled)", session.WaitFor("== ConversationPage =="));
+
+                session.Run("type MessageTextBox first");
+                session.Run("tap SendButton");
+                session.Run("type MessageTextBox second");
+                session.Run("tap SendButton");
+                Assert.True(Eventually(() => session.Phone.As("val").Received.Count == 2));
+                Assert.Equal(new[] { "una: first", "una: second" }, session.Phone.As("val").Received);
+
+                session.Run("as val say una see www.cyvotra.com");
+                session.WaitFor("see www.cyvotra.com");
+                session.Run("tap www.cyvotra.com");
+                Assert.Contains("WebBrowserTask http://www.cyvotra.com/", session.Phone.Shown);
+
+                session.Run("back");
+                session.Run("select ContactsListBox 0");
+                Assert.Matches("first(.|\n)*second(.|\n)*see www.cyvotra.com", session.WaitFor("see www.cyvotra.com"));
+            }
+        }
+
+        [Fact]
+        public void ProfilePivotShowsTheFarEndsNameMoodAndAvailability()
+        {
+            using (var session = PhoneSession.SignedIn("wil", "wilpass"))
+            {
+                session.Run("as xan login");
+                session.Run("as xan mood out sailing");
+                session.Run("select ContactsListBox 0");
+                session.Run("select ConversationPivot 1");
+
+                var screen = session.WaitFor("[ProfileMoodMessage] TextBlock \"out sailing\"");
+                Assert.Contains("[ProfileRealName] TextBlock \"Xan Xu\"", screen);
+                Assert.Contains("[ProfileAvailability] TextBlock \"Online\"", screen);
+            }
+        }
+
+        [Fact]
+        public void SearchResultThatIsNoBuddyGetsAContactRequestWithTheMessage()
+        {
+            using (var session = PhoneSession.SignedIn("yul", "yulpass"))
+            {
+                session.Run("as zed login");
+                session.Run("appbar add people");
+                session.Run("tap AddDirectory");
+                session.Run("type searchTextBox Zane");
+                session.Run("key searchTextBox Enter");
+                session.WaitFor("Zed Zane");
+                session.Run("select ResultsListBox 0");
+                session.Run("appbar add contact");
+                session.Run("type RequestMessageTextBox hello zed");
+                string seen = session.Run("tap SendRequestButton");
+
+                Assert.True(Eventually(() => (seen += session.Phone.Screen()).Contains("far end: zed got an alert from yul: hello zed")));
+            }
+        }
+
+        [Fact]
+        public void AcceptingARequestMakesTheFarEndABuddy()
+        {
+            using (var session = OpenRequest("pip", "roo"))
+            {
+                session.Run("appbar accept");
+                session.Run("back");
+
+                session.WaitFor("Roo Rowe | Online");
+                Assert.True(Eventually(() => session.Phone.As("roo").Sees("pip").StartsWith("ONLINE")));
+            }
+        }
+
+        [Fact]
+        public void BlockingARequestPutsTheFarEndInTheBlockedList()
+        {
+            using (var session = OpenRequest("sol", "taz"))
+            {
+                session.Run("appbar block");
+                session.WaitFor("== HomePage ==");
+                session.Run("select HomePivot 0");
+                session.Run("appbar view blocked contacts");
+
+                session.WaitFor("Taz Tully | taz");
+            }
+        }
+
+        /// <summary>Signs in, has the far end ask to be a contact, and opens its request from the messages list.</summary>
+        private static PhoneSession OpenRequest(string name, string far)
+        {
+            var session = PhoneSession.SignedIn(name, name + "pass");
+            session.Run("as " + far + " login");
+            session.Run("as " + far + " request " + name + " add me");
+            session.Run("select HomePivot 1");
+            session.WaitFor("0: " + far);
+            session.Run("select MessagesListBox 0");
+            Assert.Contains("appbar: accept | block", session.WaitFor("== ConversationPage =="));
+            return session;
+        }
+    }
+}
