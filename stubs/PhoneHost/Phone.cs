@@ -175,6 +175,7 @@ namespace PhoneHost
             {
                 waiting = this.answer;
                 this.answerOk = ok;
+                this.messageBox = null;
             }
 
             if (waiting == null)
@@ -269,6 +270,9 @@ namespace PhoneHost
             {
                 case "say":
                     far.Say(contact, text);
+                    break;
+                case "reply":
+                    far.Reply(command.Substring(words[0].Length).Trim());
                     break;
                 case "call":
                     far.Call(contact);

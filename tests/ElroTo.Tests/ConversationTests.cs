@@ -57,18 +57,18 @@ namespace ElroTo.Tests
         {
             using (var session = PhoneSession.SignedIn("yul", "yulpass"))
             {
-                session.Run("as zed login");
+                session.Run("as kai login");
                 session.Run("appbar add people");
                 session.Run("tap AddDirectory");
-                session.Run("type searchTextBox Zane");
+                session.Run("type searchTextBox Kerr");
                 session.Run("key searchTextBox Enter");
-                session.WaitFor("Zed Zane");
+                session.WaitFor("Kai Kerr");
                 session.Run("select ResultsListBox 0");
                 session.Run("appbar add contact");
-                session.Run("type RequestMessageTextBox hello zed");
+                session.Run("type RequestMessageTextBox hello kai");
                 string seen = session.Run("tap SendRequestButton");
 
-                Assert.True(Eventually(() => (seen += session.Phone.Screen()).Contains("far end: zed got an alert from yul: hello zed")));
+                Assert.True(Eventually(() => (seen += session.Phone.Screen()).Contains("far end: kai got an alert from yul: hello kai")));
             }
         }
 
