@@ -22,7 +22,7 @@ namespace PhoneHost
             this.Name = name;
             this.skylib = skylib;
             this.skylib.MessageEvent += this.OnMessage;
-            this.skylib.IncomingAlertEvent += (sender, e) => this.Note("got an alert");
+            this.skylib.IncomingAlertEvent += this.OnAlert;
         }
 
         /// <summary>Gets the account's name.</summary>
@@ -148,6 +148,12 @@ namespace PhoneHost
             this.ContactOf(contact).SetBuddyStatus(true, true);
         }
 
+        /// <summary>Sets the account's mood message, which its contacts see.</summary>
+        public void Mood(string text)
+        {
+            this.Account.SetStrProperty(PROPKEY.CONTACT_MOOD_TEXT, text);
+        }
+
         /// <summary>Gets what this account sees of a contact: availability, mood and name.</summary>
         public string Sees(string contact)
         {
@@ -261,6 +267,13 @@ namespace PhoneHost
             {
                 this.Note("sees " + message.Author + " " + message.Type + " " + message.Identities + ": " + this.SeesGroup());
             }
+        }
+
+        private void OnAlert(SkyLib sender, SkyLib.OnIncomingAlertEventArgs e)
+        {
+            var alert = new Alert();
+            this.skylib.GetAlert(e.alertObjectID, ref alert);
+            this.Note("got an alert from " + alert.PartnerName + ": " + alert.MessageContent);
         }
 
         private void Note(string what)

@@ -110,7 +110,11 @@ namespace PhoneHost
             switch (words[0].ToLowerInvariant())
             {
                 case "tap":
-                    PhoneStandIn.Tap(this.Element(rest));
+                    if (!PhoneStandIn.TapLink(rest))
+                    {
+                        PhoneStandIn.Tap(this.Element(rest));
+                    }
+
                     break;
                 case "type":
                     PhoneStandIn.Type(this.Element(words[1]), words.Length > 2 ? words[2] : string.Empty);
@@ -283,6 +287,9 @@ namespace PhoneHost
                     break;
                 case "accept":
                     far.Accept(contact);
+                    break;
+                case "mood":
+                    far.Mood(command.Substring(words[0].Length).Trim());
                     break;
                 default:
                     throw new InvalidOperationException("unknown far-end command: " + verb);

@@ -59,6 +59,16 @@ namespace ElroTo.Tests
                 "pia | piapass | Pia Page |",
                 "tara | tarapass | Tara Tate | tom",
                 "tom | tompass | Tom Todd | tara",
+                "una | unapass | Una Upton | val",
+                "val | valpass | Val Vance | una",
+                "wil | wilpass | Wil Walsh | xan",
+                "xan | xanpass | Xan Xu | wil",
+                "yul | yulpass | Yul Young |",
+                "kai | kaipass | Kai Kerr |",
+                "pip | pippass | Pip Prior |",
+                "roo | roopass | Roo Rowe |",
+                "sol | solpass | Sol Stone |",
+                "taz | tazpass | Taz Tully |",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
