@@ -776,7 +776,7 @@ namespace SkyLibInterop
             var listener = this.Listener;
             if (listener != null)
             {
-                Network.Post(() => call(listener));
+                Network.Post(() => this.Deliver(() => call(listener)));
             }
         }
 
@@ -784,7 +784,16 @@ namespace SkyLibInterop
         internal void PostTo<T>(PropertyStore record, Action<T> call) where T : NativeObject
         {
             var handles = record.Handles().OfType<T>().ToList();
-            Network.Post(() => handles.ForEach(call));
+            Network.Post(() => this.Deliver(() => handles.ForEach(call)));
+        }
+
+        /// <summary>Runs a callback unless the engine has been stopped since it was posted: a stopped engine calls back no more.</summary>
+        private void Deliver(Action callback)
+        {
+            if (this.libStatus != Keys.LIB_STOPPED)
+            {
+                callback();
+            }
         }
 
         /// <summary>Updates all objects of a conversation in the engines of its members.</summary>
