@@ -41,7 +41,12 @@ namespace PhoneHost
         public static FarEnd Login(string name)
         {
             Utility.Initialize(Path.Combine(Path.GetTempPath(), "phonehost-farend"));
-            var far = new FarEnd(name, new SkyLib("PhoneHost far end", Path.Combine(Path.GetTempPath(), "phonehost-farend", name), false, false));
+            FarEnd far;
+            using (SkyLibInterop.PhoneNetwork.CreatingRemoteEngines())
+            {
+                far = new FarEnd(name, new SkyLib("PhoneHost far end", Path.Combine(Path.GetTempPath(), "phonehost-farend", name), false, false));
+            }
+
             far.skylib.Start(true);
             var account = new Account();
             far.skylib.GetAccount(name, ref account);

@@ -135,6 +135,9 @@ namespace PhoneHost
                 case "back":
                     PhoneStandIn.PressBack();
                     break;
+                case "network":
+                    PhoneStandIn.NetworkAvailable = SkyLibInterop.PhoneNetwork.Available = !string.Equals(rest, "off", StringComparison.OrdinalIgnoreCase);
+                    break;
                 case "lock":
                     PhoneStandIn.Lock();
                     break;

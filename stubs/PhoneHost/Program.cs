@@ -10,7 +10,7 @@ namespace PhoneHost
     public static class Program
     {
         private const string Help =
-            "commands: tap NAME | type NAME TEXT | key NAME KEY | appbar TEXT | select NAME INDEX | back | lock | unlock | deactivate | " +
+            "commands: tap NAME | type NAME TEXT | key NAME KEY | appbar TEXT | select NAME INDEX | back | network on|off | lock | unlock | deactivate | " +
             "activate [tombstoned] | answer OK|Cancel | photo FILE | wait SECONDS | quit\n" +
             "far end: as USER login | as USER say CONTACT TEXT | as USER call CONTACT | as USER answer | as USER hangup | " +
             "as USER request CONTACT TEXT | as USER accept CONTACT | as USER reply TEXT | as USER mood TEXT";

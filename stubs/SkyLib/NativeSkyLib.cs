@@ -28,9 +28,22 @@ namespace SkyLibInterop
         /// <summary>Creates an engine and adds it to the network.</summary>
         public NativeSkyLib()
         {
+            this.IsOnThePhone = !PhoneNetwork.IsCreatingRemote;
             lock (Network.Lock)
             {
                 Network.Engines.Add(this);
+            }
+        }
+
+        /// <summary>Gets a value indicating whether the engine runs on the phone (not on a far end's device).</summary>
+        internal bool IsOnThePhone { get; }
+
+        /// <summary>Goes offline or online with the phone's network.</summary>
+        internal void FollowPhoneNetwork()
+        {
+            if (this.libStatus == Keys.LIB_RUNNING)
+            {
+                this.SetConnStatus(PhoneNetwork.Available ? Keys.CONN_ONLINE : Keys.CONN_OFFLINE);
             }
         }
 
@@ -71,7 +84,7 @@ namespace SkyLibInterop
             this.libStatus = Keys.LIB_RUNNING;
             var gi = this.GIListener;
             Network.Post(() => gi?.OnLibStatusChange(Keys.LIB_RUNNING));
-            this.SetConnStatus(Keys.CONN_ONLINE);
+            this.SetConnStatus(!this.IsOnThePhone || PhoneNetwork.Available ? Keys.CONN_ONLINE : Keys.CONN_OFFLINE);
             return true;
         }
 

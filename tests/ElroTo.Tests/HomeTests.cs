@@ -72,6 +72,25 @@ namespace ElroTo.Tests
             }
         }
 
+        [Fact]
+        public void StatusShowsWhenThePhoneHasNoNetwork()
+        {
+            using (var session = PhoneSession.SignedIn("gil", "gilpass"))
+            {
+                try
+                {
+                    session.Run("network off");
+                    session.WaitFor("[NetworkStatus] TextBlock \"Not connected\"");
+                }
+                finally
+                {
+                    session.Run("network on");
+                }
+
+                session.WaitFor("[NetworkStatus] TextBlock \"Connected\"");
+            }
+        }
+
         /// <summary>The items that the screen lists under a named list.</summary>
         private static string[] Section(string screen, string listName)
         {

@@ -69,6 +69,7 @@ namespace ElroTo.Tests
                 "roo | roopass | Roo Rowe |",
                 "sol | solpass | Sol Stone |",
                 "taz | tazpass | Taz Tully |",
+                "gil | gilpass | Gil Grant |",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
