@@ -1,6 +1,7 @@
 // Stand-in for the native engine's COM factory (SkyLibInterop.CCyvotraFactoryClass, ICyvotraFactory): makes the native objects.
 namespace SkyLibInterop
 {
+    using System;
     using System.Reflection;
 
     /// <summary>The factory that ComSkyLib's Utility.Initialize creates once: it answers the engine's version and makes blank native objects.</summary>
@@ -71,5 +72,19 @@ namespace SkyLibInterop
         public bool ProximityPowerManagementEnable(bool bEnable) => true;
 
         public string GetDefaultDBPath276(bool createDir) => string.Empty;
+
+        public uint ValidateProfileString406(uint propKey, string strValue, out int freeBytesLeft, bool forRegistration)
+        {
+            freeBytesLeft = Math.Max(0, 1000 - (strValue ?? string.Empty).Length);
+            return 1; // VALIDATED_OK
+        }
+
+        public uint ValidateAvatar437(byte[] value, out int freeBytesLeft)
+        {
+            freeBytesLeft = 65536 - (value?.Length ?? 0);
+            return freeBytesLeft >= 0 ? 1u : 3u; // VALIDATED_OK or TOO_LONG
+        }
+
+        public uint ValidatePassword382(string username, string password) => string.IsNullOrEmpty(password) ? 2u : 1u;
     }
 }

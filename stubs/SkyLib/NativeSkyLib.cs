@@ -118,20 +118,6 @@ namespace SkyLibInterop
 
         public uint GetObjectType359(uint objectID) => Network.Get(objectID)?.ObjectType ?? 0;
 
-        public uint ValidateProfileString406(uint propKey, string strValue, out int freeBytesLeft, bool forRegistration)
-        {
-            freeBytesLeft = Math.Max(0, 1000 - (strValue ?? string.Empty).Length);
-            return 1; // VALIDATED_OK
-        }
-
-        public uint ValidateAvatar437(byte[] value, out int freeBytesLeft)
-        {
-            freeBytesLeft = 65536 - (value?.Length ?? 0);
-            return freeBytesLeft >= 0 ? 1u : 3u; // VALIDATED_OK or TOO_LONG
-        }
-
-        public uint ValidatePassword382(string username, string password) => string.IsNullOrEmpty(password) ? 2u : 1u;
-
         public uint NormalizeIdentity395(string original, out string normalized, bool isNewCyvotraName)
         {
             normalized = Network.IsPhoneNumber(original) ? Network.Digits(original) : original?.Trim();
