@@ -124,6 +124,12 @@ namespace PhoneHost
             return seen.Availability + " '" + seen.MoodText + "' " + seen.Displayname;
         }
 
+        /// <summary>Notes what this account sees of a contact, with the size of the contact's picture, for the host to print.</summary>
+        public void Look(string contact)
+        {
+            this.Note("sees " + contact + ": " + this.Sees(contact) + ", picture " + (this.ContactOf(contact).AvatarImage?.Length ?? 0) + " bytes");
+        }
+
         /// <summary>Gets the live status of the conversation with a contact.</summary>
         public Conversation.LOCAL_LIVESTATUS CallStatusWith(string contact)
         {

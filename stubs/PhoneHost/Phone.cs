@@ -23,6 +23,7 @@ namespace PhoneHost
         private bool answerOk;
         private string messageBox;
         private string photo;
+        private int shownPrinted;
 
         private readonly string userFolder = Directory.GetCurrentDirectory();
 
@@ -211,6 +212,12 @@ namespace PhoneHost
                 text.AppendLine("message box: " + box);
             }
 
+            foreach (var what in this.Shown.Skip(this.shownPrinted))
+            {
+                text.AppendLine("shown: " + what);
+                this.shownPrinted++;
+            }
+
             foreach (var far in this.farEnds.Values)
             {
                 foreach (var happened in far.TakeEvents())
@@ -266,6 +273,9 @@ namespace PhoneHost
                     break;
                 case "accept":
                     far.Accept(contact);
+                    break;
+                case "sees":
+                    far.Look(contact);
                     break;
                 default:
                     throw new InvalidOperationException("unknown far-end command: " + verb);

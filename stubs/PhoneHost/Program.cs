@@ -13,7 +13,7 @@ namespace PhoneHost
             "commands: tap NAME | type NAME TEXT | appbar TEXT | select NAME INDEX | back | lock | unlock | deactivate | " +
             "activate [tombstoned] | answer OK|Cancel | photo FILE | wait SECONDS | quit\n" +
             "far end: as USER login | as USER say CONTACT TEXT | as USER call CONTACT | as USER answer | as USER hangup | " +
-            "as USER request CONTACT TEXT | as USER accept CONTACT";
+            "as USER request CONTACT TEXT | as USER accept CONTACT | as USER sees CONTACT";
 
         /// <summary>Starts the app. Arguments: [--fresh] (a newly installed app: empty isolated store) [FILE ...] (commands; else standard input).</summary>
         public static int Main(string[] args)

@@ -110,6 +110,16 @@ namespace PhoneHost
                 }
             }
 
+            if (element is StackPanel panel)
+            {
+                // Text that code puts in a panel without naming it (the attributions' text blocks).
+                int index = 0;
+                foreach (var child in panel.Children.OfType<TextBlock>().Where(t => string.IsNullOrEmpty(t.Name) && !string.IsNullOrEmpty(t.Text)))
+                {
+                    line.Append("\n    " + index++ + ": " + child.Text.Trim());
+                }
+            }
+
             return line.ToString();
         }
 
