@@ -16,6 +16,7 @@ namespace PhoneHost
 
     public sealed class Phone
     {
+        private static global::LogServer.Server logServer;
         private readonly Dictionary<string, FarEnd> farEnds = new Dictionary<string, FarEnd>();
         private readonly List<string> shown = new List<string>();
         private readonly object gate = new object();
@@ -24,6 +25,7 @@ namespace PhoneHost
         private string messageBox;
         private string photo;
         private int shownPrinted;
+        private int logsPrinted;
 
         private readonly string userFolder = Directory.GetCurrentDirectory();
 
@@ -32,7 +34,21 @@ namespace PhoneHost
             PhoneStandIn.AnswerMessageBox = this.ShowMessageBox;
             PhoneStandIn.TaskShown = what => { lock (this.gate) { this.shown.Add(what); } };
             PhoneStandIn.ChoosePhoto = () => { var chosen = this.photo; this.photo = null; return chosen; };
+            lock (typeof(Phone))
+            {
+                if (logServer == null && Environment.GetEnvironmentVariable(global::LogServer.Server.AddressVariable) == null)
+                {
+                    // The debug page's log upload goes to the stand-in log server on this machine, never to the fixed address.
+                    logServer = new global::LogServer.Server();
+                    Environment.SetEnvironmentVariable(global::LogServer.Server.AddressVariable, logServer.Address);
+                }
+            }
+
+            this.logsPrinted = logServer?.Received.Count ?? 0;
         }
+
+        /// <summary>Gets the stand-in log server that the host started, or null when SKYLIB_LOG_SERVER named another.</summary>
+        public static global::LogServer.Server UploadServer => logServer;
 
         /// <summary>Gets the app's instance.</summary>
         public Application App { get; private set; }
@@ -216,6 +232,12 @@ namespace PhoneHost
             {
                 text.AppendLine("shown: " + what);
                 this.shownPrinted++;
+            }
+
+            foreach (var line in logServer?.Received.Skip(this.logsPrinted).ToList() ?? new List<string>())
+            {
+                text.AppendLine("log server: received " + line);
+                this.logsPrinted++;
             }
 
             foreach (var far in this.farEnds.Values)

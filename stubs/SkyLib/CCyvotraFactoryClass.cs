@@ -2,6 +2,8 @@
 namespace SkyLibInterop
 {
     using System;
+    using System.IO;
+    using System.IO.IsolatedStorage;
     using System.Reflection;
 
     /// <summary>The factory that ComSkyLib's Utility.Initialize creates once: it answers the engine's version and makes blank native objects.</summary>
@@ -72,6 +74,20 @@ namespace SkyLibInterop
         public bool ProximityPowerManagementEnable(bool bEnable) => true;
 
         public string GetDefaultDBPath276(bool createDir) => string.Empty;
+
+        /// <summary>Starts the engine's log when a file is named: a file of the app's isolated store, named by the last part of the phone path.</summary>
+        public void InitPlatform149(string logFileNameUTF8, bool encryptLog, bool logThreadID)
+        {
+            var name = Path.GetFileName((logFileNameUTF8 ?? string.Empty).Replace('\\', '/'));
+            if (name.Length > 0)
+            {
+                using (var store = IsolatedStorageFile.GetUserStoreForApplication())
+                using (var log = new StreamWriter(store.OpenFile(name, FileMode.Append)))
+                {
+                    log.WriteLine(DateTime.Now.ToString("s") + " SkyLib " + this.GetVersion() + " started");
+                }
+            }
+        }
 
         public uint ValidateProfileString406(uint propKey, string strValue, out int freeBytesLeft, bool forRegistration)
         {

@@ -184,6 +184,7 @@ namespace ComSkyLib {
         internal class LogUploader
         {
             private readonly string UserAgent = "WP7 Cyvotra Log Uploader";
+            private static string Server { get { return Environment.GetEnvironmentVariable( "SKYLIB_LOG_SERVER" ) ?? "https://devlogs.example/"; } }
             private string LogName { get; set; }
             private HttpWebRequest Request { get; set; }
             private string Boundary { get; set; }
@@ -230,7 +231,7 @@ namespace ComSkyLib {
                 {
                 case EStatus.AUTHENTICATION:
                      {
-                     HttpWebRequest uploadRequest = ( HttpWebRequest ) WebRequest.Create( "https://devlogs.example/logmanager/uploads/upload_form/" );
+                     HttpWebRequest uploadRequest = ( HttpWebRequest ) WebRequest.Create( Server + "logmanager/uploads/upload_form/" );
                      uploadRequest.Credentials = Credentials;
                      uploadRequest.Method = "POST";
                      uploadRequest.UserAgent = UserAgent;
@@ -288,10 +289,12 @@ namespace ComSkyLib {
                 byte[] trailer = System.Text.Encoding.UTF8.GetBytes("\r\n--" + Boundary + "--\r\n");
                 stream.Write( trailer, 0, trailer.Length );
 
-                // Dump the posted data. Debug.
+                // Dump the posted data. Debug. (Only where the request stream can be read back, as Silverlight's could.)
+                if ( stream.CanSeek ) {
                 stream.Seek( 0, SeekOrigin.Begin );
                 StreamReader reader = new StreamReader( stream );
                 reader.ReadToEnd();
+                }
                 stream.Close();
 
                 Request.BeginGetResponse( new AsyncCallback( OnGetResponse ), this );
@@ -308,7 +311,7 @@ namespace ComSkyLib {
                     ICredentials myCredentials = new NetworkCredential( username, password );
                     CookieContainer myCookies = new CookieContainer();
 
-                    HttpWebRequest hbytesr = ( HttpWebRequest ) WebRequest.Create( "https://devlogs.example/");
+                    HttpWebRequest hbytesr = ( HttpWebRequest ) WebRequest.Create( Server );
                     hbytesr.Credentials = myCredentials;
                     hbytesr.Method = "HEAD";
                     hbytesr.UserAgent = UserAgent;
