@@ -192,6 +192,7 @@ namespace PhoneHost
             }
 
             waiting.Release();
+            SpinWait.SpinUntil(() => { lock (this.gate) { return this.answer != waiting; } }, TimeSpan.FromSeconds(5));
             this.Settle();
         }
 

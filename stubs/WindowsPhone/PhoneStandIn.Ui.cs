@@ -170,6 +170,8 @@ namespace WindowsPhone
                     return item.Header as string;
                 case ContentControl control:
                     return control.Content is UIElement ? null : control.Content?.ToString();
+                case ContentPresenter presenter:
+                    return presenter.Content as string;
                 default:
                     return null;
             }

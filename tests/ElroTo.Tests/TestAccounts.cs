@@ -26,6 +26,8 @@ namespace ElroTo.Tests
                 "eve | evepass | Eve Evans | fay",
                 "fay | faypass | Fay Foster | eve",
                 "gus | guspass | Gus Green | ann, ben",
+                "pia | piapass | Pia Park | quin",
+                "quin | quinpass | Quin Quist | pia",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
