@@ -1,6 +1,9 @@
 // Stand-in for the native engine's COM factory (SkyLibInterop.CCyvotraFactoryClass, ICyvotraFactory): makes the native objects.
 namespace SkyLibInterop
 {
+    using System;
+    using System.IO;
+    using System.IO.IsolatedStorage;
     using System.Reflection;
 
     /// <summary>The factory that ComSkyLib's Utility.Initialize creates once: it answers the engine's version and makes blank native objects.</summary>
@@ -73,5 +76,33 @@ namespace SkyLibInterop
         public bool ProximityPowerManagementEnable(bool bEnable) => true;
 
         public string GetDefaultDBPath276(bool createDir) => string.Empty;
+
+        /// <summary>Starts the engine's log when a file is named: a file of the app's isolated store, named by the last part of the phone path.</summary>
+        public void InitPlatform149(string logFileNameUTF8, bool encryptLog, bool logThreadID)
+        {
+            var name = Path.GetFileName((logFileNameUTF8 ?? string.Empty).Replace('\\', '/'));
+            if (name.Length > 0)
+            {
+                using (var store = IsolatedStorageFile.GetUserStoreForApplication())
+                using (var log = new StreamWriter(store.OpenFile(name, FileMode.Append)))
+                {
+                    log.WriteLine(DateTime.Now.ToString("s") + " SkyLib " + this.GetVersion() + " started");
+                }
+            }
+        }
+
+        public uint ValidateProfileString406(uint propKey, string strValue, out int freeBytesLeft, bool forRegistration)
+        {
+            freeBytesLeft = Math.Max(0, 1000 - (strValue ?? string.Empty).Length);
+            return 1; // VALIDATED_OK
+        }
+
+        public uint ValidateAvatar437(byte[] value, out int freeBytesLeft)
+        {
+            freeBytesLeft = 65536 - (value?.Length ?? 0);
+            return freeBytesLeft >= 0 ? 1u : 3u; // VALIDATED_OK or TOO_LONG
+        }
+
+        public uint ValidatePassword382(string username, string password) => string.IsNullOrEmpty(password) ? 2u : 1u;
     }
 }

@@ -70,6 +70,8 @@ namespace ElroTo.Tests
                 "sol | solpass | Sol Stone |",
                 "taz | tazpass | Taz Tully |",
                 "gil | gilpass | Gil Grant |",
+                "pete | petepass | Pete Park | quin",
+                "quin | quinpass | Quin Quist | pete",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
