@@ -112,23 +112,30 @@ namespace Cyvotra.ViewModels
         /// </summary>
         public string Availability
         {
-            get
+            get { return AvailabilityText(this.availability); }
+        }
+
+        /// <summary>
+        /// Gets how an availability is shown.
+        /// </summary>
+        /// <param name="availability">The availability.</param>
+        /// <returns>Its text.</returns>
+        internal static string AvailabilityText(Services.Interfaces.Availability availability)
+        {
+            switch (availability)
             {
-                switch (this.availability)
-                {
-                    case Services.Interfaces.Availability.Online:
-                        return LocalizedStrings.ContactsProfilePageAvailabilityOnline;
-                    case Services.Interfaces.Availability.Away:
-                        return LocalizedStrings.ContactsProfilePageAvailabilityAway;
-                    case Services.Interfaces.Availability.DoNotDisturb:
-                        return LocalizedStrings.ContactsProfilePageAvailabilityDoNotDisturb;
-                    case Services.Interfaces.Availability.Offline:
-                        return LocalizedStrings.ContactsProfilePageAvailabilityOffline;
-                    case Services.Interfaces.Availability.PendingAuthorization:
-                        return LocalizedStrings.ContactsProfilePagePendingContactRequest;
-                    default:
-                        return string.Empty;
-                }
+                case Services.Interfaces.Availability.Online:
+                    return LocalizedStrings.ContactsProfilePageAvailabilityOnline;
+                case Services.Interfaces.Availability.Away:
+                    return LocalizedStrings.ContactsProfilePageAvailabilityAway;
+                case Services.Interfaces.Availability.DoNotDisturb:
+                    return LocalizedStrings.ContactsProfilePageAvailabilityDoNotDisturb;
+                case Services.Interfaces.Availability.Offline:
+                    return LocalizedStrings.ContactsProfilePageAvailabilityOffline;
+                case Services.Interfaces.Availability.PendingAuthorization:
+                    return LocalizedStrings.ContactsProfilePagePendingContactRequest;
+                default:
+                    return string.Empty;
             }
         }
 
