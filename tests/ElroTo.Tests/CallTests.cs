@@ -30,7 +30,7 @@ namespace ElroTo.Tests
 
                 session.Run("tap EndCallButton");
                 Assert.True(Eventually(() => session.Phone.As("cody").CallStatusWith("cara") != Conversation.LOCAL_LIVESTATUS.IM_LIVE));
-                Assert.DoesNotContain("[InCallAppBar]", session.WaitFor("appbar: video call"));
+                Assert.True(Eventually(() => { var screen = session.Phone.Screen(); return screen.Contains("appbar: video call") && !screen.Contains("[InCallAppBar]"); }));
             }
         }
 

@@ -1,6 +1,7 @@
 namespace ElroTo.Tests
 {
     using System;
+    using System.Text.RegularExpressions;
     using Xunit;
     using static TestAccounts;
 
@@ -16,7 +17,8 @@ namespace ElroTo.Tests
             {
                 session.Run("as val login");
                 session.Run("select ContactsListBox 0");
-                Assert.Contains("[SendButton] Button \"send\" (disabled)", session.WaitFor("== ConversationPage =="));
+                session.WaitFor("== ConversationPage ==");
+                session.WaitFor("[SendButton] Button \"send\" (disabled)");
 
                 session.Run("type MessageTextBox first");
                 session.Run("tap SendButton");
@@ -27,12 +29,26 @@ namespace ElroTo.Tests
 
                 session.Run("as val say una see www.cyvotra.com");
                 session.WaitFor("see www.cyvotra.com");
-                session.Run("tap www.cyvotra.com");
+                Assert.True(Eventually(() => TapsLink(session, "www.cyvotra.com")), session.Phone.Screen());
                 Assert.Contains("WebBrowserTask http://www.cyvotra.com/", session.Phone.Shown);
 
                 session.Run("back");
                 session.Run("select ContactsListBox 0");
-                Assert.Matches("first(.|\n)*second(.|\n)*see www.cyvotra.com", session.WaitFor("see www.cyvotra.com"));
+                Assert.True(Eventually(() => Regex.IsMatch(session.Phone.Screen(), "first(.|\n)*second(.|\n)*see www.cyvotra.com")), session.Phone.Screen());
+            }
+        }
+
+        /// <summary>Taps a link in the chat; false while the chat does not show it as a link yet.</summary>
+        private static bool TapsLink(PhoneSession session, string link)
+        {
+            try
+            {
+                session.Run("tap " + link);
+                return true;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
             }
         }
 
@@ -108,7 +124,8 @@ namespace ElroTo.Tests
             session.Run("select HomePivot 1");
             session.WaitFor("0: " + far);
             session.Run("select MessagesListBox 0");
-            Assert.Contains("appbar: accept | block", session.WaitFor("== ConversationPage =="));
+            session.WaitFor("== ConversationPage ==");
+            session.WaitFor("appbar: accept | block");
             return session;
         }
     }

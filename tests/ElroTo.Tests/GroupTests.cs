@@ -16,7 +16,8 @@ namespace ElroTo.Tests
         {
             using (var session = GroupOf("ida", "jon"))
             {
-                Assert.Contains("\"Ida Irving, Jon Jones\"", session.WaitFor("== GroupConversationPage =="));
+                session.WaitFor("== GroupConversationPage ==");
+                session.WaitFor("\"Ida Irving, Jon Jones\"");
                 Assert.True(Eventually(() => session.Phone.As("jon").SeesGroup().EndsWith(": hal, ida, jon")));
             }
         }

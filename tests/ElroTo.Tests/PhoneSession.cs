@@ -44,11 +44,12 @@ namespace ElroTo.Tests
 
         public string Run(string command) => this.Phone.Run(command);
 
-        /// <summary>Waits until the screen shows the text, and returns the screen.</summary>
+        /// <summary>Waits until the screen shows the text, and returns that screen once the app has settled.</summary>
         public string WaitFor(string text, double seconds = 10)
         {
             string screen = null;
             Assert.True(Eventually(() => (screen = this.Phone.Screen()).Contains(text), seconds), "the screen never showed \"" + text + "\":\n" + screen);
+            this.Phone.Settle();
             return screen;
         }
 
