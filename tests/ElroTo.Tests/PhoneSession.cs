@@ -53,9 +53,28 @@ namespace ElroTo.Tests
             return screen;
         }
 
+        /// <summary>
+        /// Leaves the app as its user does, with the back key down to its first page (each page is navigated from, as on
+        /// the phone, so that what a page left subscribed in the process goes with it), then the app closes.
+        /// </summary>
         public void Dispose()
         {
-            if (this.Phone.MessageBox != null)
+            for (int presses = 0; presses < 10; presses++)
+            {
+                while (this.Phone.MessageBox != null)
+                {
+                    this.Phone.Answer(false);
+                }
+
+                if (!WindowsPhone.PhoneStandIn.PressBack())
+                {
+                    break;
+                }
+
+                this.Phone.Settle();
+            }
+
+            while (this.Phone.MessageBox != null)
             {
                 this.Phone.Answer(false);
             }
