@@ -29,26 +29,12 @@ namespace ElroTo.Tests
 
                 session.Run("as val say una see www.cyvotra.com");
                 session.WaitFor("see www.cyvotra.com");
-                Assert.True(Eventually(() => TapsLink(session, "www.cyvotra.com")), session.Phone.Screen());
+                session.Run("tap www.cyvotra.com");
                 Assert.Contains("WebBrowserTask http://www.cyvotra.com/", session.Phone.Shown);
 
                 session.Run("back");
                 session.Run("select ContactsListBox 0");
                 Assert.True(Eventually(() => Regex.IsMatch(session.Phone.Screen(), "first(.|\n)*second(.|\n)*see www.cyvotra.com")), session.Phone.Screen());
-            }
-        }
-
-        /// <summary>Taps a link in the chat; false while the chat does not show it as a link yet.</summary>
-        private static bool TapsLink(PhoneSession session, string link)
-        {
-            try
-            {
-                session.Run("tap " + link);
-                return true;
-            }
-            catch (InvalidOperationException)
-            {
-                return false;
             }
         }
 
