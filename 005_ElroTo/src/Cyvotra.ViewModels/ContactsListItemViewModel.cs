@@ -116,7 +116,7 @@ namespace Cyvotra.ViewModels
         }
 
         /// <summary>
-        /// Gets how an availability is shown (the contacts list, the profile and the conversation page).
+        /// Gets how an availability is shown.
         /// </summary>
         /// <param name="availability">The availability.</param>
         /// <returns>Its text.</returns>
@@ -132,8 +132,6 @@ namespace Cyvotra.ViewModels
                     return LocalizedStrings.ContactsProfilePageAvailabilityDoNotDisturb;
                 case Services.Interfaces.Availability.Offline:
                     return LocalizedStrings.ContactsProfilePageAvailabilityOffline;
-                case Services.Interfaces.Availability.Empty:
-                    return string.Empty;
                 case Services.Interfaces.Availability.PendingAuthorization:
                     return LocalizedStrings.ContactsProfilePagePendingContactRequest;
                 default:

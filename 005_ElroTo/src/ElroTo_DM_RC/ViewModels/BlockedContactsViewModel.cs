@@ -12,7 +12,7 @@ namespace Cyvotra.ViewModels
   {
     private readonly IContactsService contactsService;
     private readonly INavigationService navigationService;
-    private readonly ObservableKeyCollection<string, ContactsListItemViewModel> blockedContacts = new ObservableKeyCollection<string, ContactsListItemViewModel>((Func<ContactsListItemViewModel, string>) (x => x.ContactId));
+    private readonly SortableObservableKeyCollection<string, ContactsListItemViewModel> blockedContacts = new SortableObservableKeyCollection<string, ContactsListItemViewModel>((Func<ContactsListItemViewModel, string>) (x => x.ContactId));
     private readonly IDisposeGuard disposeGuard = (IDisposeGuard) new SynchronizedDisposeGuard("BlockedContactsViewModel");
     private readonly CompositeDisposable disposables = new CompositeDisposable(new IDisposable[0]);
 
@@ -61,11 +61,7 @@ namespace Cyvotra.ViewModels
     private void OnAdded(string contactId)
     {
       ContactsListItemViewModel itemViewModel = new ContactsListItemViewModel(contactId, this.contactsService, this.navigationService);
-      DispatcherHelper.InvokeOnUiThread((Action) (() =>
-      {
-        if (!this.blockedContacts.Contains(contactId))
-          ((Collection<ContactsListItemViewModel>) this.blockedContacts).Add(itemViewModel);
-      }));
+      DispatcherHelper.InvokeOnUiThread((Action) (() => ((Collection<ContactsListItemViewModel>) this.blockedContacts).Add(itemViewModel)));
     }
 
     private void OnRemoved(string contactId)

@@ -538,7 +538,23 @@ namespace Cyvotra.ViewModels
         {
             get
             {
-                return ContactsListItemViewModel.AvailabilityText(this.availability);
+                switch (this.availability)
+                {
+                    case Services.Interfaces.Availability.Online:
+                        return LocalizedStrings.ContactsProfilePageAvailabilityOnline;
+                    case Services.Interfaces.Availability.Away:
+                        return LocalizedStrings.ContactsProfilePageAvailabilityAway;
+                    case Services.Interfaces.Availability.DoNotDisturb:
+                        return LocalizedStrings.ContactsProfilePageAvailabilityDoNotDisturb;
+                    case Services.Interfaces.Availability.Offline:
+                        return LocalizedStrings.ContactsProfilePageAvailabilityOffline;
+                    case Services.Interfaces.Availability.Empty:
+                        return string.Empty;
+                    case Services.Interfaces.Availability.PendingAuthorization:
+                        return LocalizedStrings.ContactsProfilePagePendingContactRequest;
+                    default:
+                        return string.Empty;
+                }
             }
         }
 
