@@ -3,6 +3,7 @@ namespace Cyvotra.ViewModels
     using System;
     using System.ComponentModel;
     using Cyvotra.Common;
+    using Cyvotra.Model;
     using Cyvotra.Services.Interfaces;
     using Cyvotra.ViewModels.Factories;
 

@@ -5,6 +5,7 @@ namespace Cyvotra.Controls
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Data;
+    using Cyvotra.Model;
     using Cyvotra.ViewModels;
     using Cyvotra.ViewModels.Factories;
 
