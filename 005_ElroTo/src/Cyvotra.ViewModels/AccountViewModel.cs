@@ -4,6 +4,7 @@ namespace Cyvotra.ViewModels
     using System.Windows.Media;
     using Cyvotra.Common;
     using Cyvotra.Events;
+    using Cyvotra.Resources;
     using Cyvotra.Services;
     using Cyvotra.Services.Enums;
     using Cyvotra.Services.Interfaces;
@@ -140,7 +141,7 @@ namespace Cyvotra.ViewModels
             get
             {
                 string numbers = this.accountService.CyvotraInNumbers;
-                return string.IsNullOrEmpty(numbers) ? "none" : numbers;
+                return string.IsNullOrEmpty(numbers) ? LocalizedStrings.MyInfo_None : numbers;
             }
         }
 
@@ -152,7 +153,7 @@ namespace Cyvotra.ViewModels
             get
             {
                 string number = this.accountService.CallForwardingNumber;
-                return string.IsNullOrEmpty(number) ? "off" : number;
+                return string.IsNullOrEmpty(number) ? LocalizedStrings.MyInfo_Off : number;
             }
         }
 
@@ -161,7 +162,7 @@ namespace Cyvotra.ViewModels
         /// </summary>
         public string Voicemail
         {
-            get { return this.accountService.VoiceMailPolicy == VoiceMailPolicy.Enabled ? "on" : "off"; }
+            get { return this.accountService.VoiceMailPolicy == VoiceMailPolicy.Enabled ? LocalizedStrings.MyInfo_On : LocalizedStrings.MyInfo_Off; }
         }
 
         /// <summary>

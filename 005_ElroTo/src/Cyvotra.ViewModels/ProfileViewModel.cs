@@ -71,7 +71,7 @@ namespace Cyvotra.ViewModels
         /// </summary>
         public string Header
         {
-            get { return "profile"; }
+            get { return LocalizedStrings.ConversationPageProfilePivotHeader; }
         }
 
         /// <summary>

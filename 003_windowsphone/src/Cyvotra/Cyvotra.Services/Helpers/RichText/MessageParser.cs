@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
+using Cyvotra.Resources;
 
 namespace Cyvotra.Common.RichText
 {
@@ -11,11 +12,6 @@ namespace Cyvotra.Common.RichText
     /// </summary>
     public static class MessageParser
     {
-        /// <summary>
-        /// Text shown in place of a message that was removed or is too large to show.
-        /// </summary>
-        public const string DeletedMessageText = "This message has been removed.";
-
         private static readonly Regex AnchorRegex = new Regex(
             "<a\\s[^>]*href\\s*=\\s*[\"']([^\"']*)[\"'][^>]*>(.*?)</a\\s*>",
             RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -74,7 +70,7 @@ namespace Cyvotra.Common.RichText
         /// <returns>The piece.</returns>
         public static RichTextBlock GetDeletedMessage()
         {
-            return new RichTextBlock(DeletedMessageText, RichTextBlock.BlockType.Text);
+            return new RichTextBlock(LocalizedStrings.DeletedMessageText, RichTextBlock.BlockType.Text);
         }
 
         private static string StripMarkup(string text)
