@@ -19,13 +19,11 @@ namespace ElroTo.Tests
             var file = Path.Combine(folder, "accounts.txt");
             File.WriteAllLines(file, new[]
             {
-                "ann | annpass | Ann Archer | ben, cat, gus, +15550123 | ann@mail.example",
-                "ben | benpass | Ben Baker | ann, gus",
+                "ann | annpass | Ann Archer | ben, cat, +15550123 | ann@mail.example",
+                "ben | benpass | Ben Baker | ann",
                 "cat | catpass | Cat Cooper | ann",
                 "dan | danpass | Dan Dawson | | dan@mail.example",
-                "eve | evepass | Eve Evans | fay",
-                "fay | faypass | Fay Foster | eve",
-                "gus | guspass | Gus Green | ann, ben",
+                "eve | evepass | Eve Evans |",
                 "hal | halpass | Hal Hughes | ida, jon, kim, lea, max, ned, oli, pam, rex, sam, tia",
                 "ida | idapass | Ida Irving | hal",
                 "jon | jonpass | Jon Jones | hal",
