@@ -16,13 +16,12 @@ using System.Runtime.InteropServices;
 
 namespace Cyvotra.Services.Implementation
 {
-    using Cyvotra.Common; // HashSet<T> below is the project's, not System.Collections.Generic's
     public class NativeContactsService : IContactsService, INativeContactsService, IAsyncLoadStarter
     {
         private readonly Dictionary<string, NativeContact> allNativeContacts = new Dictionary<string, NativeContact>();
-        private readonly HashSet<Action<string>> newContactFoundActions = new HashSet<Action<string>>();
-        private readonly Dictionary<string, HashSet<Action<ContactPropertyKind>>> contactPropertyChangedActions = new Dictionary<string, HashSet<Action<ContactPropertyKind>>>();
-        private readonly Dictionary<string, HashSet<Action<string>>> displayNameActionsForContact = new Dictionary<string, HashSet<Action<string>>>();
+        private readonly Cyvotra.Common.HashSet<Action<string>> newContactFoundActions = new Cyvotra.Common.HashSet<Action<string>>();
+        private readonly Dictionary<string, Cyvotra.Common.HashSet<Action<ContactPropertyKind>>> contactPropertyChangedActions = new Dictionary<string, Cyvotra.Common.HashSet<Action<ContactPropertyKind>>>();
+        private readonly Dictionary<string, Cyvotra.Common.HashSet<Action<string>>> displayNameActionsForContact = new Dictionary<string, Cyvotra.Common.HashSet<Action<string>>>();
         
         public IDisposable GetContactListAsync(ContactListType listType, Action<string> newAction, Action<string> removedAction)
         {
@@ -464,7 +463,7 @@ namespace Cyvotra.Services.Implementation
 
         private void NotifyContactPropertyChanged(string contactId, ContactPropertyKind changedProperty)
         {
-            HashSet<Action<ContactPropertyKind>> propertyChangedActions;
+            Cyvotra.Common.HashSet<Action<ContactPropertyKind>> propertyChangedActions;
 
             if (this.contactPropertyChangedActions.TryGetValue(contactId, out propertyChangedActions))
             {
@@ -477,7 +476,7 @@ namespace Cyvotra.Services.Implementation
 
         private void NotifyDisplayNameChanged(string contactId)
         {
-            HashSet<Action<string>> actions;
+            Cyvotra.Common.HashSet<Action<string>> actions;
             if (this.displayNameActionsForContact.TryGetValue(contactId, out actions))
             {
                 foreach (Action<string> action in actions.ToReadOnlyCollection())

@@ -631,7 +631,12 @@ namespace Cyvotra.ViewModels
 
         private void InitializeAllDataAfterLogout()
         {
-            if (this.logoutContext == null) return; // no logout of ours is pending (e.g. the engine stopping as the app closes)
+            if (this.logoutContext == null)
+            {
+                // No logout of ours is pending (e.g. the engine stopping as the app closes).
+                return;
+            }
+
             this.ClearLogoutContext();
             this.ReinitializeServiceLocator();
             this.InitializeViewModels();

@@ -40,7 +40,7 @@ namespace Cyvotra.Controls
         {
             DispatcherHelper.RunDelayedOnUIThread(
                 () =>
-                { if (this.DataContext is MessagesListViewModel) this.MessagesListBox.ItemsSource = ((MessagesListViewModel)this.DataContext).Conversations; });
+                this.MessagesListBox.ItemsSource = (this.DataContext as MessagesListViewModel).Conversations);
         }
 
         private static void OnListVerticalOffsetChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
