@@ -13,7 +13,6 @@ namespace Cyvotra.ViewModels.Factories
         private readonly IContactsService contactsService;
         private readonly ICallService callService;
         private readonly ICallViewModelFactory callViewModelFactory;
-        private readonly IProfileViewModelFactory profileViewModelFactory;
         private readonly IEventAggregator eventAggregator;
         private readonly IPhotoCameraService photoCameraService;
         private readonly IStateManagerFactory stateManagerFactory;
@@ -64,7 +63,6 @@ namespace Cyvotra.ViewModels.Factories
             this.contactsService = contactsService;
             this.callService = callService;
             this.callViewModelFactory = callViewModelFactory;
-            this.profileViewModelFactory = profileViewModelFactory;
             this.eventAggregator = eventAggregator;
             this.photoCameraService = photoCameraService;
             this.stateManagerFactory = stateManagerFactory;

@@ -28,11 +28,6 @@ namespace Cyvotra.Common
         }
 
         /// <summary>
-        /// Gets the last exception that was logged, or null.
-        /// </summary>
-        public Exception LastException { get; private set; }
-
-        /// <summary>
         /// Starts logging the unhandled exceptions of the application.
         /// </summary>
         /// <param name="app">The application.</param>
@@ -80,11 +75,6 @@ namespace Cyvotra.Common
             if (exception == null)
             {
                 return;
-            }
-
-            lock (this.syncRoot)
-            {
-                this.LastException = exception;
             }
 
             Debug.WriteLine(kind + ": " + exception);
