@@ -465,7 +465,9 @@ namespace Cyvotra.ViewModels
             for (int i = 0; i < this.boundMessages.Count; i++)
             {
                 var existing = this.boundMessages[i];
-                if (this.pendingMessages.Contains(existing) || existing.Timestamp > item.Timestamp)
+                // Message times are whole seconds: messages of the same second keep the engine's order (their ids).
+                if (this.pendingMessages.Contains(existing) || existing.Timestamp > item.Timestamp
+                    || (existing.Timestamp == item.Timestamp && existing.MessageOid > item.MessageOid))
                 {
                     index = i;
                     break;

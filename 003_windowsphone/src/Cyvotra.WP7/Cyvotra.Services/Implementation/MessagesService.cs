@@ -131,16 +131,19 @@ namespace Cyvotra.Services.Implementation
         #region Existing messages
 
         /// <summary>
-        /// Gets up to <paramref name="count"/> messages of the conversation older than <paramref name="timestamp"/>,
-        /// the newest of them, in chronological order (oldest first).
+        /// Gets the messages of the conversation at <paramref name="timestamp"/> (message times are whole seconds, so
+        /// the caller may not have them all) and up to <paramref name="count"/> older ones, the newest of them,
+        /// in chronological order (oldest first).
         /// </summary>
         /// <param name="conversationOid">Conversation id.</param>
-        /// <param name="timestamp">Only messages older than this are given.</param>
-        /// <param name="count">Count of messages to get; 0 for all.</param>
+        /// <param name="timestamp">Only messages at this time or older are given.</param>
+        /// <param name="count">Count of older messages to get; 0 for all.</param>
         /// <returns>Messages.</returns>
         public List<TextMessage> GetExistingMessagesRangeForConversation(uint conversationOid, DateTime timestamp, int count)
         {
-            return this.GetExistingMessages(conversationOid, message => message.Timestamp < timestamp, count);
+            var messages = this.GetExistingMessages(conversationOid, message => message.Timestamp < timestamp, count);
+            messages.AddRange(this.GetExistingMessages(conversationOid, message => message.Timestamp == timestamp, 0));
+            return messages;
         }
 
         /// <summary>
