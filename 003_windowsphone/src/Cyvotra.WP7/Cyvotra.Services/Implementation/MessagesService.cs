@@ -272,7 +272,8 @@ namespace Cyvotra.Services.Implementation
         }
 
         /// <summary>
-        /// Registers for changes of a conversation's display name (its topic, or its participants' names).
+        /// Registers for changes of a conversation's display name (its topic, or its participants' names);
+        /// the action is called at once with the present name.
         /// </summary>
         /// <param name="conversationOid">The conversation id.</param>
         /// <param name="newAction">Called with the conversation id and the new name.</param>
@@ -280,8 +281,15 @@ namespace Cyvotra.Services.Implementation
         public IDisposable GetConversationDisplayNameChangedAsync(uint conversationOid, Action<uint, string> newAction)
         {
             VerifyArgument.IsNotNull(newAction, "newAction");
-            this.EnsureObserved(conversationOid);
-            return Register(this.displayNameChangedActions, conversationOid, newAction);
+            var conversation = this.EnsureObserved(conversationOid);
+            var registration = Register(this.displayNameChangedActions, conversationOid, newAction);
+
+            if (conversation != null)
+            {
+                newAction(conversationOid, this.GetConversationDisplayName(conversationOid));
+            }
+
+            return registration;
         }
 
         /// <summary>
