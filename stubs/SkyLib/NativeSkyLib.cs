@@ -966,7 +966,7 @@ namespace SkyLibInterop
             var names = others.Select(o => this.Contact(o).GetStr(Keys.CONTACT_DISPLAYNAME) ?? o).ToList();
             record.Set(Keys.CONVERSATION_DISPLAYNAME, !string.IsNullOrEmpty(c.Topic) ? c.Topic : names.Count > 0 ? string.Join(", ", names) : me);
             record.Set(Keys.CONVERSATION_MY_STATUS, c.Has(me) ? Keys.MY_CONSUMER : Keys.MY_RETIRED_VOLUNTARILY);
-            var last = c.Messages.Count > 0 ? c.Messages[c.Messages.Count - 1].Timestamp : c.Created;
+            var last = c.Messages.Count > 0 ? c.Messages[c.Messages.Count - 1].Timestamp : 0u;
             record.Set(Keys.CONVERSATION_LAST_ACTIVITY_TIMESTAMP, last);
             record.Set(Keys.CONVERSATION_INBOX_TIMESTAMP, c.Messages.Count > 0 ? last : 0u);
             var horizon = this.horizons.TryGetValue(c, out var h) ? h : 0u;
