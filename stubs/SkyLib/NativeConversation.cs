@@ -121,8 +121,8 @@ namespace SkyLibInterop
             {
                 var c = this.Conversation;
                 var list = c == null ? Enumerable.Empty<NetMessage>() : returnNewer
-                    ? c.Messages.Where(m => m.Timestamp > timestampExcl).Take((int)count)
-                    : c.Messages.Where(m => timestampExcl == 0 || m.Timestamp < timestampExcl).Reverse().Take((int)count).Reverse();
+                    ? c.MessagesFor(this.Engine.MyName).Where(m => m.Timestamp > timestampExcl).Take((int)count)
+                    : c.MessagesFor(this.Engine.MyName).Where(m => timestampExcl == 0 || m.Timestamp < timestampExcl).Reverse().Take((int)count).Reverse();
                 messageObjectIDList = list.Select(m => this.Engine.Message(m).Id).ToArray();
             }
         }
@@ -194,10 +194,11 @@ namespace SkyLibInterop
             }
 
             var m = new NetMessage { Conversation = c, Author = author.MyName, Type = type, Body = body, Identities = identities, ParamKey = paramKey, Timestamp = Network.Now };
+            m.HiddenFrom.UnionWith(c.Consumers.Where(n => Network.Find(n)?.Blocked.Contains(author.MyName) == true));
             c.Messages.Add(m);
             foreach (var engine in c.Consumers.Select(Network.EngineOf).Where(e => e != null).Distinct().ToList())
             {
-                if (engine == author || !engine.Me.Blocked.Contains(author.MyName))
+                if (!m.HiddenFrom.Contains(engine.MyName))
                 {
                     engine.Deliver(m);
                 }

@@ -554,7 +554,7 @@ namespace SkyLibInterop
                 case Keys.G_UNKNOWN_OR_PENDINGAUTH_BUDDIES:
                     return me.Authorized.Where(a => !buddies.Contains(a, StringComparer.OrdinalIgnoreCase)).ToList();
                 case Keys.G_RECENTLY_CONTACTED_CONTACTS:
-                    return Network.Conversations.Where(c => !c.IsConference && c.Has(me.Name) && c.Messages.Count > 0).SelectMany(c => c.Consumers).Where(n => !string.Equals(n, me.Name, StringComparison.OrdinalIgnoreCase)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+                    return Network.Conversations.Where(c => !c.IsConference && c.Has(me.Name) && c.MessagesFor(me.Name).Count > 0).SelectMany(c => c.Consumers).Where(n => !string.Equals(n, me.Name, StringComparison.OrdinalIgnoreCase)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
                 case Keys.G_CONTACTS_WAITING_MY_AUTHORIZATION:
                     return me.Requests.Keys.Where(r => !me.Blocked.Contains(r)).ToList();
                 case Keys.G_CONTACTS_AUTHORIZED_BY_ME:
@@ -591,10 +591,10 @@ namespace SkyLibInterop
 
             foreach (var c in Network.Conversations.Where(c => c.Has(this.MyName) || this.conversations.ContainsKey(c)).ToList())
             {
-                if (c.Creator == this.MyName || c.Messages.Count > 0 || c.Live.Count > 0 || this.conversations.ContainsKey(c))
+                if (c.Creator == this.MyName || c.MessagesFor(this.MyName).Count > 0 || c.Live.Count > 0 || this.conversations.ContainsKey(c))
                 {
                     this.Conversation(c);
-                    foreach (var m in c.Messages)
+                    foreach (var m in c.MessagesFor(this.MyName))
                     {
                         this.Message(m);
                     }
@@ -690,7 +690,7 @@ namespace SkyLibInterop
         /// <summary>Gets the message ids of a conversation, the consumed and the unconsumed ones, since a time.</summary>
         internal void LastMessages(NetConversation c, uint since, out uint[] consumed, out uint[] unconsumed)
         {
-            var list = c.Messages.Where(m => m.Timestamp >= since).Select(m => this.Message(m)).ToList();
+            var list = c.MessagesFor(this.MyName).Where(m => m.Timestamp >= since).Select(m => this.Message(m)).ToList();
             consumed = list.Where(r => r.GetInt(Keys.MESSAGE_CONSUMPTION_STATUS) == Keys.CONSUMED).Select(r => r.Id).ToArray();
             unconsumed = list.Where(r => r.GetInt(Keys.MESSAGE_CONSUMPTION_STATUS) != Keys.CONSUMED).Select(r => r.Id).ToArray();
         }
@@ -826,7 +826,7 @@ namespace SkyLibInterop
             switch (type)
             {
                 case Keys.LIST_INBOX:
-                    return c.Messages.Count > 0 && c.Has(this.MyName);
+                    return c.MessagesFor(this.MyName).Count > 0 && c.Has(this.MyName);
                 case Keys.LIST_LIVE:
                     return c.Live.Contains(this.MyName) || c.Ringing.Contains(this.MyName);
                 case Keys.LIST_BOOKMARKED:
@@ -966,9 +966,10 @@ namespace SkyLibInterop
             var names = others.Select(o => this.Contact(o).GetStr(Keys.CONTACT_DISPLAYNAME) ?? o).ToList();
             record.Set(Keys.CONVERSATION_DISPLAYNAME, !string.IsNullOrEmpty(c.Topic) ? c.Topic : names.Count > 0 ? string.Join(", ", names) : me);
             record.Set(Keys.CONVERSATION_MY_STATUS, c.Has(me) ? Keys.MY_CONSUMER : Keys.MY_RETIRED_VOLUNTARILY);
-            var last = c.Messages.Count > 0 ? c.Messages[c.Messages.Count - 1].Timestamp : 0u;
+            var seen = c.MessagesFor(me);
+            var last = seen.Count > 0 ? seen[seen.Count - 1].Timestamp : 0u;
             record.Set(Keys.CONVERSATION_LAST_ACTIVITY_TIMESTAMP, last);
-            record.Set(Keys.CONVERSATION_INBOX_TIMESTAMP, c.Messages.Count > 0 ? last : 0u);
+            record.Set(Keys.CONVERSATION_INBOX_TIMESTAMP, seen.Count > 0 ? last : 0u);
             var horizon = this.horizons.TryGetValue(c, out var h) ? h : 0u;
             record.Set(Keys.CONVERSATION_CONSUMPTION_HORIZON, horizon);
 
@@ -983,13 +984,13 @@ namespace SkyLibInterop
                 this.Post(l => l.OnConversationListChange(record.Id, Keys.LIST_LIVE, true));
             }
 
-            foreach (var m in c.Messages)
+            foreach (var m in seen)
             {
                 this.Message(m);
                 this.UpdateMessage(m, this.messages[m]);
             }
 
-            var unconsumed = c.Messages.Count(m => this.messages[m].GetInt(Keys.MESSAGE_CONSUMPTION_STATUS) != Keys.CONSUMED);
+            var unconsumed = seen.Count(m => this.messages[m].GetInt(Keys.MESSAGE_CONSUMPTION_STATUS) != Keys.CONSUMED);
             record.Set(Keys.CONVERSATION_UNCONSUMED_NORMAL_MESSAGES, (uint)unconsumed);
 
             var list = c.Consumers.ToList();

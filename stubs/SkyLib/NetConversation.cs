@@ -31,6 +31,9 @@ namespace SkyLibInterop
         /// <summary>Gets the messages in order.</summary>
         public List<NetMessage> Messages { get; } = new List<NetMessage>();
 
+        /// <summary>Gets the messages that reach an identity, in order (not those of an author it had blocked).</summary>
+        public List<NetMessage> MessagesFor(string identity) => this.Messages.FindAll(m => !m.HiddenFrom.Contains(identity ?? string.Empty));
+
         /// <summary>Gets the identities in the live session (joined).</summary>
         public HashSet<string> Live { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 

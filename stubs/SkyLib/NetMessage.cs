@@ -28,6 +28,9 @@ namespace SkyLibInterop
         /// <summary>Gets or sets whether it has reached the network.</summary>
         public bool Sent { get; set; }
 
+        /// <summary>Gets the consumers that had blocked the author when it was posted: it does not reach them.</summary>
+        public System.Collections.Generic.HashSet<string> HiddenFrom { get; } = new System.Collections.Generic.HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
+
         /// <summary>Gets the message GUID.</summary>
         public byte[] Guid { get; } = System.Guid.NewGuid().ToByteArray();
     }
