@@ -537,6 +537,7 @@ namespace SkyLibInterop
             }
 
             var buddies = Network.Accounts.Keys.Where(n => me.IsBuddyOf(n)).ToList();
+            var listed = Network.Accounts.Keys.Where(n => me.Authorized.Contains(n)).ToList(); // the buddy list: buddies and those asked for their authorization
             var phones = me.PhoneContacts.ToList();
             switch (type)
             {
@@ -544,9 +545,9 @@ namespace SkyLibInterop
                     return buddies.Concat(phones).Concat(me.Requests.Keys).Concat(me.Authorized).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
                 case Keys.G_ALL_BUDDIES:
                 case Keys.G_UNGROUPED_BUDDIES:
-                    return buddies.Concat(phones).ToList();
+                    return listed.Concat(phones).ToList();
                 case Keys.G_CYVOTRA_BUDDIES:
-                    return buddies;
+                    return listed;
                 case Keys.G_SKYPEOUT_BUDDIES:
                     return phones;
                 case Keys.G_ONLINE_BUDDIES:
