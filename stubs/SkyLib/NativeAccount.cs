@@ -81,7 +81,9 @@ namespace SkyLibInterop
         public uint GetCapabilityStatus33(uint capability, out uint expiryTimestamp)
         {
             expiryTimestamp = 0;
-            return 1; // CAPABILITY_EXISTS
+
+            // Voicemail (0) and calls to phones (1) are paid for, and the billing answers unpaid.
+            return capability <= 1 ? 0u : 1u; // NO_CAPABILITY or CAPABILITY_EXISTS
         }
 
         private bool SetProfile(uint propKey, object value) => this.Do(r =>

@@ -6,6 +6,6 @@ namespace SkyLibInterop
     {
         public void MarkSeen37() => this.SetProperty(Keys.ALERT_IS_UNSEEN, 0u);
 
-        public bool Delete36() => this.Record != null;
+        public bool Delete36() => this.Do(r => r.Engine.DeleteAlert(r));
     }
 }

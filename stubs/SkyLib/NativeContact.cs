@@ -68,7 +68,24 @@ namespace SkyLibInterop
             return true;
         });
 
-        public bool CopyLocalDataFrom41(uint fromContactObjectID) => true;
+        public bool CopyLocalDataFrom41(uint fromContactObjectID) => this.Do(r =>
+        {
+            // The local data: the given name and the assigned phone numbers with their labels.
+            var from = Network.Get(fromContactObjectID);
+            if (from == null || from.Engine != r.Engine || from.ObjectType != Keys.OT_CONTACT)
+            {
+                return false;
+            }
+
+            for (uint n = 0; n < 3; n++)
+            {
+                r.Set(Keys.CONTACT_ASSIGNED_PHONE1 + (n * 8), from.Get(Keys.CONTACT_ASSIGNED_PHONE1 + (n * 8)));
+                r.Set(Keys.CONTACT_ASSIGNED_PHONE1_LABEL + (n * 8), from.Get(Keys.CONTACT_ASSIGNED_PHONE1_LABEL + (n * 8)));
+            }
+
+            r.Engine.GiveName(this.Identity, from.GetStr(Keys.CONTACT_GIVEN_DISPLAYNAME));
+            return true;
+        });
 
         public uint GetCapabilityStatus58(uint capability, bool queryServer) => this.GetContactType57() == Keys.TYPE_CYVOTRA ? 2u : 0u; // CAPABILITY_EXISTS or NO_CAPABILITY
 

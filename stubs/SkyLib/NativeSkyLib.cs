@@ -631,6 +631,9 @@ namespace SkyLibInterop
         /// <summary>Forgets the alert of a sender (the request was answered).</summary>
         internal void ForgetAlert(string from) => this.alerted.Remove(from);
 
+        /// <summary>Deletes an alert: it is no longer among the recent alerts.</summary>
+        internal bool DeleteAlert(PropertyStore alert) => this.alerts.Remove(alert);
+
         /// <summary>Delivers a new message to this engine: its object, the conversation's counts, and the callbacks.</summary>
         internal void Deliver(NetMessage m)
         {
