@@ -13,7 +13,7 @@ namespace SkyLibInterop
         public void Logout31(bool clearSavedPwd) => this.Do(r =>
         {
             var engine = r.Engine;
-            if (engine.MyName != this.Name)
+            if (!string.Equals(engine.MyName, this.Name, System.StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }
@@ -31,7 +31,7 @@ namespace SkyLibInterop
         public void SetAvailability16(uint availability) => this.Do(r =>
         {
             var me = r.Engine.Me;
-            if (me == null || me.Name != this.Name)
+            if (me == null || !string.Equals(me.Name, this.Name, System.StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }

@@ -730,7 +730,7 @@ namespace SkyLibInterop
                     account.PasswordSaved = savePassword;
                     Network.PostWork(() =>
                     {
-                        if (this.Me?.Name != name)
+                        if (!string.Equals(this.Me?.Name, name, StringComparison.OrdinalIgnoreCase))
                         {
                             return;
                         }
