@@ -133,7 +133,7 @@ namespace PhoneHost
 
         private static string ItemText(object item)
         {
-            var own = item is ContentControl container && !(container.Content is string) ? null : PhoneStandIn.TextOf(item);
+            var own = item is ContentControl container && !(container.Content is string || container.Content is Enum) ? null : PhoneStandIn.TextOf(item);
             var texts = (item as UIElement) == null
                 ? new[] { item?.ToString() }
                 : new[] { own }.Concat(PhoneStandIn.Descendants((UIElement)item).Where(e => IsShown(e, (UIElement)item)).Select(PhoneStandIn.TextOf));

@@ -19,6 +19,8 @@ namespace Cyvotra.View {
         
         internal System.Windows.Controls.TextBox NumberTextBox;
         
+        internal System.Windows.Controls.ListBox PhoneTypeListBox;
+        
         private bool _contentLoaded;
         
         /// <summary>
@@ -36,6 +38,7 @@ namespace Cyvotra.View {
             this.NameTextBox = ((System.Windows.Controls.TextBox)(this.FindName("NameTextBox")));
             this.CountryFlagSelector = ((Cyvotra.Controls.CountryFlagSelector)(this.FindName("CountryFlagSelector")));
             this.NumberTextBox = ((System.Windows.Controls.TextBox)(this.FindName("NumberTextBox")));
+            this.PhoneTypeListBox = ((System.Windows.Controls.ListBox)(this.FindName("PhoneTypeListBox")));
         }
     }
 }
