@@ -1,5 +1,5 @@
-// Stand-in for Silverlight's System.Windows.VisualStateManager: GoToState records the state (the host prints the last one)
-// and applies the state's storyboard at once; VisualStateGroup and VisualState; the template attributes.
+// Stand-in for Silverlight's System.Windows.VisualStateManager: GoToState records the state (the host prints the last one),
+// undoes the group's previous state and applies the state's storyboard at once; VisualStateGroup and VisualState; the template attributes.
 namespace System.Windows
 {
     using System.Collections;
@@ -37,6 +37,11 @@ namespace System.Windows
                     {
                         if (state.Name == stateName)
                         {
+                            if (group.CurrentState != state)
+                            {
+                                group.CurrentState?.Storyboard?.Stop();
+                            }
+
                             group.CurrentState = state;
                             state.Storyboard?.Begin();
                             return true;

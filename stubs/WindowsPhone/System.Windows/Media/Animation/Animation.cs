@@ -1,5 +1,5 @@
 // Stand-in for Silverlight's System.Windows.Media.Animation: Storyboard.Begin sets each animation's end value at once
-// and raises Completed (no animation runs); the XAML's animation and key frame types.
+// and raises Completed (no animation runs), Stop puts the values from before back; the XAML's animation and key frame types.
 namespace System.Windows.Media.Animation
 {
     using System.Collections.Generic;
@@ -37,6 +37,9 @@ namespace System.Windows.Media.Animation
     [ContentProperty("Children")]
     public sealed class Storyboard : Timeline
     {
+        /// <summary>Puts back, newest first, the values that Begin replaced.</summary>
+        private readonly List<Action> undo = new List<Action>();
+
         public Collection<Timeline> Children { get; } = new Collection<Timeline>();
 
         /// <summary>Gets or sets the XAML names the storyboard's targets are found among.</summary>
@@ -79,8 +82,15 @@ namespace System.Windows.Media.Animation
             this.RaiseCompleted();
         }
 
+        /// <summary>Puts the values from before Begin back, as the platform drops a stopped storyboard's values.</summary>
         public void Stop()
         {
+            for (int i = this.undo.Count - 1; i >= 0; i--)
+            {
+                this.undo[i]();
+            }
+
+            this.undo.Clear();
         }
 
         public void Pause()
@@ -117,6 +127,18 @@ namespace System.Windows.Media.Animation
                 var dp = DependencyProperty.Find(element.GetType(), path);
                 if (dp != null)
                 {
+                    var local = element.ReadLocalValue(dp);
+                    this.undo.Add(() =>
+                    {
+                        if (local == DependencyProperty.UnsetValue)
+                        {
+                            element.ClearValue(dp);
+                        }
+                        else
+                        {
+                            element.SetValue(dp, local);
+                        }
+                    });
                     element.SetValue(dp, value);
                     return;
                 }
@@ -124,6 +146,8 @@ namespace System.Windows.Media.Animation
                 var property = element.GetType().GetProperty(path, BindingFlags.Public | BindingFlags.Instance);
                 if (property != null && property.CanWrite)
                 {
+                    var old = property.GetValue(element);
+                    this.undo.Add(() => property.SetValue(element, old));
                     property.SetValue(element, DependencyProperty.Coerce(property.PropertyType, value));
                 }
             }
