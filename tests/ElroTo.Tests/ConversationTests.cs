@@ -39,6 +39,26 @@ namespace ElroTo.Tests
         }
 
         [Fact]
+        public void LoadMoreBringsTheOlderMessagesOfTheSameSecondUntilNoneAreLeft()
+        {
+            using (var session = PhoneSession.SignedIn("lou", "loupass"))
+            {
+                session.Run("as moe login");
+                for (int i = 1; i <= 21; i++)
+                {
+                    session.Phone.As("moe").Say("lou", "m" + i); // at once: several in a second (the engine's message times are whole seconds)
+                }
+
+                session.Run("select ContactsListBox 0");
+                session.WaitFor("m21");
+                session.WaitFor("[LoadMoreButton]");
+                session.Run("tap LoadMoreButton");
+
+                Assert.True(Eventually(() => Regex.IsMatch(session.Phone.Screen(), @"0: Moe Marsh \| m1 \|.*\n    1: m2 \|") && !session.Phone.Screen().Contains("[LoadMoreButton]")), session.Phone.Screen());
+            }
+        }
+
+        [Fact]
         public void ProfilePivotShowsTheFarEndsNameMoodAndAvailability()
         {
             using (var session = PhoneSession.SignedIn("wil", "wilpass"))
@@ -98,6 +118,22 @@ namespace ElroTo.Tests
                 session.Run("appbar view blocked contacts");
 
                 session.WaitFor("Taz Tully | taz");
+            }
+        }
+
+        [Fact]
+        public void ABlockedRequestersConversationAndLaterMessagesDoNotReachTheOneWhoBlocked()
+        {
+            using (var session = OpenRequest("nia", "ole"))
+            {
+                session.Run("appbar block");
+                session.WaitFor("== HomePage ==");
+                session.Run("as ole say nia did you get my request?");
+                session.Run("wait 1");
+
+                var screen = session.Run("select HomePivot 1");
+                Assert.DoesNotMatch(@"\[MessagesListBox\] ListBox\r?\n    ", screen);
+                Assert.DoesNotContain("NotificationBadgeCount", screen);
             }
         }
 

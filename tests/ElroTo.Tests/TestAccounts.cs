@@ -72,6 +72,10 @@ namespace ElroTo.Tests
                 "gil | gilpass | Gil Grant |",
                 "pete | petepass | Pete Park | quin",
                 "quin | quinpass | Quin Quist | pete",
+                "lou | loupass | Lou Lane | moe",
+                "moe | moepass | Moe Marsh | lou",
+                "nia | niapass | Nia Nash |",
+                "ole | olepass | Ole Olsen |",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));
