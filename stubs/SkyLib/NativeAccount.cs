@@ -13,7 +13,7 @@ namespace SkyLibInterop
         public void Logout31(bool clearSavedPwd) => this.Do(r =>
         {
             var engine = r.Engine;
-            if (engine.MyName != this.Name)
+            if (!string.Equals(engine.MyName, this.Name, System.StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }
@@ -31,7 +31,7 @@ namespace SkyLibInterop
         public void SetAvailability16(uint availability) => this.Do(r =>
         {
             var me = r.Engine.Me;
-            if (me == null || me.Name != this.Name)
+            if (me == null || !string.Equals(me.Name, this.Name, System.StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }
@@ -81,7 +81,9 @@ namespace SkyLibInterop
         public uint GetCapabilityStatus33(uint capability, out uint expiryTimestamp)
         {
             expiryTimestamp = 0;
-            return 1; // CAPABILITY_EXISTS
+
+            // Voicemail (0) and calls to phones (1) are paid for, and the billing answers unpaid.
+            return capability <= 1 ? 0u : 1u; // NO_CAPABILITY or CAPABILITY_EXISTS
         }
 
         private bool SetProfile(uint propKey, object value) => this.Do(r =>

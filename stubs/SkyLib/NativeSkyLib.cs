@@ -537,6 +537,7 @@ namespace SkyLibInterop
             }
 
             var buddies = Network.Accounts.Keys.Where(n => me.IsBuddyOf(n)).ToList();
+            var listed = Network.Accounts.Keys.Where(n => me.Authorized.Contains(n)).ToList(); // the buddy list: buddies and those asked for their authorization
             var phones = me.PhoneContacts.ToList();
             switch (type)
             {
@@ -544,9 +545,9 @@ namespace SkyLibInterop
                     return buddies.Concat(phones).Concat(me.Requests.Keys).Concat(me.Authorized).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
                 case Keys.G_ALL_BUDDIES:
                 case Keys.G_UNGROUPED_BUDDIES:
-                    return buddies.Concat(phones).ToList();
+                    return listed.Concat(phones).ToList();
                 case Keys.G_CYVOTRA_BUDDIES:
-                    return buddies;
+                    return listed;
                 case Keys.G_SKYPEOUT_BUDDIES:
                     return phones;
                 case Keys.G_ONLINE_BUDDIES:
@@ -554,7 +555,7 @@ namespace SkyLibInterop
                 case Keys.G_UNKNOWN_OR_PENDINGAUTH_BUDDIES:
                     return me.Authorized.Where(a => !buddies.Contains(a, StringComparer.OrdinalIgnoreCase)).ToList();
                 case Keys.G_RECENTLY_CONTACTED_CONTACTS:
-                    return Network.Conversations.Where(c => !c.IsConference && c.Has(me.Name) && c.Messages.Count > 0).SelectMany(c => c.Consumers).Where(n => !string.Equals(n, me.Name, StringComparison.OrdinalIgnoreCase)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+                    return Network.Conversations.Where(c => !c.IsConference && c.Has(me.Name) && c.MessagesFor(me.Name).Count > 0).SelectMany(c => c.Consumers).Where(n => !string.Equals(n, me.Name, StringComparison.OrdinalIgnoreCase)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
                 case Keys.G_CONTACTS_WAITING_MY_AUTHORIZATION:
                     return me.Requests.Keys.Where(r => !me.Blocked.Contains(r)).ToList();
                 case Keys.G_CONTACTS_AUTHORIZED_BY_ME:
@@ -591,10 +592,10 @@ namespace SkyLibInterop
 
             foreach (var c in Network.Conversations.Where(c => c.Has(this.MyName) || this.conversations.ContainsKey(c)).ToList())
             {
-                if (c.Creator == this.MyName || c.Messages.Count > 0 || c.Live.Count > 0 || this.conversations.ContainsKey(c))
+                if (c.Creator == this.MyName || c.MessagesFor(this.MyName).Count > 0 || c.Live.Count > 0 || this.conversations.ContainsKey(c))
                 {
                     this.Conversation(c);
-                    foreach (var m in c.Messages)
+                    foreach (var m in c.MessagesFor(this.MyName))
                     {
                         this.Message(m);
                     }
@@ -629,6 +630,9 @@ namespace SkyLibInterop
 
         /// <summary>Forgets the alert of a sender (the request was answered).</summary>
         internal void ForgetAlert(string from) => this.alerted.Remove(from);
+
+        /// <summary>Deletes an alert: it is no longer among the recent alerts.</summary>
+        internal bool DeleteAlert(PropertyStore alert) => this.alerts.Remove(alert);
 
         /// <summary>Delivers a new message to this engine: its object, the conversation's counts, and the callbacks.</summary>
         internal void Deliver(NetMessage m)
@@ -690,7 +694,7 @@ namespace SkyLibInterop
         /// <summary>Gets the message ids of a conversation, the consumed and the unconsumed ones, since a time.</summary>
         internal void LastMessages(NetConversation c, uint since, out uint[] consumed, out uint[] unconsumed)
         {
-            var list = c.Messages.Where(m => m.Timestamp >= since).Select(m => this.Message(m)).ToList();
+            var list = c.MessagesFor(this.MyName).Where(m => m.Timestamp >= since).Select(m => this.Message(m)).ToList();
             consumed = list.Where(r => r.GetInt(Keys.MESSAGE_CONSUMPTION_STATUS) == Keys.CONSUMED).Select(r => r.Id).ToArray();
             unconsumed = list.Where(r => r.GetInt(Keys.MESSAGE_CONSUMPTION_STATUS) != Keys.CONSUMED).Select(r => r.Id).ToArray();
         }
@@ -726,7 +730,7 @@ namespace SkyLibInterop
                     account.PasswordSaved = savePassword;
                     Network.PostWork(() =>
                     {
-                        if (this.Me?.Name != name)
+                        if (!string.Equals(this.Me?.Name, name, StringComparison.OrdinalIgnoreCase))
                         {
                             return;
                         }
@@ -826,7 +830,7 @@ namespace SkyLibInterop
             switch (type)
             {
                 case Keys.LIST_INBOX:
-                    return c.Messages.Count > 0 && c.Has(this.MyName);
+                    return c.MessagesFor(this.MyName).Count > 0 && c.Has(this.MyName);
                 case Keys.LIST_LIVE:
                     return c.Live.Contains(this.MyName) || c.Ringing.Contains(this.MyName);
                 case Keys.LIST_BOOKMARKED:
@@ -966,9 +970,10 @@ namespace SkyLibInterop
             var names = others.Select(o => this.Contact(o).GetStr(Keys.CONTACT_DISPLAYNAME) ?? o).ToList();
             record.Set(Keys.CONVERSATION_DISPLAYNAME, !string.IsNullOrEmpty(c.Topic) ? c.Topic : names.Count > 0 ? string.Join(", ", names) : me);
             record.Set(Keys.CONVERSATION_MY_STATUS, c.Has(me) ? Keys.MY_CONSUMER : Keys.MY_RETIRED_VOLUNTARILY);
-            var last = c.Messages.Count > 0 ? c.Messages[c.Messages.Count - 1].Timestamp : c.Created;
+            var seen = c.MessagesFor(me);
+            var last = seen.Count > 0 ? seen[seen.Count - 1].Timestamp : 0u;
             record.Set(Keys.CONVERSATION_LAST_ACTIVITY_TIMESTAMP, last);
-            record.Set(Keys.CONVERSATION_INBOX_TIMESTAMP, c.Messages.Count > 0 ? last : 0u);
+            record.Set(Keys.CONVERSATION_INBOX_TIMESTAMP, seen.Count > 0 ? last : 0u);
             var horizon = this.horizons.TryGetValue(c, out var h) ? h : 0u;
             record.Set(Keys.CONVERSATION_CONSUMPTION_HORIZON, horizon);
 
@@ -983,13 +988,13 @@ namespace SkyLibInterop
                 this.Post(l => l.OnConversationListChange(record.Id, Keys.LIST_LIVE, true));
             }
 
-            foreach (var m in c.Messages)
+            foreach (var m in seen)
             {
                 this.Message(m);
                 this.UpdateMessage(m, this.messages[m]);
             }
 
-            var unconsumed = c.Messages.Count(m => this.messages[m].GetInt(Keys.MESSAGE_CONSUMPTION_STATUS) != Keys.CONSUMED);
+            var unconsumed = seen.Count(m => this.messages[m].GetInt(Keys.MESSAGE_CONSUMPTION_STATUS) != Keys.CONSUMED);
             record.Set(Keys.CONVERSATION_UNCONSUMED_NORMAL_MESSAGES, (uint)unconsumed);
 
             var list = c.Consumers.ToList();

@@ -131,16 +131,19 @@ namespace Cyvotra.Services.Implementation
         #region Existing messages
 
         /// <summary>
-        /// Gets up to <paramref name="count"/> messages of the conversation older than <paramref name="timestamp"/>,
-        /// the newest of them, in chronological order (oldest first).
+        /// Gets the messages of the conversation at <paramref name="timestamp"/> (message times are whole seconds, so
+        /// the caller may not have them all) and up to <paramref name="count"/> older ones, the newest of them,
+        /// in chronological order (oldest first).
         /// </summary>
         /// <param name="conversationOid">Conversation id.</param>
-        /// <param name="timestamp">Only messages older than this are given.</param>
-        /// <param name="count">Count of messages to get; 0 for all.</param>
+        /// <param name="timestamp">Only messages at this time or older are given.</param>
+        /// <param name="count">Count of older messages to get; 0 for all.</param>
         /// <returns>Messages.</returns>
         public List<TextMessage> GetExistingMessagesRangeForConversation(uint conversationOid, DateTime timestamp, int count)
         {
-            return this.GetExistingMessages(conversationOid, message => message.Timestamp < timestamp, count);
+            var messages = this.GetExistingMessages(conversationOid, message => message.Timestamp < timestamp, count);
+            messages.AddRange(this.GetExistingMessages(conversationOid, message => message.Timestamp == timestamp, 0));
+            return messages;
         }
 
         /// <summary>
@@ -269,7 +272,8 @@ namespace Cyvotra.Services.Implementation
         }
 
         /// <summary>
-        /// Registers for changes of a conversation's display name (its topic, or its participants' names).
+        /// Registers for changes of a conversation's display name (its topic, or its participants' names);
+        /// the action is called at once with the present name.
         /// </summary>
         /// <param name="conversationOid">The conversation id.</param>
         /// <param name="newAction">Called with the conversation id and the new name.</param>
@@ -277,8 +281,15 @@ namespace Cyvotra.Services.Implementation
         public IDisposable GetConversationDisplayNameChangedAsync(uint conversationOid, Action<uint, string> newAction)
         {
             VerifyArgument.IsNotNull(newAction, "newAction");
-            this.EnsureObserved(conversationOid);
-            return Register(this.displayNameChangedActions, conversationOid, newAction);
+            var conversation = this.EnsureObserved(conversationOid);
+            var registration = Register(this.displayNameChangedActions, conversationOid, newAction);
+
+            if (conversation != null)
+            {
+                newAction(conversationOid, this.GetConversationDisplayName(conversationOid));
+            }
+
+            return registration;
         }
 
         /// <summary>
