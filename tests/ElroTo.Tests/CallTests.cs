@@ -6,7 +6,7 @@ namespace ElroTo.Tests
     using static TestAccounts;
 
     /// <summary>
-    /// Jobs 10, 11, 12, 13 and 27: calls on ConversationPage and DialPadPage as the host opens them, with the far end on
+    /// Jobs 6, 10, 11, 12, 13 and 27: calls on ConversationPage and DialPadPage as the host opens them, with the far end on
     /// the engine's network.
     /// </summary>
     public class CallTests
@@ -49,6 +49,24 @@ namespace ElroTo.Tests
 
                 session.WaitFor("[InCallAppBar]");
                 Assert.Equal(Conversation.LOCAL_LIVESTATUS.IM_LIVE, session.Phone.As("ivan").CallStatusWith("ines"));
+            }
+        }
+
+        [Fact]
+        public void AnsweredCallGoesOnWhenTheUserLeavesItAndHomeShowsIt()
+        {
+            using (var session = PhoneSession.SignedIn("hugo", "hugopass"))
+            {
+                session.Run("as hana login");
+                session.Run("as hana call hugo");
+                session.WaitFor("incoming call");
+                session.Run("tap AnswerCallButton");
+                session.WaitFor("[InCallAppBar]");
+
+                session.Run("back");
+
+                Assert.Contains("IsInCall=True", session.WaitFor("[callerId] TextBlock \"Hana Hart\""));
+                Assert.Equal(Conversation.LOCAL_LIVESTATUS.IM_LIVE, session.Phone.As("hana").CallStatusWith("hugo"));
             }
         }
 

@@ -72,6 +72,8 @@ namespace ElroTo.Tests
                 "gil | gilpass | Gil Grant |",
                 "pete | petepass | Pete Park | quin",
                 "quin | quinpass | Quin Quist | pete",
+                "hugo | hugopass | Hugo Hale | hana",
+                "hana | hanapass | Hana Hart | hugo",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));

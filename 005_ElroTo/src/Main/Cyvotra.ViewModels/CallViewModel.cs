@@ -78,6 +78,7 @@ namespace Cyvotra.ViewModels
         private ICommand answerCallCommand;
         private ICommand answerVideoCallCommand;
         private ICommand rejectCallCommand;
+        private ICommand endCallCommand;
         private ICommand muteCallCommand;
         private ICommand toggleAudioDeviceCommand;
         private ICommand toggleOutgoingVideoCommand;
@@ -547,7 +548,7 @@ namespace Cyvotra.ViewModels
         }
 
         /// <summary>
-        /// Gets the command that rejects the ringing call or hangs up the call; it can run while a call is going on.
+        /// Gets the command that rejects the ringing call or stops the call that is starting.
         /// </summary>
         public ICommand RejectCall
         {
@@ -555,10 +556,26 @@ namespace Cyvotra.ViewModels
             {
                 if (this.rejectCallCommand == null)
                 {
-                    this.rejectCallCommand = new RelayCommand(this.OnRejectCall, () => IsActive(this.callVisualState));
+                    this.rejectCallCommand = new RelayCommand(this.OnRejectCall, () => IsRinging(this.callVisualState) || IsStarting(this.callVisualState));
                 }
 
                 return this.rejectCallCommand;
+            }
+        }
+
+        /// <summary>
+        /// Gets the command that hangs up the call; it can run while a call is going on.
+        /// </summary>
+        public ICommand EndCall
+        {
+            get
+            {
+                if (this.endCallCommand == null)
+                {
+                    this.endCallCommand = new RelayCommand(this.OnRejectCall, () => IsActive(this.callVisualState));
+                }
+
+                return this.endCallCommand;
             }
         }
 

@@ -78,9 +78,9 @@ namespace Cyvotra.View
         private void OnEndCallButtonClick(object sender, RoutedEventArgs e)
         {
             var call = this.Call;
-            if (call != null && call.RejectCall.CanExecute(null))
+            if (call != null && call.EndCall.CanExecute(null))
             {
-                call.RejectCall.Execute(null);
+                call.EndCall.Execute(null);
             }
         }
     }
