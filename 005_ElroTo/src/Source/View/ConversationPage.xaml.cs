@@ -220,7 +220,9 @@ namespace Cyvotra.View
                 }
 
                 ConversationPivot.AddCallPivot();
-                this.conversationViewModel.SelectedPivot = ConversationPivotKind.Call;
+
+                // selected once the ringing call is taken up below: the selected call pivot is laid out for the call's state
+                DispatcherHelper.BeginInvoke(() => this.conversationViewModel.SelectedPivot = ConversationPivotKind.Call);
 
                 this.conversationViewModel.Call.CallFlowState = CallFlowState.CurrentUser;
                 this.conversationViewModel.Call.HandleRingingCall();
