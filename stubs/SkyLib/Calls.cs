@@ -87,6 +87,9 @@ namespace SkyLibInterop
 
                 c.LeaveReasons.Remove(t);
                 c.Ringing.Add(t);
+
+                // The call's start is reported before any failure of it, as an engine reports them.
+                NativeSkyLib.UpdateEverywhere(c);
                 var target = t;
                 var account = Network.Find(t);
                 if (Network.IsPhoneNumber(t))
@@ -104,7 +107,6 @@ namespace SkyLibInterop
                 }
             }
 
-            NativeSkyLib.UpdateEverywhere(c);
             return true;
         }
 

@@ -658,9 +658,9 @@ namespace Cyvotra.ViewModels
             }
 
             var callState = this.callService.GetCallState(this.conversationOid);
-            if (callState == CallState.None || callState == CallState.NotInCall)
+            if (callState == CallState.None)
             {
-                // An outgoing call may not have reached the engine yet: keep what is shown.
+                // No state known yet: keep what is shown.
                 return;
             }
 
@@ -1107,6 +1107,9 @@ namespace Cyvotra.ViewModels
             {
                 this.callService.StopCallAsync(this.conversationOid);
             }
+
+            // A call that the engine has already ended (or never started) leaves the screen too.
+            this.HandleRingingCall();
         }
 
         private void OnMuteCall()
