@@ -36,7 +36,7 @@ namespace SkyLibInterop
                 return Keys.LIVE_RINGING_FOR_ME;
             }
 
-            return c.Live.Count > 0 ? Keys.LIVE_OTHERS_ARE_LIVE : Keys.LIVE_NONE;
+            return c.Live.Count > 0 ? Keys.LIVE_OTHERS_ARE_LIVE : c.RecentlyLive.Contains(me) ? Keys.LIVE_RECENTLY_LIVE : Keys.LIVE_NONE;
         }
 
         /// <summary>Gets a participant's voice status (Participant.VOICE_STATUS).</summary>
@@ -133,7 +133,11 @@ namespace SkyLibInterop
                 return false;
             }
 
-            c.Live.Remove(identity);
+            if (c.Live.Remove(identity))
+            {
+                c.RecentlyLive.Add(identity);
+            }
+
             c.Ringing.Remove(identity);
             c.OnHold.Remove(identity);
             c.Muted.Remove(identity);
@@ -240,6 +244,14 @@ namespace SkyLibInterop
                 c.LeaveReasons[x] = reason;
             }
 
+            // Those who were in the call see it as just ended (RECENTLY_LIVE) for a second, then as none.
+            c.RecentlyLive.UnionWith(c.Live);
+            var ended = c.RecentlyLive.ToList();
+            System.Threading.Tasks.Task.Delay(1000).ContinueWith(_ => Network.PostWork(() =>
+            {
+                c.RecentlyLive.ExceptWith(ended);
+                NativeSkyLib.UpdateEverywhere(c);
+            }));
             c.Live.Clear();
             c.Ringing.Clear();
             c.OnHold.Clear();

@@ -34,6 +34,9 @@ namespace SkyLibInterop
         /// <summary>Gets the identities in the live session (joined).</summary>
         public HashSet<string> Live { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>Gets the identities whose call has just ended (RECENTLY_LIVE for a moment).</summary>
+        public HashSet<string> RecentlyLive { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
         /// <summary>Gets the identities being rung.</summary>
         public HashSet<string> Ringing { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 

@@ -101,7 +101,7 @@ namespace ElroTo.Tests
 
                 gus.Hangup();
                 Assert.True(Eventually(() => !ann.CallService.GetIsInCall(call)));
-                Assert.Equal(ComSkyLib.Conversation.LOCAL_LIVESTATUS.NONE, gus.CallStatusWith("ann"));
+                Assert.True(Eventually(() => gus.CallStatusWith("ann") == ComSkyLib.Conversation.LOCAL_LIVESTATUS.NONE));
             }
         }
 

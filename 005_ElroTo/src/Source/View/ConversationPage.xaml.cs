@@ -1700,7 +1700,8 @@ namespace Cyvotra.View
                             }
                             else
                             {
-                                this.UpdateVisualStateLayout(CallVisualState.None);
+                                // a call started since then (a quick redial) keeps its layout
+                                this.UpdateVisualStateLayout(this.CallVisualState == CallVisualState.Disconnecting ? CallVisualState.None : this.CallVisualState);
                             }
                         };
                 }
