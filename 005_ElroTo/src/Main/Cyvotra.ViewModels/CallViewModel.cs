@@ -1313,6 +1313,14 @@ namespace Cyvotra.ViewModels
         private void ReportFailure(string message, string number)
         {
             this.isFailureReported = true;
+
+            // The dial pad offered shows the number after the account's country code.
+            var countryCode = this.accountService.CountryInfo.FormattedDiallingPrefix;
+            if (!string.IsNullOrEmpty(countryCode) && number.StartsWith(countryCode))
+            {
+                number = number.Substring(countryCode.Length);
+            }
+
             var action = this.failToCallAction;
             if (action != null)
             {
