@@ -149,6 +149,11 @@ namespace SkyLibInterop
             }
 
             var d = Network.Digits(original);
+            if (d.StartsWith("+") && d.Length <= 4)
+            {
+                return 4; // PSTN_NUMBER_TOO_SHORT: a country code with no number after it
+            }
+
             normalized = d.StartsWith("+") || countryPrefix == 0 ? d : "+" + countryPrefix + d.TrimStart('0');
             return 0; // IDENTITY_OK
         }
