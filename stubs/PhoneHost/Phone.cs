@@ -32,7 +32,8 @@ namespace PhoneHost
         public Phone()
         {
             PhoneStandIn.AnswerMessageBox = this.ShowMessageBox;
-            PhoneStandIn.TaskShown = what => { lock (this.gate) { this.shown.Add(what); this.unreported.Add(what); } };
+            PhoneStandIn.TaskShown = what => { lock (this.gate) { this.shown.Add(what); this.unreported.Add("shows: " + what); } };
+            PhoneStandIn.Vibrated = duration => { lock (this.gate) { this.unreported.Add("vibrates"); } };
             PhoneStandIn.ChoosePhoto = () => { var chosen = this.photo; this.photo = null; return chosen; };
             lock (typeof(Phone))
             {
@@ -244,8 +245,8 @@ namespace PhoneHost
 
             lock (this.gate)
             {
-                // What launchers and choosers were asked to show since the last screen (the phone's own screens).
-                this.unreported.ForEach(what => text.AppendLine("phone shows: " + what));
+                // What launchers and choosers were asked to show since the last screen (the phone's own screens), and its vibrations.
+                this.unreported.ForEach(what => text.AppendLine("phone " + what));
                 this.unreported.Clear();
             }
 

@@ -15,6 +15,9 @@ namespace WindowsPhone
         /// <summary>Gets or sets what the host does when a launcher or chooser is shown (a line such as "WebBrowserTask URI").</summary>
         public static Action<string> TaskShown { get; set; } = what => { };
 
+        /// <summary>Gets or sets what the host does when the phone vibrates (for how long).</summary>
+        public static Action<TimeSpan> Vibrated { get; set; } = duration => { };
+
         /// <summary>Gets or sets the picture file that the photo chooser returns; null cancels.</summary>
         public static Func<string> ChoosePhoto { get; set; } = () => null;
 

@@ -110,7 +110,7 @@ namespace ElroTo.Tests
         }
 
         [Fact]
-        public void MessageDuringACallShowsTheToastAndTappingItOpensTheChat()
+        public void MessageDuringACallShowsTheToastAndVibratesAndTappingItOpensTheChat()
         {
             using (var session = PhoneSession.SignedIn("tara", "tarapass"))
             {
@@ -120,8 +120,9 @@ namespace ElroTo.Tests
                 session.Run("as tom answer");
                 session.WaitFor("[InCallAppBar]");
 
-                session.Run("as tom say tara are you there");
-                session.WaitFor("[ChatBubble]");
+                var shown = session.Run("as tom say tara are you there");
+                Assert.True(Eventually(() => (shown += session.Phone.Screen()).Contains("phone vibrates")));
+                session.WaitFor("[MessageBlockStack] StackPanel\n    0: are you there");
                 session.Run("tap ToastControl");
 
                 session.WaitFor("SelectedPivot=Chats");

@@ -50,7 +50,7 @@ namespace Cyvotra.Services.Interfaces.CallManagement
         /// <summary>The call is ending.</summary>
         Ending,
 
-        /// <summary>The call is in progress.</summary>
-        InProgress
+        /// <summary>The call is in progress: a live audio call (what the chat message vibration waits for).</summary>
+        InProgress = AudioCall
     }
 }

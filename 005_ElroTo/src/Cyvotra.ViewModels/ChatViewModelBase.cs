@@ -248,13 +248,16 @@ namespace Cyvotra.ViewModels
         }
 
         /// <summary>
-        /// Calls the action for each message received from now on.
+        /// Calls the action (once, however often it is registered) for each message received from now on.
         /// </summary>
         /// <param name="action">The action.</param>
         public void RegisterForNewMessages(Action<TextMessageViewModel> action)
         {
             VerifyArgument.IsNotNull(action, "action");
-            this.newMessageActions.Add(action);
+            if (!this.newMessageActions.Contains(action))
+            {
+                this.newMessageActions.Add(action);
+            }
         }
 
         /// <summary>

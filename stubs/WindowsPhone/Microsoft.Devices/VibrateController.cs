@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.Devices.VibrateController: inert (the stand-in phone does not vibrate).
+// Stand-in for Microsoft.Devices.VibrateController: the phone's host is told that the phone vibrates.
 namespace Microsoft.Devices
 {
     using System;
@@ -23,11 +23,12 @@ namespace Microsoft.Devices
         }
 
         /// <summary>
-        /// Vibrates for a while (does nothing).
+        /// Vibrates for a while (the host shows it).
         /// </summary>
         /// <param name="duration">How long to vibrate.</param>
         public void Start(TimeSpan duration)
         {
+            WindowsPhone.PhoneStandIn.Vibrated(duration);
         }
     }
 }

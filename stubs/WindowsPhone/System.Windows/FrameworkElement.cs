@@ -181,6 +181,7 @@ namespace System.Windows
 
             if (!root.IsInLoadedTree)
             {
+                (root as Controls.Control)?.ApplyDefaultTemplate();
                 root.IsInLoadedTree = true;
                 var element = root as FrameworkElement;
                 element?.Loaded?.Invoke(element, new RoutedEventArgs { OriginalSource = element });

@@ -14,6 +14,12 @@ namespace System.Windows
         }
     }
 
+    /// <summary>The look of a control (the Template of its style).</summary>
+    public class ControlTemplate : FrameworkTemplate
+    {
+        public Type TargetType { get; set; }
+    }
+
     /// <summary>The tree that shows one data item.</summary>
     public class DataTemplate : FrameworkTemplate
     {

@@ -914,7 +914,6 @@ namespace Cyvotra.ViewModels
                 case CallState.IncomingVideoCall:
                     return CallVisualState.RingingVideo;
                 case CallState.AudioCall:
-                case CallState.InProgress:
                 case CallState.RecordingVoiceMail:
                 case CallState.PlayingVoicemail:
                     return CallVisualState.OngoingAudioCall;

@@ -1,5 +1,6 @@
 // Stand-in for Silverlight's System.Windows.Controls.Control, ContentControl, ContentPresenter and UserControl:
-// the look properties (inert), focus, and content (with a content template built per content).
+// the look properties (inert), focus, content (with a content template built per content), and a control's default
+// template (its default style's Template in themes/generic.xaml of the assembly that defines its DefaultStyleKey).
 namespace System.Windows.Controls
 {
     using System.Collections.Generic;
@@ -22,6 +23,8 @@ namespace System.Windows.Controls
             DependencyProperty.Register("FontSize", typeof(double), typeof(Control), new PropertyMetadata(20.0));
 
         private static Control focused;
+
+        private UIElement templateRoot;
 
         public event DependencyPropertyChangedEventHandler IsEnabledChanged;
 
@@ -73,7 +76,18 @@ namespace System.Windows.Controls
         internal static Control Focused => focused;
 
         /// <summary>Gets the root of the control's look, where its visual state groups are.</summary>
-        internal virtual UIElement TemplateRoot => null;
+        internal virtual UIElement TemplateRoot => this.templateRoot;
+
+        internal override IEnumerable<object> TreeChildren
+        {
+            get
+            {
+                if (this.templateRoot != null)
+                {
+                    yield return this.templateRoot;
+                }
+            }
+        }
 
         protected object DefaultStyleKey { get; set; }
 
@@ -105,6 +119,28 @@ namespace System.Windows.Controls
         {
             this.OnApplyTemplate();
             return true;
+        }
+
+        /// <summary>
+        /// Builds the template of the control's default style once, as the platform does before the control first shows:
+        /// the template's tree becomes the control's look, then OnApplyTemplate.
+        /// </summary>
+        internal void ApplyDefaultTemplate()
+        {
+            var key = this.DefaultStyleKey as Type;
+            if (this.templateRoot != null || key == null)
+            {
+                return;
+            }
+
+            var style = XamlLoader.DefaultStyles(key.Assembly)[key] as Style;
+            var template = style?.Setters.Find(setter => Equals(setter.Property, "Template"))?.Value as ControlTemplate;
+            this.templateRoot = template?.Build() as UIElement;
+            if (this.templateRoot != null)
+            {
+                Attach(this, this.templateRoot);
+                this.OnApplyTemplate();
+            }
         }
 
         /// <summary>Takes the focus away (the host taps elsewhere).</summary>

@@ -29,6 +29,8 @@ namespace System.Windows.Markup
 
         private static readonly Dictionary<string, Type> TypeCache = new Dictionary<string, Type>();
 
+        private static readonly Dictionary<Assembly, ResourceDictionary> DefaultStyleCache = new Dictionary<Assembly, ResourceDictionary>();
+
         private readonly object component;
         private readonly Assembly localAssembly;
         private readonly Dictionary<string, object> names;
@@ -69,6 +71,29 @@ namespace System.Windows.Markup
             }
 
             loader.Fill(component, root);
+        }
+
+        /// <summary>Gets the default styles of an assembly's controls by target type (its themes/generic.xaml); none when it has no such file.</summary>
+        internal static ResourceDictionary DefaultStyles(Assembly assembly)
+        {
+            lock (DefaultStyleCache)
+            {
+                if (!DefaultStyleCache.TryGetValue(assembly, out var styles))
+                {
+                    styles = new ResourceDictionary();
+                    using (var stream = OpenResource(assembly, "themes/generic.xaml"))
+                    {
+                        if (stream != null)
+                        {
+                            new XamlLoader(styles, assembly, new Dictionary<string, object>(), new object[0]).Fill(styles, XDocument.Load(stream).Root);
+                        }
+                    }
+
+                    DefaultStyleCache[assembly] = styles;
+                }
+
+                return styles;
+            }
         }
 
         /// <summary>Reads the XAML of a component URI or path from an assembly's embedded resources; null if there is none.</summary>
@@ -779,6 +804,14 @@ namespace System.Windows.Markup
             if (info != null)
             {
                 this.HookEvent(instance, info, attribute.Value);
+                return;
+            }
+
+            if (FindProperty(instance.GetType(), local)?.PropertyType == typeof(Type))
+            {
+                // A type by its XAML name (TargetType="controls:MultiplyingTextBlock").
+                var parts = attribute.Value.Split(':');
+                this.SetValue(instance, local, this.ResolveType(parts.Length == 2 ? element.GetNamespaceOfPrefix(parts[0]) + parts[1] : XName.Get(parts[0], PresentationNamespace)));
                 return;
             }
 
