@@ -1246,6 +1246,11 @@ namespace Cyvotra.ViewModels
 
             this.StopMessageVibration();
             this.messageVibrationDisposable = this.chatMessageVibrationService.StartObserve(this.conversationOid);
+
+            // Deactivating the app ends the call, and waits until it has ended (CommonAppOperations.GracefullyEndActiveCall).
+            CommonAppOperations.IsReadyForDeactivation = false;
+            CommonAppOperations.EndActiveCallAction = this.OnRejectCall;
+            this.ObserveCallDisconnectAction(CommonAppOperations.ActiveCallEndedObserver);
         }
 
         private void OnCallEnded()
@@ -1256,6 +1261,7 @@ namespace Cyvotra.ViewModels
             this.soundDisposable = this.soundPlaybackService.PlaySoundFromFile(this.conversationOid, NormalizedSound(LocationStrings.SOUND_CALL_ENDED));
 
             this.CheckFailedCall(this.conversationOid);
+            CommonAppOperations.EndActiveCallAction = null;
 
             List<Action> actions;
             lock (this.callDisconnectActions)
