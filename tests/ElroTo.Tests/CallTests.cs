@@ -6,7 +6,7 @@ namespace ElroTo.Tests
     using static TestAccounts;
 
     /// <summary>
-    /// Jobs 10, 11, 12, 13 and 27: calls on ConversationPage and DialPadPage as the host opens them, with the far end on
+    /// Jobs 6, 10, 11, 12, 13 and 27: calls on ConversationPage and DialPadPage as the host opens them, with the far end on
     /// the engine's network.
     /// </summary>
     public class CallTests
@@ -53,6 +53,24 @@ namespace ElroTo.Tests
         }
 
         [Fact]
+        public void AnsweredCallGoesOnWhenTheUserLeavesItAndHomeShowsIt()
+        {
+            using (var session = PhoneSession.SignedIn("hugo", "hugopass"))
+            {
+                session.Run("as hana login");
+                session.Run("as hana call hugo");
+                session.WaitFor("incoming call");
+                session.Run("tap AnswerCallButton");
+                session.WaitFor("[InCallAppBar]");
+
+                session.Run("back");
+
+                Assert.Contains("IsInCall=True", session.WaitFor("[callerId] TextBlock \"Hana Hart\""));
+                Assert.Equal(Conversation.LOCAL_LIVESTATUS.IM_LIVE, session.Phone.As("hana").CallStatusWith("hugo"));
+            }
+        }
+
+        [Fact]
         public void VideoCallFramesReachTheRenderer()
         {
             using (var session = PhoneSession.SignedIn("vera", "verapass"))
@@ -92,7 +110,7 @@ namespace ElroTo.Tests
         }
 
         [Fact]
-        public void MessageDuringACallShowsTheToastAndTappingItOpensTheChat()
+        public void MessageDuringACallShowsTheToastAndVibratesAndTappingItOpensTheChat()
         {
             using (var session = PhoneSession.SignedIn("tara", "tarapass"))
             {
@@ -102,8 +120,9 @@ namespace ElroTo.Tests
                 session.Run("as tom answer");
                 session.WaitFor("[InCallAppBar]");
 
-                session.Run("as tom say tara are you there");
-                session.WaitFor("[ChatBubble]");
+                var shown = session.Run("as tom say tara are you there");
+                Assert.True(Eventually(() => (shown += session.Phone.Screen()).Contains("phone vibrates")));
+                session.WaitFor("[MessageBlockStack] StackPanel\n    0: are you there");
                 session.Run("tap ToastControl");
 
                 session.WaitFor("SelectedPivot=Chats");

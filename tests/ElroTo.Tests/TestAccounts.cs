@@ -74,6 +74,8 @@ namespace ElroTo.Tests
                 "moe | moepass | Moe Marsh | lou",
                 "nia | niapass | Nia Nash |",
                 "ole | olepass | Ole Olsen |",
+                "hugo | hugopass | Hugo Hale | hana",
+                "hana | hanapass | Hana Hart | hugo",
             });
             Environment.SetEnvironmentVariable("SKYLIB_ACCOUNTS", file);
             Environment.SetEnvironmentVariable("PHONE_ADDRESSBOOK", Path.Combine(AppContext.BaseDirectory, "addressbook.txt"));

@@ -78,6 +78,7 @@ namespace Cyvotra.ViewModels
         private ICommand answerCallCommand;
         private ICommand answerVideoCallCommand;
         private ICommand rejectCallCommand;
+        private ICommand endCallCommand;
         private ICommand muteCallCommand;
         private ICommand toggleAudioDeviceCommand;
         private ICommand toggleOutgoingVideoCommand;
@@ -547,7 +548,7 @@ namespace Cyvotra.ViewModels
         }
 
         /// <summary>
-        /// Gets the command that rejects the ringing call or hangs up the call; it can run while a call is going on.
+        /// Gets the command that rejects the ringing call or stops the call that is starting.
         /// </summary>
         public ICommand RejectCall
         {
@@ -555,10 +556,26 @@ namespace Cyvotra.ViewModels
             {
                 if (this.rejectCallCommand == null)
                 {
-                    this.rejectCallCommand = new RelayCommand(this.OnRejectCall, () => IsActive(this.callVisualState));
+                    this.rejectCallCommand = new RelayCommand(this.OnRejectCall, () => IsRinging(this.callVisualState) || IsStarting(this.callVisualState));
                 }
 
                 return this.rejectCallCommand;
+            }
+        }
+
+        /// <summary>
+        /// Gets the command that hangs up the call; it can run while a call is going on.
+        /// </summary>
+        public ICommand EndCall
+        {
+            get
+            {
+                if (this.endCallCommand == null)
+                {
+                    this.endCallCommand = new RelayCommand(this.OnRejectCall, () => IsActive(this.callVisualState));
+                }
+
+                return this.endCallCommand;
             }
         }
 
@@ -641,9 +658,9 @@ namespace Cyvotra.ViewModels
             }
 
             var callState = this.callService.GetCallState(this.conversationOid);
-            if (callState == CallState.None || callState == CallState.NotInCall)
+            if (callState == CallState.None)
             {
-                // An outgoing call may not have reached the engine yet: keep what is shown.
+                // No state known yet: keep what is shown.
                 return;
             }
 
@@ -897,7 +914,6 @@ namespace Cyvotra.ViewModels
                 case CallState.IncomingVideoCall:
                     return CallVisualState.RingingVideo;
                 case CallState.AudioCall:
-                case CallState.InProgress:
                 case CallState.RecordingVoiceMail:
                 case CallState.PlayingVoicemail:
                     return CallVisualState.OngoingAudioCall;
@@ -1090,6 +1106,9 @@ namespace Cyvotra.ViewModels
             {
                 this.callService.StopCallAsync(this.conversationOid);
             }
+
+            // A call that the engine has already ended (or never started) leaves the screen too.
+            this.HandleRingingCall();
         }
 
         private void OnMuteCall()
@@ -1227,6 +1246,11 @@ namespace Cyvotra.ViewModels
 
             this.StopMessageVibration();
             this.messageVibrationDisposable = this.chatMessageVibrationService.StartObserve(this.conversationOid);
+
+            // Deactivating the app ends the call, and waits until it has ended (CommonAppOperations.GracefullyEndActiveCall).
+            CommonAppOperations.IsReadyForDeactivation = false;
+            CommonAppOperations.EndActiveCallAction = this.OnRejectCall;
+            this.ObserveCallDisconnectAction(CommonAppOperations.ActiveCallEndedObserver);
         }
 
         private void OnCallEnded()
@@ -1237,6 +1261,7 @@ namespace Cyvotra.ViewModels
             this.soundDisposable = this.soundPlaybackService.PlaySoundFromFile(this.conversationOid, NormalizedSound(LocationStrings.SOUND_CALL_ENDED));
 
             this.CheckFailedCall(this.conversationOid);
+            CommonAppOperations.EndActiveCallAction = null;
 
             List<Action> actions;
             lock (this.callDisconnectActions)
@@ -1293,6 +1318,14 @@ namespace Cyvotra.ViewModels
         private void ReportFailure(string message, string number)
         {
             this.isFailureReported = true;
+
+            // The dial pad offered shows the number after the account's country code.
+            var countryCode = this.accountService.CountryInfo.FormattedDiallingPrefix;
+            if (!string.IsNullOrEmpty(countryCode) && number.StartsWith(countryCode))
+            {
+                number = number.Substring(countryCode.Length);
+            }
+
             var action = this.failToCallAction;
             if (action != null)
             {
