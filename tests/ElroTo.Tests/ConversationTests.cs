@@ -75,7 +75,7 @@ namespace ElroTo.Tests
         }
 
         [Fact]
-        public void SearchResultThatIsNoBuddyGetsAContactRequestWithTheMessage()
+        public void SearchResultThatIsNoBuddyGetsAContactRequestPendingUntilAccepted()
         {
             using (var session = PhoneSession.SignedIn("yul", "yulpass"))
             {
@@ -91,6 +91,14 @@ namespace ElroTo.Tests
                 string seen = session.Run("tap SendRequestButton");
 
                 Assert.True(Eventually(() => (seen += session.Phone.Screen()).Contains("far end: kai got an alert from yul: hello kai")));
+                session.WaitFor("appbar: resend contact request");
+                session.Run("back");
+                session.Run("back");
+                session.WaitFor("Kai Kerr | Contact request pending");
+
+                session.Run("as kai accept yul");
+
+                session.WaitFor("Kai Kerr | Online");
             }
         }
 

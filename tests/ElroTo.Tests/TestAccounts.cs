@@ -23,7 +23,6 @@ namespace ElroTo.Tests
                 "ben | benpass | Ben Baker | ann",
                 "cat | catpass | Cat Cooper | ann",
                 "dan | danpass | Dan Dawson | | dan@mail.example",
-                "eve | evepass | Eve Evans |",
                 "hal | halpass | Hal Hughes | ida, jon, kim, lea, max, ned, oli, pam, rex, sam, tia",
                 "ida | idapass | Ida Irving | hal",
                 "jon | jonpass | Jon Jones | hal",
