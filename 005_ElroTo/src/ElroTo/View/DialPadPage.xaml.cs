@@ -64,12 +64,10 @@ namespace Cyvotra
 
             this.accountViewModel = App.ViewModelLocator.AccountViewModel;
             this.DataContext = this.accountViewModel;
-            this.OnCountryFlagSelectorChanged(this.countryFlagSelector, EventArgs.Empty);
         }
 
         private void OnCountryFlagSelectorChanged(object sender, EventArgs e)
         {
-            this.countryCodeBox.Text = this.countryFlagSelector.SelectedCountry == null ? string.Empty : this.countryFlagSelector.SelectedCountry.FormattedDiallingPrefix;
             this.UpdateApplicationBar();
         }
 

@@ -14,7 +14,7 @@ namespace Cyvotra.Controls
     /// Picks the country of a phone number: shows the selected country and, when opened, the list of the countries
     /// that have a flag (<see cref="CountryFlagHelper"/>) and that the account service knows, with their dialling prefixes.
     /// </summary>
-    public partial class CountryFlagSelector : UserControl
+    public partial class CountryFlagSelector : UserControl, INotifyPropertyChanged
     {
         private CountryFlagViewModel countryFlagViewModel;
         private List<CountryInfo> countries;
@@ -34,6 +34,11 @@ namespace Cyvotra.Controls
         /// Raised when the user opens the list or picks a country.
         /// </summary>
         public event EventHandler Changed = (sender, e) => { };
+
+        /// <summary>
+        /// Raised when the selected country changes (a binding to it by element name follows it).
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged = (sender, e) => { };
 
         /// <summary>
         /// Gets or sets a value indicating whether the list of countries is open.
@@ -106,6 +111,7 @@ namespace Cyvotra.Controls
         {
             this.selectedCountry = country;
             this.SelectedCountryButton.Content = country == null ? string.Empty : string.Format("{0} {1}", country.CountryName, country.FormattedDiallingPrefix);
+            this.PropertyChanged(this, new PropertyChangedEventArgs("SelectedCountry"));
         }
 
         private void OnSelectedCountryButtonClick(object sender, RoutedEventArgs e)
