@@ -266,14 +266,14 @@ namespace Cyvotra.ViewModels
                 {
                     case CallVisualState.StartingAudio:
                     case CallVisualState.StartingVideo:
-                        return "calling...";
+                        return LocalizedStrings.CallStatusCalling;
                     case CallVisualState.RingingAudio:
                     case CallVisualState.RingingVideo:
-                        return "incoming call";
+                        return LocalizedStrings.CallStatusIncomingCall;
                     case CallVisualState.OnHold:
-                        return "on hold";
+                        return LocalizedStrings.CallStatusOnHold;
                     case CallVisualState.Disconnecting:
-                        return "call ended";
+                        return LocalizedStrings.CallStatusCallEnded;
                     case CallVisualState.None:
                         return string.Empty;
                     default:
@@ -1344,9 +1344,9 @@ namespace Cyvotra.ViewModels
                 case LeaveReason.InsufficientFunds:
                 case LeaveReason.TransferInsufficientFunds:
                 case LeaveReason.NoCyvotraOutSubscription:
-                    return "Calls to phones and mobiles need Cyvotra Credit or a subscription, and this account has none. Call failed.";
+                    return LocalizedStrings.CallFailedForNoCredit;
                 case LeaveReason.CyvotraOutAccountBlocked:
-                    return "Calls to phones and mobiles are blocked for this account. Call failed.";
+                    return LocalizedStrings.CallFailedForBlockedAccount;
                 case LeaveReason.PstnInvalidNumber:
                 case LeaveReason.NumberUnavailable:
                     return LocalizedStrings.CallFailedForInvalidPhoneNumber;
@@ -1354,11 +1354,11 @@ namespace Cyvotra.ViewModels
                     return LocalizedStrings.CallFailedForNoNetwork;
                 case LeaveReason.Busy:
                 case LeaveReason.PstnBusy:
-                    return "The line is busy. Call failed.";
+                    return LocalizedStrings.CallFailedForBusyLine;
                 case LeaveReason.EmergencyCallDenied:
-                    return "Emergency calls can't be made with Cyvotra. Call failed.";
+                    return LocalizedStrings.CallFailedForEmergencyNumber;
                 default:
-                    return "The call could not be connected.";
+                    return LocalizedStrings.CallFailedToConnect;
             }
         }
 

@@ -272,6 +272,33 @@ namespace Cyvotra.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Calls to phones and mobiles are blocked for this account. Call failed..
+        /// </summary>
+        public static string CallFailedForBlockedAccount {
+            get {
+                return ResourceManager.GetString("CallFailedForBlockedAccount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The line is busy. Call failed..
+        /// </summary>
+        public static string CallFailedForBusyLine {
+            get {
+                return ResourceManager.GetString("CallFailedForBusyLine", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Emergency calls can't be made with Cyvotra. Call failed..
+        /// </summary>
+        public static string CallFailedForEmergencyNumber {
+            get {
+                return ResourceManager.GetString("CallFailedForEmergencyNumber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The call could not be made: the phone number is not valid..
         /// </summary>
         public static string CallFailedForInvalidPhoneNumber {
@@ -281,11 +308,65 @@ namespace Cyvotra.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Calls to phones and mobiles need Cyvotra Credit or a subscription, and this account has none. Call failed..
+        /// </summary>
+        public static string CallFailedForNoCredit {
+            get {
+                return ResourceManager.GetString("CallFailedForNoCredit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The call could not be made: there is no network connection..
         /// </summary>
         public static string CallFailedForNoNetwork {
             get {
                 return ResourceManager.GetString("CallFailedForNoNetwork", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The call could not be connected..
+        /// </summary>
+        public static string CallFailedToConnect {
+            get {
+                return ResourceManager.GetString("CallFailedToConnect", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to call ended.
+        /// </summary>
+        public static string CallStatusCallEnded {
+            get {
+                return ResourceManager.GetString("CallStatusCallEnded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to calling....
+        /// </summary>
+        public static string CallStatusCalling {
+            get {
+                return ResourceManager.GetString("CallStatusCalling", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to incoming call.
+        /// </summary>
+        public static string CallStatusIncomingCall {
+            get {
+                return ResourceManager.GetString("CallStatusIncomingCall", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to on hold.
+        /// </summary>
+        public static string CallStatusOnHold {
+            get {
+                return ResourceManager.GetString("CallStatusOnHold", resourceCulture);
             }
         }
         
