@@ -51,9 +51,6 @@ namespace PhoneHost
         /// <summary>Gets the stand-in log server that the host started, or null when SKYLIB_LOG_SERVER named another.</summary>
         public static global::LogServer.Server UploadServer => logServer;
 
-        /// <summary>Gets the app's instance.</summary>
-        public Application App { get; private set; }
-
         /// <summary>Gets the text of the message box that waits for an answer, or null.</summary>
         public string MessageBox
         {
@@ -86,7 +83,7 @@ namespace PhoneHost
                 appClass = XDocument.Load(xaml).Root.Attribute(XName.Get("Class", "http://schemas.microsoft.com/winfx/2006/xaml")).Value;
             }
 
-            PhoneStandIn.Invoke(() => this.App = (Application)Activator.CreateInstance(assembly.GetType(appClass, true)));
+            PhoneStandIn.Invoke(() => Activator.CreateInstance(assembly.GetType(appClass, true)));
             PhoneStandIn.Launch();
             var startPage = XDocument.Load("WMAppManifest.xml").Descendants("DefaultTask").First().Attribute("NavigationPage").Value;
             PhoneStandIn.Navigate("/" + startPage.TrimStart('/'));

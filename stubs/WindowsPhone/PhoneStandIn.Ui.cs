@@ -24,9 +24,6 @@ namespace WindowsPhone
         /// <summary>Gets the name of the state the last VisualStateManager.GoToState went to, or null.</summary>
         public static string LastVisualState => System.Windows.VisualStateManager.LastState;
 
-        /// <summary>Gets the control of the last VisualStateManager.GoToState, or null.</summary>
-        public static Control LastVisualStateControl => System.Windows.VisualStateManager.LastControl;
-
         /// <summary>Raises PhoneApplicationService.Launching, as the phone does when the app starts.</summary>
         public static void Launch()
         {
@@ -69,16 +66,6 @@ namespace WindowsPhone
         public static void Unlock()
         {
             Invoke(() => RootFrame?.RaiseUnobscured());
-        }
-
-        /// <summary>Turns the phone: the page's OnOrientationChanged and the frame's OrientationChanged.</summary>
-        public static void Rotate(PageOrientation orientation)
-        {
-            Invoke(() =>
-            {
-                CurrentPage?.Rotate(orientation);
-                RootFrame?.RaiseOrientationChanged(orientation);
-            });
         }
 
         /// <summary>
@@ -235,12 +222,6 @@ namespace WindowsPhone
                 tapped = link != null;
             });
             return tapped;
-        }
-
-        /// <summary>Holds a finger on an element: Hold (bubbling).</summary>
-        public static void Hold(UIElement element)
-        {
-            Invoke(() => element.RaiseHold(new GestureEventArgs()));
         }
 
         /// <summary>Types into a text box or password box: focuses it and sets its text (TextChanged, two-way bindings follow).</summary>

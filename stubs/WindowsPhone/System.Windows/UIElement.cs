@@ -131,11 +131,6 @@ namespace System.Windows
             this.Bubble<GestureEventArgs>(x => x.DoubleTap == null ? null : (s, a) => x.DoubleTap(s, a), e);
         }
 
-        internal void RaiseHold(GestureEventArgs e)
-        {
-            this.Bubble<GestureEventArgs>(x => x.Hold == null ? null : (s, a) => x.Hold(s, a), e);
-        }
-
         internal void RaiseKeyDown(KeyEventArgs e)
         {
             this.Bubble<KeyEventArgs>(x => x.KeyDown == null ? null : (s, a) => x.KeyDown(s, a), e);

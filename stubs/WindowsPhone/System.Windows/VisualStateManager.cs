@@ -15,15 +15,12 @@ namespace System.Windows
         private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<FrameworkElement, List<VisualStateGroup>> Groups =
             new System.Runtime.CompilerServices.ConditionalWeakTable<FrameworkElement, List<VisualStateGroup>>();
 
-        /// <summary>Gets the name of the last state a control went to, and the control.</summary>
+        /// <summary>Gets the name of the last state a control went to.</summary>
         internal static string LastState { get; private set; }
-
-        internal static Control LastControl { get; private set; }
 
         public static bool GoToState(Control control, string stateName, bool useTransitions)
         {
             LastState = stateName;
-            LastControl = control;
             foreach (var root in new UIElement[] { control, control.TemplateRoot })
             {
                 if (root == null)

@@ -49,14 +49,6 @@ namespace Microsoft.Phone.Controls
             return args.Cancel;
         }
 
-        /// <summary>Turns the page (the phone is rotated).</summary>
-        internal void Rotate(PageOrientation orientation)
-        {
-            this.Orientation = orientation;
-            var args = new OrientationChangedEventArgs(orientation);
-            this.OnOrientationChanged(args);
-        }
-
         protected virtual void OnBackKeyPress(CancelEventArgs e)
         {
         }
@@ -79,8 +71,6 @@ namespace Microsoft.Phone.Controls
 
         public event EventHandler Unobscured;
 
-        public event EventHandler<OrientationChangedEventArgs> OrientationChanged;
-
         public PageOrientation Orientation => (this.Content as PhoneApplicationPage)?.Orientation ?? PageOrientation.PortraitUp;
 
         /// <summary>Gets the frame created last: the app's root frame.</summary>
@@ -94,11 +84,6 @@ namespace Microsoft.Phone.Controls
         internal void RaiseUnobscured()
         {
             this.Unobscured?.Invoke(this, EventArgs.Empty);
-        }
-
-        internal void RaiseOrientationChanged(PageOrientation orientation)
-        {
-            this.OrientationChanged?.Invoke(this, new OrientationChangedEventArgs(orientation));
         }
     }
 
