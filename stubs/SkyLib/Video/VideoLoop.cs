@@ -61,21 +61,6 @@ namespace SkyLibInterop.Video
         }
 
         /// <summary>
-        /// Gets the device performance score that the capturer reported.
-        /// </summary>
-        public int DevicePerformance { get; private set; }
-
-        /// <summary>
-        /// Gets the number of frames the capturer has handed over since the last binding.
-        /// </summary>
-        public int FramesCaptured { get; private set; }
-
-        /// <summary>
-        /// Gets the number of frames the renderer has been given since the last binding.
-        /// </summary>
-        public int FramesRendered { get; private set; }
-
-        /// <summary>
         /// Binds a capturer and a renderer: the ones bound before are stopped and uninitialized, the new ones
         /// initialized with this loop as their callback and started.
         /// </summary>
@@ -91,8 +76,6 @@ namespace SkyLibInterop.Video
                 {
                     this.hasFormat = false;
                     this.isNewFrame = false;
-                    this.FramesCaptured = 0;
-                    this.FramesRendered = 0;
                 }
 
                 if (wpCapturer != null)
@@ -139,12 +122,11 @@ namespace SkyLibInterop.Video
         #region IWPCapturerCb
 
         /// <summary>
-        /// Keeps the device's performance score.
+        /// Takes the device's performance score (the loop has no use for it).
         /// </summary>
         /// <param name="score">Device score</param>
         public void SetDevicePerformance(int score)
         {
-            this.DevicePerformance = score;
         }
 
         /// <summary>
@@ -196,7 +178,6 @@ namespace SkyLibInterop.Video
                 this.frameOrientation = frameInfo.Orientation;
                 this.frameTimeStamp = Environment.TickCount;
                 this.isNewFrame = true;
-                this.FramesCaptured++;
             }
         }
 
@@ -233,7 +214,6 @@ namespace SkyLibInterop.Video
 
                 Marshal.Copy(this.frame, 0, buffer, this.frame.Length);
                 this.isNewFrame = false;
-                this.FramesRendered++;
 
                 isFrameAvailable = true;
                 orientation = this.frameOrientation;

@@ -5,26 +5,13 @@ namespace SkyLibInterop.Video
     using Cyvotra.Vpwp7.ComBridge;
 
     /// <summary>
-    /// The engine's side of the video library's binding: keeps the storage path, gives the logger, and on SetBindings
+    /// The engine's side of the video library's binding: gives the logger, and on SetBindings
     /// initializes and starts the managed capturer and renderer with the engine's callbacks, which loop the captured
     /// frames back as the far end's video (see <see cref="VideoLoop"/>).
     /// </summary>
     public class WPBinding : IWPBinding
     {
         private readonly WPLogger logger = new WPLogger();
-
-        /// <summary>
-        /// Gets the path in isolated storage where the engine may write files.
-        /// </summary>
-        public string IsolatedStoragePath { get; private set; }
-
-        /// <summary>
-        /// Gets the logger that this binding gives to the video library.
-        /// </summary>
-        public WPLogger Logger
-        {
-            get { return this.logger; }
-        }
 
         /// <summary>
         /// Binds the managed capturer and renderer: both are initialized with the engine's callbacks and started.
@@ -46,18 +33,12 @@ namespace SkyLibInterop.Video
         }
 
         /// <summary>
-        /// Keeps the path in isolated storage where files can be written.
+        /// Takes the path in isolated storage where files can be written (the loop writes none).
         /// </summary>
         /// <param name="isolatedStoragePath">Full path in isolated storage</param>
         /// <param name="nbrChars">Number of characters of the path to take</param>
         public void SetIsolatedStoragePath(string isolatedStoragePath, int nbrChars)
         {
-            if (isolatedStoragePath != null && nbrChars >= 0 && nbrChars < isolatedStoragePath.Length)
-            {
-                isolatedStoragePath = isolatedStoragePath.Substring(0, nbrChars);
-            }
-
-            this.IsolatedStoragePath = isolatedStoragePath;
         }
     }
 }

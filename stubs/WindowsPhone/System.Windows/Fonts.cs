@@ -12,24 +12,17 @@ namespace System.Windows
     {
         public static FontWeight Normal => new FontWeight { Weight = 400 };
 
-        public static FontWeight SemiBold => new FontWeight { Weight = 600 };
-
         public static FontWeight Bold => new FontWeight { Weight = 700 };
-
-        public static FontWeight Light => new FontWeight { Weight = 300 };
     }
 
     /// <summary>A font style.</summary>
     public struct FontStyle
     {
-        internal bool IsItalic { get; set; }
     }
 
     /// <summary>The named font styles.</summary>
     public static class FontStyles
     {
         public static FontStyle Normal => new FontStyle();
-
-        public static FontStyle Italic => new FontStyle { IsItalic = true };
     }
 }

@@ -44,8 +44,6 @@ namespace System.Windows
 
         public event SizeChangedEventHandler SizeChanged;
 
-        public event EventHandler LayoutUpdated;
-
         public string Name
         {
             get { return (string)this.GetValue(NameProperty); }
@@ -81,14 +79,6 @@ namespace System.Windows
             get { return (double)this.GetValue(HeightProperty); }
             set { this.SetValue(HeightProperty, value); }
         }
-
-        public double MinWidth { get; set; }
-
-        public double MinHeight { get; set; }
-
-        public double MaxWidth { get; set; } = double.PositiveInfinity;
-
-        public double MaxHeight { get; set; } = double.PositiveInfinity;
 
         /// <summary>Gets the width: the set Width, else 0 (no layout).</summary>
         public double ActualWidth => double.IsNaN(this.Width) ? 0 : this.Width;
@@ -273,12 +263,6 @@ namespace System.Windows
             }
         }
 
-        internal void RaiseSizeChanged()
-        {
-            this.SizeChanged?.Invoke(this, new SizeChangedEventArgs(new Size(0, 0), new Size(this.ActualWidth, this.ActualHeight)));
-            this.LayoutUpdated?.Invoke(this, EventArgs.Empty);
-        }
-
         internal override object GetDefaultValue(DependencyProperty dp)
         {
             if (dp == DataContextProperty)
@@ -409,8 +393,6 @@ namespace System.Windows
         }
 
         public Type TargetType { get; set; }
-
-        public Style BasedOn { get; set; }
 
         public SetterBaseCollection Setters { get; } = new SetterBaseCollection();
     }

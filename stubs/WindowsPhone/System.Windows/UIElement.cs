@@ -42,8 +42,6 @@ namespace System.Windows
 
         public event MouseButtonEventHandler MouseLeftButtonUp;
 
-        public event MouseEventHandler MouseMove;
-
         public Visibility Visibility
         {
             get { return (Visibility)this.GetValue(VisibilityProperty); }
@@ -126,11 +124,6 @@ namespace System.Windows
             this.Bubble<GestureEventArgs>(x => x.Tap == null ? null : (s, a) => x.Tap(s, a), e);
         }
 
-        internal void RaiseDoubleTap(GestureEventArgs e)
-        {
-            this.Bubble<GestureEventArgs>(x => x.DoubleTap == null ? null : (s, a) => x.DoubleTap(s, a), e);
-        }
-
         internal void RaiseKeyDown(KeyEventArgs e)
         {
             this.Bubble<KeyEventArgs>(x => x.KeyDown == null ? null : (s, a) => x.KeyDown(s, a), e);
@@ -146,11 +139,6 @@ namespace System.Windows
             this.Bubble<ManipulationStartedEventArgs>(x => x.ManipulationStarted == null ? null : (s, a) => x.ManipulationStarted(s, a), e);
         }
 
-        internal void RaiseManipulationDelta(ManipulationDeltaEventArgs e)
-        {
-            this.Bubble<ManipulationDeltaEventArgs>(x => x.ManipulationDelta == null ? null : (s, a) => x.ManipulationDelta(s, a), e);
-        }
-
         internal void RaiseManipulationCompleted(ManipulationCompletedEventArgs e)
         {
             this.Bubble<ManipulationCompletedEventArgs>(x => x.ManipulationCompleted == null ? null : (s, a) => x.ManipulationCompleted(s, a), e);
@@ -164,11 +152,6 @@ namespace System.Windows
         internal void RaiseMouseLeftButtonUp(MouseButtonEventArgs e)
         {
             this.Bubble<MouseButtonEventArgs>(x => x.MouseLeftButtonUp == null ? null : (s, a) => x.MouseLeftButtonUp(s, a), e);
-        }
-
-        internal void RaiseMouseMove(MouseEventArgs e)
-        {
-            this.Bubble<MouseEventArgs>(x => x.MouseMove == null ? null : (s, a) => x.MouseMove(s, a), e);
         }
 
         internal void RaiseGotFocus()

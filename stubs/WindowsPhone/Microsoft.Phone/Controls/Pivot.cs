@@ -42,10 +42,6 @@ namespace Microsoft.Phone.Controls
             set { this.SetValue(TitleProperty, value); }
         }
 
-        public DataTemplate HeaderTemplate { get; set; }
-
-        public DataTemplate TitleTemplate { get; set; }
-
         public bool IsLocked { get; set; }
 
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)

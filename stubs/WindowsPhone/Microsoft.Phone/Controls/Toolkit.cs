@@ -127,18 +127,6 @@ namespace Microsoft.Phone.Controls
 
         public bool IsFlatList { get; set; }
 
-        public DataTemplate GroupHeaderTemplate { get; set; }
-
-        public DataTemplate GroupItemTemplate { get; set; }
-
-        public DataTemplate ListHeaderTemplate { get; set; }
-
-        public DataTemplate ListFooterTemplate { get; set; }
-
-        public void ScrollTo(object item)
-        {
-        }
-
         internal override IList<object> ShownItems
         {
             get

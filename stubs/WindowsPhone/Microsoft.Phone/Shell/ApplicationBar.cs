@@ -67,12 +67,6 @@ namespace Microsoft.Phone.Shell
         public IList Buttons { get; } = new List<object>();
 
         public IList MenuItems { get; } = new List<object>();
-
-        /// <summary>Opens or closes the menu (the host), raising StateChanged.</summary>
-        internal void RaiseStateChanged(bool isMenuVisible)
-        {
-            this.StateChanged?.Invoke(this, new ApplicationBarStateChangedEventArgs(isMenuVisible));
-        }
     }
 
     /// <summary>A menu item of the application bar.</summary>

@@ -72,8 +72,6 @@ namespace System.Windows.Controls.Primitives
             set { this.SetValue(CommandParameterProperty, value); }
         }
 
-        public bool IsPressed { get; private set; }
-
         /// <summary>Clicks the button as a tap does (nothing when it is disabled).</summary>
         internal void PerformClick()
         {
@@ -111,8 +109,6 @@ namespace System.Windows.Controls.Primitives
             get { return (bool?)this.GetValue(IsCheckedProperty); }
             set { this.SetValue(IsCheckedProperty, value); }
         }
-
-        public bool IsThreeState { get; set; }
 
         protected override void OnClick()
         {

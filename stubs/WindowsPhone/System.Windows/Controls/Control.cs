@@ -64,13 +64,7 @@ namespace System.Windows.Controls
 
         public Thickness Padding { get; set; }
 
-        public HorizontalAlignment HorizontalContentAlignment { get; set; }
-
-        public VerticalAlignment VerticalContentAlignment { get; set; }
-
         public bool IsTabStop { get; set; } = true;
-
-        public int TabIndex { get; set; }
 
         /// <summary>Gets the focused control, or null.</summary>
         internal static Control Focused => focused;
@@ -112,12 +106,6 @@ namespace System.Windows.Controls
                 this.RaiseGotFocus();
             }
 
-            return true;
-        }
-
-        public bool ApplyTemplate()
-        {
-            this.OnApplyTemplate();
             return true;
         }
 

@@ -41,10 +41,6 @@ namespace System.Windows.Controls
             set { this.SetValue(ItemTemplateProperty, value); }
         }
 
-        public string DisplayMemberPath { get; set; }
-
-        public Style ItemContainerStyle { get; set; }
-
         /// <summary>Gets the items shown: the ItemsSource's, else Items.</summary>
         internal virtual IList<object> ShownItems
         {
@@ -100,10 +96,6 @@ namespace System.Windows.Controls
             {
                 framework.DataContext = item;
             }
-        }
-
-        protected virtual void ClearContainerForItemOverride(DependencyObject element, object item)
-        {
         }
 
         protected virtual void OnItemsChanged(NotifyCollectionChangedEventArgs e)

@@ -8,26 +8,11 @@ namespace System.Windows.Controls
     {
         public double VerticalOffset { get; private set; }
 
-        public double HorizontalOffset { get; private set; }
-
         public double ScrollableHeight => 0;
-
-        public double ScrollableWidth => 0;
-
-        public double ViewportHeight => this.ActualHeight;
-
-        public double ViewportWidth => this.ActualWidth;
-
-        public double ExtentHeight => 0;
 
         public void ScrollToVerticalOffset(double offset)
         {
             this.VerticalOffset = offset;
-        }
-
-        public void ScrollToHorizontalOffset(double offset)
-        {
-            this.HorizontalOffset = offset;
         }
     }
 
@@ -52,8 +37,6 @@ namespace System.Windows.Controls.Primitives
     {
         public static readonly DependencyProperty ValueProperty =
             DependencyProperty.Register("Value", typeof(double), typeof(RangeBase), new PropertyMetadata(0.0));
-
-        public double Minimum { get; set; }
 
         public double Maximum { get; set; } = 1;
 

@@ -126,8 +126,6 @@ namespace System.Windows.Controls
 
         public int MaxLength { get; set; }
 
-        public char PasswordChar { get; set; } = '\u25CF';
-
         public void SelectAll()
         {
         }

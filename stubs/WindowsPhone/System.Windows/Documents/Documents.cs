@@ -84,8 +84,6 @@ namespace System.Windows.Documents
 
         public string TargetName { get; set; }
 
-        public Brush MouseOverForeground { get; set; }
-
         internal void RaiseClick()
         {
             this.Click?.Invoke(this, new RoutedEventArgs { OriginalSource = this });

@@ -28,8 +28,6 @@ namespace System.Windows.Input
 
         public Key Key { get; }
 
-        public int PlatformKeyCode { get; internal set; }
-
         public bool Handled { get; set; }
     }
 
@@ -48,22 +46,12 @@ namespace System.Windows.Input
     public sealed class ManipulationDelta
     {
         public Point Translation { get; internal set; }
-
-        public Point Scale { get; internal set; }
-    }
-
-    /// <summary>The speeds at the end of a manipulation.</summary>
-    public sealed class ManipulationVelocities
-    {
-        public Point LinearVelocity { get; internal set; }
     }
 
     /// <summary>The arguments of ManipulationStarted.</summary>
     public sealed class ManipulationStartedEventArgs : RoutedEventArgs, IHandledEventArgs
     {
         public bool Handled { get; set; }
-
-        public Point ManipulationOrigin { get; internal set; }
 
         public UIElement ManipulationContainer { get; internal set; }
 
@@ -76,10 +64,6 @@ namespace System.Windows.Input
     public sealed class ManipulationDeltaEventArgs : RoutedEventArgs, IHandledEventArgs
     {
         public bool Handled { get; set; }
-
-        public ManipulationDelta DeltaManipulation { get; internal set; } = new ManipulationDelta();
-
-        public ManipulationDelta CumulativeManipulation { get; internal set; } = new ManipulationDelta();
 
         public UIElement ManipulationContainer { get; internal set; }
 
@@ -95,15 +79,8 @@ namespace System.Windows.Input
 
         public ManipulationDelta TotalManipulation { get; internal set; } = new ManipulationDelta();
 
-        public ManipulationVelocities FinalVelocities { get; internal set; } = new ManipulationVelocities();
-
-        public bool IsInertial { get; internal set; }
-
         public UIElement ManipulationContainer { get; internal set; }
     }
-
-    /// <summary>The delegate of mouse moves.</summary>
-    public delegate void MouseEventHandler(object sender, MouseEventArgs e);
 
     /// <summary>The delegate of mouse button events.</summary>
     public delegate void MouseButtonEventHandler(object sender, MouseButtonEventArgs e);

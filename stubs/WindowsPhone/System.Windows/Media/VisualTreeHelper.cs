@@ -18,11 +18,6 @@ namespace System.Windows.Media
             return Children(reference)[childIndex];
         }
 
-        public static DependencyObject GetParent(DependencyObject reference)
-        {
-            return (reference as UIElement)?.TreeParent;
-        }
-
         private static List<DependencyObject> Children(DependencyObject reference)
         {
             var element = reference as UIElement;

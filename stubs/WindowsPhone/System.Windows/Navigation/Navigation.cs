@@ -160,8 +160,6 @@ namespace System.Windows.Navigation
 
         public NavigationMode NavigationMode { get; }
 
-        public bool IsCancelable => true;
-
         public bool IsNavigationInitiator => true;
     }
 

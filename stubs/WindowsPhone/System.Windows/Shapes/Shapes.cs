@@ -10,16 +10,11 @@ namespace System.Windows.Shapes
 
         public Brush Stroke { get; set; }
 
-        public double StrokeThickness { get; set; }
-
         public Stretch Stretch { get; set; }
     }
 
     /// <summary>A rectangle.</summary>
     public sealed class Rectangle : Shape
     {
-        public double RadiusX { get; set; }
-
-        public double RadiusY { get; set; }
     }
 }

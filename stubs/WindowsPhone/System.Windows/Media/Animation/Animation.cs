@@ -14,10 +14,6 @@ namespace System.Windows.Media.Animation
 
         public Duration Duration { get; set; }
 
-        public TimeSpan? BeginTime { get; set; }
-
-        public bool AutoReverse { get; set; }
-
         internal string TargetName { get; set; }
 
         internal PropertyPath TargetProperty { get; set; }
@@ -98,10 +94,6 @@ namespace System.Windows.Media.Animation
         }
 
         public void Resume()
-        {
-        }
-
-        public void SkipToFill()
         {
         }
 
