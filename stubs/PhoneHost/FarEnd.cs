@@ -198,11 +198,11 @@ namespace PhoneHost
             return string.Empty;
         }
 
-        /// <summary>Notes the DTMF tones the others in the call send.</summary>
+        /// <summary>Notes the DTMF tones the others in the call send (once: a later call of the conversation has the same participants).</summary>
         private void ListenForTones(Conversation conversation)
         {
             conversation.GetParticipants(out uint[] ids, Conversation.PARTICIPANTFILTER.OTHER_CONSUMERS);
-            foreach (var id in ids ?? new uint[0])
+            foreach (var id in (ids ?? new uint[0]).Except(this.participants.Select(p => p.GetObjectID())))
             {
                 var participant = new Participant();
                 this.skylib.GetParticipant(id, ref participant);
