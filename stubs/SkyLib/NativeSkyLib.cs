@@ -145,7 +145,7 @@ namespace SkyLibInterop
             normalized = null;
             if (!Network.IsPhoneNumber(original))
             {
-                return 2; // PSTN_NUMBER_HAS_INVALID_PREFIX
+                return 5; // PSTN_NUMBER_HAS_INVALID_PREFIX
             }
 
             var d = Network.Digits(original);
