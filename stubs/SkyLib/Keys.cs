@@ -36,7 +36,7 @@ namespace SkyLibInterop
 
         // Contact.TYPE and SkyLib.IDENTITYTYPE
         public const uint TYPE_UNRECOGNIZED = 0, TYPE_CYVOTRA = 1, TYPE_PSTN = 2, TYPE_EMERGENCY_PSTN = 3;
-        public const uint IDENTITY_CYVOTRA = 1, IDENTITY_CYVOTRA_MYSELF = 2, IDENTITY_PSTN = 4, IDENTITY_PSTN_EMERGENCY = 5;
+        public const uint IDENTITY_CYVOTRA = 1, IDENTITY_PSTN = 4, IDENTITY_PSTN_EMERGENCY = 5;
 
         // Contact.AVAILABILITY and Contact.AUTHLEVEL
         public const uint AV_UNKNOWN = 0, AV_OFFLINE = 1, AV_ONLINE = 2, AV_INVISIBLE = 6, AV_PENDINGAUTH = 8, AV_BLOCKED = 9, AV_SKYPEOUT = 10;

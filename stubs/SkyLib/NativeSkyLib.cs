@@ -69,10 +69,6 @@ namespace SkyLibInterop
 
         public uint GetLibStatus164() => this.libStatus;
 
-        public void Connect157() => this.SetConnStatus(Keys.CONN_ONLINE);
-
-        public void Disconnect152() => this.SetConnStatus(Keys.CONN_OFFLINE);
-
         #endregion
 
         #region ISkyLib: engine
@@ -110,15 +106,6 @@ namespace SkyLibInterop
             }
         }
 
-        public uint GetIdentityType252(string identity)
-        {
-            lock (Network.Lock)
-            {
-                var t = Network.IdentityType(identity);
-                return t == Keys.IDENTITY_CYVOTRA && string.Equals(identity, this.MyName, StringComparison.OrdinalIgnoreCase) ? Keys.IDENTITY_CYVOTRA_MYSELF : t;
-            }
-        }
-
         public uint GetContactType372(string identity)
         {
             lock (Network.Lock)
@@ -126,10 +113,6 @@ namespace SkyLibInterop
                 return Network.ContactType(identity);
             }
         }
-
-        public bool IdentitiesMatch422(string identityA, string identityB) => string.Equals(identityA, identityB, StringComparison.OrdinalIgnoreCase);
-
-        public uint GetObjectType359(uint objectID) => Network.Get(objectID)?.ObjectType ?? 0;
 
         public uint NormalizeIdentity395(string original, out string normalized, bool isNewCyvotraName)
         {
@@ -234,8 +217,6 @@ namespace SkyLibInterop
 
         public bool GetContactGroup351(uint objectID, ref IContactGroup contactGroup) => this.BindById(objectID, Keys.OT_CONTACTGROUP, ref contactGroup, () => new NativeContactGroup());
 
-        public void GetCustomContactGroups293(out uint[] groupObjectIDList) => groupObjectIDList = new uint[0];
-
         public void CreateContactSearch266(ref IContactSearch contactSearch)
         {
             lock (Network.Lock)
@@ -246,19 +227,7 @@ namespace SkyLibInterop
             }
         }
 
-        public bool CreateBasicContactSearch433(string text, ref IContactSearch contactSearch)
-        {
-            this.CreateContactSearch266(ref contactSearch);
-            return contactSearch.AddStrTerm87(Keys.CONTACT_FULLNAME, 8, text, false);
-        }
-
-        public bool CreateIdentitySearch283(string identity, ref IContactSearch contactSearch) => this.CreateBasicContactSearch433(identity, ref contactSearch);
-
-        public bool GetContactSearch329(uint objectID, ref IContactSearch contactSearch) => this.BindById(objectID, Keys.OT_SEARCH, ref contactSearch, () => new NativeContactSearch());
-
         public bool GetConversation419(uint objectID, ref IConversation conversation) => this.BindById(objectID, Keys.OT_CONVERSATION, ref conversation, () => new NativeConversation());
-
-        public bool GetConversationByConvoID362(uint convoID, ref IConversation conversation) => this.GetConversation419(convoID, ref conversation);
 
         public bool GetConversationByIdentity334(string convoIdentity, ref IConversation conversation, bool matchPSTN)
         {
@@ -357,8 +326,6 @@ namespace SkyLibInterop
             return 2;
         }
 
-        public bool GetRecentAlerts309(uint maxPageResults, uint Page, out uint[] alertObjectIDList) => this.GetRecentAlertsOfType279(maxPageResults, Page, null, out alertObjectIDList);
-
         public bool GetRecentAlertsOfType279(uint maxPageResults, uint Page, uint[] types, out uint[] alertObjectIDList)
         {
             lock (Network.Lock)
@@ -373,8 +340,6 @@ namespace SkyLibInterop
                 return true;
             }
         }
-
-        public uint FindObjectByDbID390(uint type, uint dbID) => Network.Get(dbID)?.ObjectType == type ? dbID : 0;
 
         #endregion
 
