@@ -253,6 +253,8 @@ namespace ComSkyLib {
             private void OnGetRequestStream( IAsyncResult ar )
             {
                 Stream stream = Request.EndGetRequestStream( ar );
+                try
+                {
                 Dictionary<string, string> values = new Dictionary<string, string>();
                 values.Add("note","");
                 values.Add( "submit", "Upload" );
@@ -294,6 +296,13 @@ namespace ComSkyLib {
                 stream.Seek( 0, SeekOrigin.Begin );
                 StreamReader reader = new StreamReader( stream );
                 reader.ReadToEnd();
+                }
+                }
+                catch ( Exception )
+                {
+                    stream.Close();
+                    FireUploadCompleteEvent( null );
+                    return;
                 }
                 stream.Close();
 
@@ -349,6 +358,7 @@ namespace ComSkyLib {
                 if ( m_debugListener == null )
                 {
                     m_debugListener = new DebugListener();
+                    cyvotraFactory.SetDebugListener( m_debugListener );
                 }
                 m_debugMessageReceived += value;
             }
@@ -358,6 +368,10 @@ namespace ComSkyLib {
                 m_debugMessageReceived -= value;
                 if ( m_debugMessageReceived == null )
                 {
+                    if ( m_debugListener != null )
+                    {
+                        cyvotraFactory.SetDebugListener( null );
+                    }
                     m_debugListener = null;
                 }
             }
