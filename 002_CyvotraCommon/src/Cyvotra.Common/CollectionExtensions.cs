@@ -47,7 +47,7 @@ namespace Cyvotra.Extensions
         /// <returns>The 2D rectangular array representation of collections.</returns>
         public static T[,] ConvertCollectionOfCollectionsToArray<T>(this List<List<T>> collectionOfCollections) where T : class
         {
-            T[,] twoDimensionalArray = new T[collectionOfCollections.Count, collectionOfCollections[0].Count];
+            T[,] twoDimensionalArray = new T[collectionOfCollections.Count, collectionOfCollections.Count == 0 ? 0 : collectionOfCollections[0].Count];
 
             for (int i = 0; i < collectionOfCollections.Count; i++)
             {
