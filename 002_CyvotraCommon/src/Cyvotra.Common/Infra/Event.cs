@@ -82,7 +82,7 @@ namespace Cyvotra.Common
         public void Unsubscribe(System.Action action)
         {
             var actionsToDelete = from r in this.actions
-                                  where r.Action.Equals(action)
+                                  where action.Equals(r.Action)
                                   select r;
 
             foreach (var w in actionsToDelete.ToArray())

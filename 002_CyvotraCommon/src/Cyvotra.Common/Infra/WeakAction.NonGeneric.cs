@@ -1,6 +1,7 @@
 namespace Cyvotra.Common
 {
     using System;
+    using System.Reflection;
 
     /// <summary>
     /// This class allows to create a weak delegate without a payload.
@@ -18,6 +19,11 @@ namespace Cyvotra.Common
         private readonly Action action;
 
         /// <summary>
+        /// The method to invoke on the target object, when the action is bound to it.
+        /// </summary>
+        private readonly MethodInfo method;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="WeakAction"/> class.
         /// </summary>
         /// <param name="target">The target object.</param>
@@ -27,7 +33,15 @@ namespace Cyvotra.Common
             VerifyArgument.IsNotNull(target, nameof(target));
             VerifyArgument.IsNotNull(action, "action");
 
-            this.action = action;
+            if (action.Target == target)
+            {
+                this.method = action.Method;
+            }
+            else
+            {
+                this.action = action;
+            }
+
             this.reference = new WeakReference(target);
         }
 
@@ -39,6 +53,18 @@ namespace Cyvotra.Common
         /// <summary>
         /// Gets the action.
         /// </summary>
-        public Action Action => this.action;
+        public Action Action
+        {
+            get
+            {
+                if (this.action != null)
+                {
+                    return this.action;
+                }
+
+                var target = this.reference.Target;
+                return target == null ? null : (Action)Delegate.CreateDelegate(typeof(Action), target, this.method);
+            }
+        }
     }
 }
