@@ -167,7 +167,7 @@ namespace Cyvotra.Common
         public void Unsubscribe(Action<TPayload> action)
         {
             var actionsToDelete = from r in this.actions
-                                  where r.Action.Equals(action)
+                                  where action.Equals(r.Action)
                                   select r;
 
             foreach (var w in actionsToDelete.ToArray())

@@ -1,6 +1,7 @@
 namespace Cyvotra.Common
 {
     using System;
+    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// This class holds allows to create a weak delegate.
@@ -16,7 +17,7 @@ namespace Cyvotra.Common
         /// <summary>
         /// The action.
         /// </summary>
-        private readonly Action<TPayload> action;
+        private readonly ConditionalWeakTable<object, Action<TPayload>> action = new ConditionalWeakTable<object, Action<TPayload>>();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="WeakAction{TPayload}"/> class.
@@ -28,7 +29,7 @@ namespace Cyvotra.Common
             VerifyArgument.IsNotNull(target, nameof(target));
             VerifyArgument.IsNotNull(action, "action");
 
-            this.action = action;
+            this.action.Add(target, action);
 
             this.reference = new WeakReference(target);
         }
@@ -51,6 +52,14 @@ namespace Cyvotra.Common
         /// Gets the action.
         /// </summary>
         /// <value>The action.</value>
-        public Action<TPayload> Action => this.action;
+        public Action<TPayload> Action
+        {
+            get
+            {
+                Action<TPayload> result;
+                object target = this.reference.Target;
+                return target != null && this.action.TryGetValue(target, out result) ? result : null;
+            }
+        }
     }
 }
