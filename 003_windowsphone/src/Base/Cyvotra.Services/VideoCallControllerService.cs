@@ -84,9 +84,12 @@ namespace Cyvotra.Services.Implementation
                 return;
             }
 
-            if (videoCamera != null && videoCamera.State != CameraStates.Stopped)
+            if (videoCamera != null)
             {
-                videoCamera.Stop();
+                if (videoCamera.State != CameraStates.Stopped)
+                {
+                    videoCamera.Stop();
+                }
                 videoCamera = null;
             }
 
