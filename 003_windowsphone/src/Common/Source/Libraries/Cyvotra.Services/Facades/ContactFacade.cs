@@ -339,7 +339,7 @@ namespace Cyvotra.Services.Facades
             }
             set
             {
-                contact.SetPhoneNumber(1, ((int)value).ToString(), "");
+                contact.SetPhoneNumber(1, ((int)value).ToString(), contact.AssignedPhone1 ?? "");
             }
         }
 
