@@ -351,7 +351,7 @@ namespace Cyvotra.Services.Facades
                 {
                     selfParticipant.Video.Stop();
                 }
-                isOutgoingVideoEnabled = !isOutgoingVideoEnabled;
+                isOutgoingVideoEnabled = false;
                 IsOutgoingVideoEnabledChanged(this, EventArgs.Empty);
             }
         }
