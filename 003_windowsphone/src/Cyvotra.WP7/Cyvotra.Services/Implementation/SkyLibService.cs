@@ -224,7 +224,7 @@ namespace Cyvotra.Services.Implementation
             NetworkStatus networkSatus = IsNetworkConnected()
                 ? NetworkStatus.Connected
                 : NetworkStatus.Disconnected;
-            IDisposable resultsScope = Disposable.Create(this.connectionStatusChangedActions.Clear);
+            IDisposable resultsScope = Disposable.Create(() => this.connectionStatusChangedActions.Remove(action));
             return new SyncAsyncCompositeResult<NetworkStatus>(networkSatus, resultsScope);
         }
 
