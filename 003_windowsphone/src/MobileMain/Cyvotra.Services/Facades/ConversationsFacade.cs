@@ -152,7 +152,7 @@ namespace Cyvotra.Services.Facades
       {
         if (contactType == Contact.TYPE.UNRECOGNIZED)
         {
-          shallCreateNullFacade = false;
+          shallCreateNullFacade = true;
         }
         else if ((identities.Count() == 1) &&
                  ((contactType == Contact.TYPE.UNDISCLOSED_PSTN) ||
