@@ -43,7 +43,6 @@ namespace Cyvotra.Services
         public ServiceLocatorStub(ISkyLibProvider skyLibProvider)
         {
             this.skyLibProvider = skyLibProvider;
-            this.disposables.Add(this.skyLibProvider);
             this.accountService = new Lazy<IAccountService>(() => new AccountServiceStub());
             this.alertService = new Lazy<IAlertService>(() => new AlertServiceStub());
             this.loginService = new Lazy<ILoginService>(() => new LoginServiceStub());
@@ -57,9 +56,15 @@ namespace Cyvotra.Services
             this.skyLibSoundPlaybackService = new Lazy<ISoundPlaybackService>(() => new SkyLibSoundPlaybackServiceStub());
         }
 
-        [SuppressMessage("Microsoft.Usage", "CA2213:DisposableFieldsShouldBeDisposed", MessageId = "skyLibProvider", Justification = "skyLibProvider is added to disposables")]
+        [SuppressMessage("Microsoft.Usage", "CA2213:DisposableFieldsShouldBeDisposed", MessageId = "skyLibProvider", Justification = "skyLibProvider is disposed in Dispose unless released")]
         public void Dispose()
         {
+            if (this.skyLibProvider != null)
+            {
+                this.skyLibProvider.Dispose();
+                this.skyLibProvider = null;
+            }
+
             this.disposables.Dispose();
         }
 
