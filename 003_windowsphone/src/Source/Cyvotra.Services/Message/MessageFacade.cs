@@ -91,7 +91,7 @@ namespace Cyvotra.Services.Facades
     {
       get
       {
-        if (Type == Services.MessageType.VoicemailPosted)
+        if (voicemailFacade == null && Type == Services.MessageType.VoicemailPosted)
         {
           Voicemail voicemailRef = new Voicemail();
 
