@@ -44,6 +44,7 @@ namespace Cyvotra.Services.Facades
       
       if (disposeGuard.CanDispose)
       {
+        this.voicemail.PropertyChangeEvent -= VoicemailPropertyChangeEvent;
         delegatedDisposables.Dispose();
       }
       DebugHelper.TraceExit();
