@@ -552,7 +552,11 @@ namespace Cyvotra.Services.Implementation
         {
             var conversation = (IConversationFacade)sender;
             this.currentCallState = CallState.Starting;
-            this.callStatusReconnectingActions[conversation.Oid].Invoke(conversation.IsOutgoingVideoEnabled, this.currentCallState);
+            Action<bool, CallState> reconnectingAction;
+            if (this.callStatusReconnectingActions.TryGetValue(conversation.Oid, out reconnectingAction) && reconnectingAction != null)
+            {
+                reconnectingAction.Invoke(conversation.IsOutgoingVideoEnabled, this.currentCallState);
+            }
         }
 
         private void Conversation_ParticipantListChanged(object sender, EventArgs e)
@@ -585,7 +589,11 @@ namespace Cyvotra.Services.Implementation
             newConversation.IsUpgradedFromOneToOne = true;
             this.UnInitializeCallEventsHandlers(oldConversation);
             this.InitializeCallEventsHandlers(newConversation);
-            this.conferenceCallUpgradeActions[e.ConversationOid].Invoke(e.NewConversationOid);
+            Action<uint> upgradeAction;
+            if (this.conferenceCallUpgradeActions.TryGetValue(e.ConversationOid, out upgradeAction) && upgradeAction != null)
+            {
+                upgradeAction.Invoke(e.NewConversationOid);
+            }
         }
 
         private void Conversation_IsOutgoingVideoEnabledChanged(object sender, EventArgs e)
@@ -757,7 +765,11 @@ namespace Cyvotra.Services.Implementation
             }
 
             this.InitializeCallEventsHandlers(conversation);
-            this.incomingCallNotificationAction.Invoke(conversation.Oid, conversation.Dialog, participantIdentities);
+            var incomingAction = this.incomingCallNotificationAction;
+            if (incomingAction != null)
+            {
+                incomingAction.Invoke(conversation.Oid, conversation.Dialog, participantIdentities);
+            }
         }
 
         private static CallState CallStateFromLocalLiveStatus(IConversationFacade conversation)
@@ -840,7 +852,11 @@ namespace Cyvotra.Services.Implementation
         {
             this.conversationOidCurrentlyInCall = 0;
             this.UnInitializeCallEventsHandlers(conversation);
-            this.hungUpCallNotificationAction.Invoke();
+            var hungUpAction = this.hungUpCallNotificationAction;
+            if (hungUpAction != null)
+            {
+                hungUpAction.Invoke();
+            }
             if (!this.IsCallOngoing() && this.CallCapability == CapabilityStatus.Disabled)
             {
                 this.CallCapabilityUpdated(CapabilityStatus.Enabled);
