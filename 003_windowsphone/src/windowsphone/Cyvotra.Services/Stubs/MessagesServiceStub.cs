@@ -334,6 +334,16 @@ namespace Cyvotra.Services.Stubs
             return CreateMessage(null, 0);
         }
 
+        private uint NextConversationOidWithoutMessages()
+        {
+            if (conversationsWithoutMessages.Count == 0)
+            {
+                CreateConversation();
+            }
+
+            return conversationsWithoutMessages.Dequeue();
+        }
+
         private TextMessage CreateMessage(uint oid)
         {
             return CreateMessage(null, oid);
@@ -355,7 +365,7 @@ namespace Cyvotra.Services.Stubs
                 Timestamp = DateTime.Now.AddYears(-diff).AddMonths(diff).AddDays(diff),
                 Author = contactId,
                 AuthorDisplayName = contactId + "DisplayName",
-                ConversationOid = oid == 0 ? conversationsWithoutMessages.Dequeue() : oid
+                ConversationOid = oid == 0 ? NextConversationOidWithoutMessages() : oid
             };
 
             message.ParseMessage();
