@@ -3,6 +3,7 @@ namespace Cyvotra.Vpwp7.UI
     using System;
     using System.Runtime.InteropServices;
     using System.Threading;
+    using System.Windows.Media;
     using System.Windows.Shapes;
     using Microsoft.Devices;
     using Microsoft.Phone.Controls;
@@ -112,6 +113,13 @@ namespace Cyvotra.Vpwp7.UI
                 this.State = CameraStates.Capturing;
                 this.camera = new PhotoCamera(cameraType);
                 this.camera.Initialized += this.OnCameraInitialized;
+
+                if (this.previewElement != null)
+                {
+                    VideoBrush viewfinderBrush = new VideoBrush();
+                    viewfinderBrush.SetSource(this.camera);
+                    this.previewElement.Fill = viewfinderBrush;
+                }
             }
 
             Logger.Log(LogLevel.Api, "Exit");

@@ -59,6 +59,15 @@ namespace System.Windows.Media
         }
     }
 
+    /// <summary>A paint of a camera's viewfinder.</summary>
+    public sealed class VideoBrush : Brush
+    {
+        /// <summary>Paints nothing here: the stand-in has no screen to show the viewfinder on.</summary>
+        public void SetSource(Microsoft.Devices.Camera camera)
+        {
+        }
+    }
+
     /// <summary>A font family by name.</summary>
     public class FontFamily
     {
