@@ -127,7 +127,7 @@ namespace Cyvotra.Common
             }
 
             var page = frame.Content as PhoneApplicationPage;
-            return page.Orientation;
+            return page != null ? page.Orientation : PageOrientation.None;
         }
 
         /// <summary>
