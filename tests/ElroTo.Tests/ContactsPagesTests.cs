@@ -45,6 +45,32 @@ namespace ElroTo.Tests
         }
 
         [Fact]
+        public void ANumberSavedAgainFromTheDialPadEditsItsContact()
+        {
+            using (var session = PhoneSession.SignedIn("abe", "abepass"))
+            {
+                session.Run("tap AddNumber");
+                session.Run("type NameTextBox Pat Office");
+                session.Run("type NumberTextBox 2079460000");
+                session.Run("tap HeaderTextBlock");
+                session.Run("appbar save");
+                session.Run("back");
+
+                session.Run("appbar dial pad");
+                session.Run("type numberBox 2079460000");
+                Assert.Contains("\"EDIT NUMBER\"", session.Run("tap SaveButton"));
+                session.Run("type NameTextBox Pat Home");
+                session.Run("type NumberTextBox 2079460001");
+                session.Run("tap HeaderTextBlock");
+                session.Run("appbar save");
+
+                var contacts = session.Run("back");
+                Assert.Contains(": Pat Home", contacts);
+                Assert.DoesNotContain("Pat Office", contacts);
+            }
+        }
+
+        [Fact]
         public void UnblockingFromTheBlockedListReturnsTheContact()
         {
             using (var session = PhoneSession.SignedIn("bea", "beapass"))

@@ -73,6 +73,7 @@ namespace Cyvotra.View
                         if (ViewModel.IsExistingNumber(parsedPhone))
                         {
                             contactId = parsedPhone;
+                            this.isAddingContact = false;
                             SetEditMode();
                         }
                         else
