@@ -147,6 +147,7 @@ namespace Cyvotra.View
             }
 
             page.UpdateSendButton();
+            page.ConversationPivot.IsLocked = page.isSipOn;
             page.UpdatePageLayout();
             page.UpdateOrientationStates();
 
@@ -157,7 +158,6 @@ namespace Cyvotra.View
                 vm.MessagesViewModel.IsSIPVisible = page.isSipOn;
             }
 
-            page.ConversationPivot.IsLocked = page.isSipOn;
             page.UpdateApplicationBarOpacity();
         }
 
