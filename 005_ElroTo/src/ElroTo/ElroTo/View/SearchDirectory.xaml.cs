@@ -169,8 +169,6 @@ namespace Cyvotra.View
             };
             transition.Begin();
 
-            base.OnOrientationChanged(e);
-
             if (isSearchBoxFocused)
             {
                 searchTextBox.Focus();
