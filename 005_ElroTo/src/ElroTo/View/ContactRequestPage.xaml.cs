@@ -95,8 +95,6 @@ namespace Cyvotra.View
             rotateTransition.Completed += (a, b) => rotateTransition.Stop();
             rotateTransition.Begin();
 
-            base.OnOrientationChanged(e);
-
             if (isRequestBoxFocused)
             {
                 RequestMessageTextBox.Focus();
