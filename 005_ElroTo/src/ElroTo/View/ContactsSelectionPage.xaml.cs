@@ -207,8 +207,6 @@ namespace Cyvotra.View
                 // Portrait orientation
                 this.Margin = new Thickness(0, 0, 0, 0);
             }
-
-            base.OnOrientationChanged(e);
         }
 
         /// <summary>
