@@ -84,8 +84,6 @@ namespace Cyvotra.View
             {
                 this.Margin = new Thickness(0, 0, 0, 0);
             }
-
-            base.OnOrientationChanged(e);
         }
 
         private void SaveButtonClicked(object sender, EventArgs e)
