@@ -716,7 +716,11 @@ namespace Cyvotra.ViewModels
                 DispatcherHelper.InvokeOnUiThread(
                     () =>
                     {
-                        pendingAuthorizationChangedAction();
+                        var action = this.pendingAuthorizationChangedAction;
+                        if (action != null)
+                        {
+                            action();
+                        }
                     });
             }
         }
