@@ -12,8 +12,8 @@ namespace Cyvotra.ViewModels
   {
     private readonly IContactsService contactsService;
     private readonly INavigationService navigationService;
-    private readonly SortableObservableKeyCollection<string, ContactsListItemViewModel> blockedContacts = new SortableObservableKeyCollection<string, ContactsListItemViewModel>((Func<ContactsListItemViewModel, string>) (x => x.ContactId));
-    private readonly IDisposeGuard disposeGuard = (IDisposeGuard) new SynchronizedDisposeGuard("BlockedContactsViewModel");
+    private readonly SortableObservableKeyCollection<string, ContactsListItemViewModel> blockedContacts = new SortableObservableKeyCollection<string, ContactsListItemViewModel>(x => x.ContactId);
+    private readonly IDisposeGuard disposeGuard = new SynchronizedDisposeGuard("BlockedContactsViewModel");
     private readonly CompositeDisposable disposables = new CompositeDisposable(new IDisposable[0]);
 
     public BlockedContactsViewModel()
@@ -23,18 +23,18 @@ namespace Cyvotra.ViewModels
 
     public BlockedContactsViewModel(IContactsService contactsService, INavigationService navigationService)
     {
-      VerifyArgument.IsNotNull((object) contactsService, "contactsService");
-      VerifyArgument.IsNotNull((object) navigationService, "navigationService");
+      VerifyArgument.IsNotNull(contactsService, "contactsService");
+      VerifyArgument.IsNotNull(navigationService, "navigationService");
       this.contactsService = contactsService;
       this.navigationService = navigationService;
       if (!DesignerProperties.IsInDesignTool)
       {
         this.disposables.Add(this.contactsService.GetContactListAsync(ContactListType.Blocked, new Action<string>(this.OnAdded), new Action<string>(this.OnRemoved)));
-        DispatcherHelper.InvokeOnUiThread((Action) (() =>
+        DispatcherHelper.InvokeOnUiThread(() =>
         {
           foreach (string contactId in this.contactsService.GetExistingContacts(ContactListType.Blocked))
             this.OnAdded(contactId);
-        }));
+        });
       }
     }
 
@@ -61,7 +61,7 @@ namespace Cyvotra.ViewModels
     private void OnAdded(string contactId)
     {
       ContactsListItemViewModel itemViewModel = new ContactsListItemViewModel(contactId, this.contactsService, this.navigationService);
-      DispatcherHelper.InvokeOnUiThread((Action) (() => ((Collection<ContactsListItemViewModel>) this.blockedContacts).Add(itemViewModel)));
+      DispatcherHelper.InvokeOnUiThread(() => this.blockedContacts.Add(itemViewModel));
     }
 
     private void OnRemoved(string contactId)
@@ -69,7 +69,7 @@ namespace Cyvotra.ViewModels
       ContactsListItemViewModel itemViewModel;
       if (!this.blockedContacts.TryGetByKey(contactId, out itemViewModel))
         return;
-      DispatcherHelper.InvokeOnUiThread((Action) (() => ((Collection<ContactsListItemViewModel>) this.blockedContacts).Remove(itemViewModel)));
+      DispatcherHelper.InvokeOnUiThread(() => this.blockedContacts.Remove(itemViewModel));
     }
   }
 }
