@@ -20,9 +20,9 @@ namespace Cyvotra.ViewModels
 
     public CountryFlagViewModel(IAccountService accountService)
     {
-      VerifyArgument.IsNotNull((object) accountService, "contactsService");
+      VerifyArgument.IsNotNull(accountService, "contactsService");
       this.accountService = accountService;
-      IEnumerable<CountryInfoGroup> enumerable = Enumerable.Select(Enumerable.OrderBy(Enumerable.GroupBy(accountService.ISOCountryInfo.Values, t => t.CountryName.Substring(0, 1)), t1 => t1.Key), t1 => new CountryInfoGroup(t1.Key, t1));
+      IEnumerable<CountryInfoGroup> enumerable = accountService.ISOCountryInfo.Values.GroupBy(t => t.CountryName.Substring(0, 1)).OrderBy(t1 => t1.Key).Select(t1 => new CountryInfoGroup(t1.Key, t1));
       foreach (CountryInfoGroup countryInfoGroup in enumerable)
         this.groupedCountries.Add(countryInfoGroup);
     }
@@ -38,7 +38,7 @@ namespace Cyvotra.ViewModels
       set
       {
         this.selectedCountryInfo = value;
-        this.NotifyPropertyChanged((System.Linq.Expressions.Expression<System.Func<CountryInfo>>) (() => this.SelectedCountry));
+        this.NotifyPropertyChanged(() => this.SelectedCountry);
       }
     }
 
@@ -46,7 +46,7 @@ namespace Cyvotra.ViewModels
     {
       get
       {
-        return new List<CountryInfo>((IEnumerable<CountryInfo>) this.accountService.ISOCountryInfo.Values);
+        return new List<CountryInfo>(this.accountService.ISOCountryInfo.Values);
       }
     }
 
