@@ -17,8 +17,8 @@ namespace Cyvotra.ViewModels
 
     public CyvotraOutContactViewModel(IContactsService contactsService, IAccountService accountService)
     {
-      VerifyArgument.IsNotNull((object) contactsService, "contactsService");
-      VerifyArgument.IsNotNull((object) accountService, "accountService");
+      VerifyArgument.IsNotNull(contactsService, "contactsService");
+      VerifyArgument.IsNotNull(accountService, "accountService");
       this.contactsService = contactsService;
       this.accountService = accountService;
       this.SelectedPhoneType = 2;
@@ -27,9 +27,9 @@ namespace Cyvotra.ViewModels
 
     public CyvotraOutContactViewModel(string contactId, IContactsService contactsService, IAccountService accountService)
     {
-      VerifyArgument.IsNotNull((object) contactId, "contactId");
-      VerifyArgument.IsNotNull((object) contactsService, "contactsService");
-      VerifyArgument.IsNotNull((object) accountService, "accountService");
+      VerifyArgument.IsNotNull(contactId, "contactId");
+      VerifyArgument.IsNotNull(contactsService, "contactsService");
+      VerifyArgument.IsNotNull(accountService, "accountService");
       this.contactsService = contactsService;
       this.accountService = accountService;
       this.SelectedCountry = accountService.GetISOCountryInfoFromNumber(contactId);
@@ -47,7 +47,7 @@ namespace Cyvotra.ViewModels
       set
       {
         this.phoneNumber = value;
-        this.NotifyPropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>) (() => this.PhoneNumber));
+        this.NotifyPropertyChanged(() => this.PhoneNumber);
       }
     }
 
@@ -60,7 +60,7 @@ namespace Cyvotra.ViewModels
       set
       {
         this.displayName = value;
-        this.NotifyPropertyChanged((System.Linq.Expressions.Expression<System.Func<string>>) (() => this.DisplayName));
+        this.NotifyPropertyChanged(() => this.DisplayName);
       }
     }
 
@@ -73,7 +73,7 @@ namespace Cyvotra.ViewModels
       set
       {
         this.selectedPhoneNumberTypeIndex = value;
-        this.NotifyPropertyChanged((System.Linq.Expressions.Expression<System.Func<int>>) (() => this.SelectedPhoneType));
+        this.NotifyPropertyChanged(() => this.SelectedPhoneType);
       }
     }
 
@@ -86,7 +86,7 @@ namespace Cyvotra.ViewModels
       set
       {
         this.country = value;
-        this.NotifyPropertyChanged((System.Linq.Expressions.Expression<System.Func<CountryInfo>>) (() => this.SelectedCountry));
+        this.NotifyPropertyChanged(() => this.SelectedCountry);
       }
     }
 
@@ -94,7 +94,7 @@ namespace Cyvotra.ViewModels
     {
       get
       {
-        return string.Format("+{0}{1}", (object) this.SelectedCountry.DiallingPrefix, (object) this.PhoneNumber);
+        return string.Format("+{0}{1}", this.SelectedCountry.DiallingPrefix, this.PhoneNumber);
       }
     }
 
@@ -106,9 +106,9 @@ namespace Cyvotra.ViewModels
     public void Prepopulate(uint diallingPrefix, string phoneNumber, string countryCode)
     {
       this.PhoneNumber = phoneNumber;
-      this.SelectedCountry = Enumerable.FirstOrDefault(this.accountService.ISOCountryInfo.Values, x =>
+      this.SelectedCountry = this.accountService.ISOCountryInfo.Values.FirstOrDefault(x =>
       {
-        if ((int) x.DiallingPrefix == (int) diallingPrefix)
+        if (x.DiallingPrefix == diallingPrefix)
           return x.CountryCode == countryCode;
         return false;
       });
@@ -122,7 +122,7 @@ namespace Cyvotra.ViewModels
 
     public string UpdateContact(string contactId)
     {
-      VerifyArgument.IsNotNull((object) contactId, "contactId");
+      VerifyArgument.IsNotNull(contactId, "contactId");
       this.contactsService.UpdateCyvotraOutContact(contactId, this.FullPhoneNumber, this.DisplayName, (ContactPhoneNumberType) this.selectedPhoneNumberTypeIndex);
       return this.FullPhoneNumber;
     }
