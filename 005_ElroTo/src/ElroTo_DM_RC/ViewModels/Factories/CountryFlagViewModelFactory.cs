@@ -9,7 +9,7 @@ namespace Cyvotra.ViewModels.Factories
 
     public CountryFlagViewModelFactory(IAccountService accountService)
     {
-      VerifyArgument.IsNotNull((object) accountService, "accountService");
+      VerifyArgument.IsNotNull(accountService, "accountService");
       this.accountService = accountService;
     }
 

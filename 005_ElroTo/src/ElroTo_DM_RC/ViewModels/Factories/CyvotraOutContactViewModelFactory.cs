@@ -10,8 +10,8 @@ namespace Cyvotra.ViewModels.Factories
 
     public CyvotraOutContactViewModelFactory(IContactsService contactsService, IAccountService accountService)
     {
-      VerifyArgument.IsNotNull((object) contactsService, "contactsService");
-      VerifyArgument.IsNotNull((object) accountService, "accountService");
+      VerifyArgument.IsNotNull(contactsService, "contactsService");
+      VerifyArgument.IsNotNull(accountService, "accountService");
       this.contactsService = contactsService;
       this.accountService = accountService;
     }
@@ -23,7 +23,7 @@ namespace Cyvotra.ViewModels.Factories
 
     public CyvotraOutContactViewModel CreateViewModel(string contactId)
     {
-      VerifyArgument.IsNotNull((object) contactId, "contactId");
+      VerifyArgument.IsNotNull(contactId, "contactId");
       return new CyvotraOutContactViewModel(contactId, this.contactsService, this.accountService);
     }
   }
