@@ -19,7 +19,7 @@ namespace Cyvotra.ViewModels
 
     public LogoutViewModel(ILoginService loginService)
     {
-      VerifyArgument.IsNotNull((object) loginService, "loginService");
+      VerifyArgument.IsNotNull(loginService, "loginService");
       this.loginService = loginService;
     }
 
@@ -28,20 +28,20 @@ namespace Cyvotra.ViewModels
       get
       {
         if (this.onLogoutCommand == null)
-          this.onLogoutCommand = (ICommand) new RelayCommand(new Action(this.OnLogoutCommand));
+          this.onLogoutCommand = new RelayCommand(new Action(this.OnLogoutCommand));
         return this.onLogoutCommand;
       }
     }
 
     public void RegisterLogoutObserver(Action logoutAction)
     {
-      VerifyArgument.IsNotNull((object) logoutAction, "logoutAction");
+      VerifyArgument.IsNotNull(logoutAction, "logoutAction");
       this.logoutObserverAction = logoutAction;
     }
 
     public void ClearLogoutObserver()
     {
-      this.logoutObserverAction = (Action) null;
+      this.logoutObserverAction = null;
     }
 
     private void OnLogoutCommand()
@@ -50,12 +50,12 @@ namespace Cyvotra.ViewModels
       if (this.logoutObserverAction == null)
         return;
       EffectHelper.PlayLogoutSound();
-      this.loginService.Logout((Action) (() =>
+      this.loginService.Logout(() =>
       {
         if (this.logoutObserverAction == null)
           return;
         this.logoutObserverAction();
-      }));
+      });
     }
   }
 }
